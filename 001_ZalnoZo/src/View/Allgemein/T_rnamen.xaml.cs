@@ -1,0 +1,125 @@
+using System.ComponentModel;
+using System.Windows;
+using System.Windows.Controls;
+using ZalnoZo.Model.Allgemein;
+
+namespace ZalnoZo.View.Allgemein
+{
+    /// <summary>
+    /// Interaction logic for Türnamen.xaml
+    /// </summary>
+    public partial class Türnamen : UserControl, INotifyPropertyChanged
+    {
+        /// <summary>
+        /// Registered as "TuerProp1" and two-way by default. The default TürModel instance is
+        /// shared by every Türnamen whose TuerProp1 is never set.
+        /// </summary>
+        private static DependencyProperty TuerProperty1 =
+  DependencyProperty.Register("TuerProp1", typeof(TürModel), typeof(Türnamen), new FrameworkPropertyMetadata(new TürModel(), FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, OnTürChangedCallBack));
+
+
+        static void OnTürChangedCallBack(DependencyObject sender, DependencyPropertyChangedEventArgs e)
+        {
+            Türnamen night = sender as Türnamen;
+
+            if (night != null)
+            {
+
+                // Forwards the dependency property's own name, "TuerProp1", as the change
+                // notification.
+                night.OnPropertyChanged(e.Property.Name);
+            }
+        }
+
+
+        //Eventhandling
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        protected virtual void OnPropertyChanged(string propertyName)
+        {
+            if (PropertyChanged != null)
+                PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+        }
+
+
+        TürModel _tuerProp1 = new TürModel();
+
+        public TürModel TuerProp1
+        {
+            get { return (TürModel)GetValue(TuerProperty1); }
+            set { SetValue(TuerProperty1, value); }
+        }
+
+        public string Ueberschrift1
+        {
+            get
+            {
+                return this.TuerProp1.Name;
+            }
+            set
+            {
+                // Edits this control's own _tuerProp1 and then assigns it. A model bound to
+                // TuerProp1 from outside is therefore replaced by _tuerProp1, and because the
+                // binding is two-way, that replacement is pushed back to the source.
+                this._tuerProp1.Name = value;
+                this.TuerProp1 = this._tuerProp1;
+            }
+        }
+        /// <summary>
+        /// TuerProp2 to TuerProp8 all read and write TuerProperty1, so the eight properties always
+        /// hold one and the same model.
+        /// </summary>
+        public TürModel TuerProp2
+        {
+            get { return (TürModel)GetValue(TuerProperty1); }
+            set { SetValue(TuerProperty1, value); }
+        }
+
+        public TürModel TuerProp3
+        {
+            get { return (TürModel)GetValue(TuerProperty1); }
+            set { SetValue(TuerProperty1, value); }
+        }
+
+        public TürModel TuerProp4
+        {
+            get { return (TürModel)GetValue(TuerProperty1); }
+            set { SetValue(TuerProperty1, value); }
+        }
+
+        public TürModel TuerProp5
+        {
+            get { return (TürModel)GetValue(TuerProperty1); }
+            set { SetValue(TuerProperty1, value); }
+        }
+
+        public TürModel TuerProp6
+        {
+            get { return (TürModel)GetValue(TuerProperty1); }
+            set { SetValue(TuerProperty1, value); }
+        }
+
+        public TürModel TuerProp7
+        {
+            get { return (TürModel)GetValue(TuerProperty1); }
+            set { SetValue(TuerProperty1, value); }
+        }
+
+        public TürModel TuerProp8
+        {
+            get { return (TürModel)GetValue(TuerProperty1); }
+            set { SetValue(TuerProperty1, value); }
+        }
+
+
+
+
+
+
+        public Türnamen()
+        {
+            InitializeComponent();
+        }
+    }
+}

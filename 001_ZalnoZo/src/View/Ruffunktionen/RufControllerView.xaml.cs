@@ -1,0 +1,15 @@
+using System.Windows.Controls;
+
+namespace ZalnoZo.View.Ruffunktionen
+{
+    public partial class RufControllerView : UserControl
+    {
+        /// <summary>
+        /// Holds no logic of its own; the XAML markup defines the whole view.
+        /// </summary>
+        public RufControllerView()
+        {
+            InitializeComponent();
+        }
+    }
+}

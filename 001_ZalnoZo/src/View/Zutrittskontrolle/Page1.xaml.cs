@@ -1,0 +1,12 @@
+namespace ZalnoZo.View.Zutrittskontrolle
+{
+    /// <summary>
+    /// Blank access-control page built in code only, with no XAML to initialize.
+    /// </summary>
+    public class Page1 : System.Windows.Controls.Page
+    {
+        public Page1()
+        {
+        }
+    }
+}

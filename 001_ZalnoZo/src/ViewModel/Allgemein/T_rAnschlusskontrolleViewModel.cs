@@ -1,0 +1,12 @@
+namespace ZalnoZo.ViewModel.Allgemein
+{
+	/// <summary>
+	/// Holds no state or behavior yet.
+	/// </summary>
+	internal class TürAnschlussControlViewModel
+	{
+		public TürAnschlussControlViewModel ()
+		{
+		}
+	}
+}
