@@ -3,7 +3,6 @@ using ZalnoZo.DataAccess;
 using ZalnoZo.ViewModel.Zutrittskontrolle;
 using ZalnoZo.Resources;
 using ZalnoZo.Data;
-using VabusTLSerial.Controller;
 
 namespace ZalnoZo.Controller
 {

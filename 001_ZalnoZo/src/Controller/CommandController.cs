@@ -14,11 +14,9 @@ using ZalnoZo.ViewModel;
 using ZalnoZo.ViewModel.Optionen.Passworteinstellung;
 using ZalnoZo.DataAccess;
 using ZalnoZo.Resources;
-using ZalnoZo.Resources.Helpers;
 using ZalnoZo.Helpers;
 
 using ZalnoZo.View;
-using ZalnoZo.View.ImportExport;
 using ZalnoZo.View.Allgemein;
 using ZalnoZo.View.Allgemein.Firmwareupdate;
 using ZalnoZo.View.Drucken;
@@ -28,11 +26,7 @@ using ZalnoZo.View.Optionen.VaBus;
 
 
 using ZalnoZo.Data;
-using ZalnoZo.Data.Import;
-using ZalnoZo.Data.Import.DRM;
-using ZalnoZo.Data.Import.XmlSerializeable;
 
-using ZalnoZo.Chooser;
 using System.Windows.Forms;
 
 

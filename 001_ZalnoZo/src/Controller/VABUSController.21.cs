@@ -13,22 +13,16 @@ using ZalnoZo.Data;
 using ZalnoZo.DataAccess;
 using ZalnoZo.Helpers;
 using ZalnoZo.Helpers.Datatypes;
-using ZalnoZo.Helpers.Extensions;
 using ZalnoZo.Model;
 using ZalnoZo.Model.Allgemein;
-using ZalnoZo.Model.Codemodule;
 using ZalnoZo.Model.Rufkontrolle;
 using ZalnoZo.View;
 using ZalnoZo.Resources;
 using ZalnoZo.ViewModel;
-using ZalnoZo.ViewModel.Rufkontrolle;
 using ZalnoZo.Model.Rufkontrolle.RCDIM;
 using ZalnoZo.Model.Rufkontrolle.DRM;
-using ZalnoZo.Model.Codemodule.Master_Code;
-using ZalnoZo.Model.Common;
 using ZalnoZo.ViewModel.Zutrittskontrolle;
 using System.Diagnostics;
-using ZalnoZo.Windows.WindowsZutrittskontrolle;
 using static ZalnoZo.Data.Globals;
 
 #endregion

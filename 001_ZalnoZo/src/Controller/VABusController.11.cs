@@ -10,11 +10,6 @@ namespace ZalnoZo.Controller
     using ZalnoZo.Helpers;
     using ZalnoZo.Helpers.CRCBerechnung;
     using ZalnoZo.Helpers.Datatypes;
-    using ZalnoZo.Interfaces;
-    using ZalnoZo.Model.Handle;
-    using ZalnoZo.Model.Schliessmedien;
-    using ZalnoZo.Model.Schliessmedien.DRM;
-    using ZalnoZo.Model.Zutrittskontrolle.Drm;
     using ZalnoZo.Model.Zutrittskontrolle.FMP;
     using ZalnoZo.Resources;
     using ZalnoZo.ViewModel;

@@ -12,7 +12,6 @@ using ZalnoZo.DataAccess;
 using ZalnoZo.Helpers;
 using ZalnoZo.Helpers.Datatypes;
 using ZalnoZo.Model.Allgemein;
-using ZalnoZo.Model.Buscom;
 using ZalnoZo.Model.Zutrittskontrolle.FMP;
 using ZalnoZo.Resources;
 using ZalnoZo.ViewModel.Zutrittskontrolle;

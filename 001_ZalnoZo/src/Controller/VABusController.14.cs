@@ -8,7 +8,6 @@ using ZalnoZo.Helpers.Datatypes;
 using ZalnoZo.Data;
 using ZalnoZo.Controller.VaBus.HelferDatenModels;
 using System.Windows.Forms;
-using System.Printing;
 using ZalnoZo.DataAccess;
 using ZalnoZo.Model.Zutrittskontrolle.FMP;
 using System.ComponentModel;

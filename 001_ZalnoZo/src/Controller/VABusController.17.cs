@@ -1,14 +1,11 @@
 using Microsoft.Win32;
-using OgmaConnector;
 using Tallavel.Vabus;
 using Tallavel.Vabus.Interfaces;
 using ZalnoZo.Controller.VaBus;
 using ZalnoZo.Data;
-using ZalnoZo.Data.Messages;
 using ZalnoZo.DataAccess;
 using ZalnoZo.Helpers;
 using ZalnoZo.Helpers.Datatypes;
-using ZalnoZo.Helpers.UserSettings;
 using ZalnoZo.Model;
 using ZalnoZo.Model.Zutrittskontrolle.FMP;
 using ZalnoZo.Resources;

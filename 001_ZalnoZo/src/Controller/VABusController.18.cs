@@ -3,7 +3,6 @@ namespace ZalnoZo.Controller
     using Tallavel.Vabus.Interfaces;
     using ZalnoZo.Controller.VaBus;
     using ZalnoZo.Model.Allgemein;
-    using ZalnoZo.Model.ZK;
     using ZalnoZo.Helpers.Datatypes;
     using System;
     using System.ComponentModel;
@@ -13,18 +12,12 @@ namespace ZalnoZo.Controller
     using System.Reflection;
     using System.Windows;
     using System.Windows.Forms;
-    using Tallavel.Vabus.AccessNodeLib;
-    using ZalnoZo.Helpers.Helperclasses;
-    using ZalnoZo.Controller.Services;
     using ZalnoZo.ViewModel;
     using ZalnoZo.ViewModel.Zutrittskontrolle;
     using ZalnoZo.Data;
     using ZalnoZo.Helpers;
-    using ZalnoZo.Controller.VaBus.Enums;
     using ZalnoZo.Controller.VaBus.HelferDatenModels;
-    using ZalnoZo.Controller.VaBus.HelferDatenModels.Zutrittskontrolle;
     using ZalnoZo.Resources;
-    using AxVABUS32;
     using ZalnoZo.DataAccess;
 
     public partial class VABusController : MainModelNotificationClass

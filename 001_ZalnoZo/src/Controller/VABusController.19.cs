@@ -3,30 +3,23 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using ZalnoZo.ViewModel;
-using VabusTLSerial;
 using ZalnoZo.Resources;
 using System.Windows;
 using ZalnoZo.Data;
 using System.Windows.Controls;
 using ZalnoZo.Helpers;
 using System.ComponentModel;
-using ZalnoZo.View.ConfigView;
 using ZalnoZo.View;
-using ZalnoZo.View.ModalDialogs;
 using ZalnoZo.Model;
 using System.Reflection;
 using System.IO;
-using ZalnoZo.ViewModel.Rufkontrollsystem.DRM;
-using ZalnoZo.ViewModel.Rufkontrollsystem;
 using ZalnoZo.DataAccess;
 using ZalnoZo.Model.Rufkontrolle;
-using ZalnoZoGUI;
 using ZalnoZo.Model.Rufkontrolle.DRM;
 using ZalnoZo.Helpers.Datatypes;
-using VabusALSerial;
 using ZalnoZo.ViewModel.Zutrittskontrolle;
 using System.ComponentModel.Design;
-using ICSharpCode.SharpZipLib.BZip2;
+using CRCBerechnung = ZalnoZo.Helpers.CRCBerechnung;
 
 namespace ZalnoZo.Controller
 {

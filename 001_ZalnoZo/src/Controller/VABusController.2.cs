@@ -3,7 +3,6 @@ using System.IO.Ports;
 using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
-using Microsoft.VisualBasic;
 using System.Windows.Forms;
 using System.ComponentModel;
 using System.Globalization;
@@ -18,13 +17,9 @@ using ZalnoZo.Properties;
 using ZalnoZo.Model.Allgemein;
 using ZalnoZo.Controller.VaBus;
 using ZalnoZo.DataAccess;
-using ZalnoZo.View.UserControls;
 using ZalnoZo.ViewModel.Zutrittskontrolle;
-using ZalnoZo.Convertion;
 using System.Diagnostics;
 using System.Reflection;
-using ZalnoZo.Model.MiscellaneousCmd;
-using ZalnoZo.Convertion.TransferModel;
 
 namespace ZalnoZo.Controller
 {

@@ -8,20 +8,13 @@ using System.ComponentModel;
 using System.Threading;
 using System.Reflection;
 
-using System.Printing;
-using SkyTop.Graphics.EXT;
 using System.Data.Odbc;
 using System.Windows.Controls;
 using System.Windows.Media.Effects;
 
 
-using Tallavel.Communication.EXT;
-using Communication.COM;
-using Vabus;
 using System.Windows.Forms;
-using ICSharpCode.SharpZipLib.Zip;
 
-using ZalnoZo.Model.EC.AnzeigenKonfiguration;
 using ZalnoZo.Model.EC;
 using ZalnoZo.Model.Zutrittskontrolle.EC;
 using ZalnoZo.Resources;
@@ -948,7 +941,7 @@ namespace ZalnoZo.Controller
         /// <param name="TitlePrefix"></param>
         /// <param name="fehlermeldung"></param>
         /// <param name="Frage"></param>
-        private void showInfoFehlerDecisionMeldungRepeat(ref int retrycounter, ref bool DOWhileReadRCSpeicherzelle, ref BackgroundWorker worker, string TitlePrefix, ref string fehlermeldung, string Frage, System.IO.FileStream filestream)
+        private void showInfoFehlerDecisionMeldungRepeat(ref int retrycounter, ref bool DOWhileReadRCSpeicherzelle, ref BackgroundWorker worker, string TitlePrefix, ref string fehlermeldung, string Frage, System.IO.FileStream filestream = null)
         {
             LoggingHandler.Instance.WriteToLog(new Log(Data.Globals.START, MethodInfo.GetCurrentMethod(), Data.Globals.TypeMessageBox.Info), Data.Globals.LogLevel.Info);
             try
@@ -1038,7 +1031,7 @@ namespace ZalnoZo.Controller
         /// <param name="fehlermeldung"></param>
         /// <param name="Frage"></param>
         /// <param name="filestream"></param>
-        private bool showInfoFehlerDecisionMeldungRepeatOhneException(ref int retrycounter, ref bool DOWhileReadRCSpeicherzelle, ref BackgroundWorker worker, string TitlePrefix, ref string fehlermeldung, string Frage, System.IO.FileStream filestream)
+        private bool showInfoFehlerDecisionMeldungRepeatOhneException(ref int retrycounter, ref bool DOWhileReadRCSpeicherzelle, ref BackgroundWorker worker, string TitlePrefix, ref string fehlermeldung, string Frage, System.IO.FileStream filestream = null)
         {
             LoggingHandler.Instance.WriteToLog(new Log(Data.Globals.START, MethodInfo.GetCurrentMethod(), Data.Globals.TypeMessageBox.Info), Data.Globals.LogLevel.Info);
             try

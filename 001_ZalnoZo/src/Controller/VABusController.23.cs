@@ -8,7 +8,6 @@ using ZalnoZo.ViewModel;
 using ZalnoZo.Controller.VaBus;
 using System.Reflection;
 using ZalnoZo.ViewModel.Zutrittskontrolle;
-using VabusInterfaces;
 using ZalnoZo.Controller.VaBus.HelferDatenModels;
 using ZalnoZo.Helpers;
 using ZalnoZo.Helpers.Datatypes;
@@ -48,7 +47,7 @@ namespace ZalnoZo.Controller
             } while (PauseBGWorker == true);
 
             // Thread priority is restored from the settings only after the user has answered.
-            GlobalHelpers.setCurrentThreadPriorityFormSettings(ViewModel.BRIVOTO64LifeCircleManager.Instance.BGThreadHighPrior);            
+            GlobalHelpers.setCurrentThreadPriorityFormSettings(BRIVOTO64LifeCircleManager.Instance.BGThreadHighPrior);            
             // Reports the shared progress model again so the progress display returns to its state
             // before the dialog.
             worker.ReportProgress(Convert.ToInt32(RCSpeicherzellenAuslesen_PGB_Info.Progress), RCSpeicherzellenAuslesen_PGB_Info);
@@ -61,7 +60,7 @@ namespace ZalnoZo.Controller
         /// </summary>
         private void showInfoMeldung(ref BackgroundWorker worker, String TitlePrefix, String fehlermeldung, Data.Globals.TypeMessageBox textType)
         {
-            VaBus.LoggingHandler.Instance.WriteToLog(new VaBus.Log(Data.Globals.START, System.Reflection.MethodBase.GetCurrentMethod(), Data.Globals.TypeMessageBox.Info), Data.Globals.LogLevel.Info);
+            LoggingHandler.Instance.WriteToLog(new Log(Data.Globals.START, System.Reflection.MethodBase.GetCurrentMethod(), Data.Globals.TypeMessageBox.Info), Data.Globals.LogLevel.Info);
             CustomTransferModelFürProgessbarInfos tempReporterForGUI = RCSpeicherzellenAuslesen_PGB_Info;
             tempReporterForGUI = new CustomTransferModelFürProgessbarInfos();
             tempReporterForGUI.ShowErrorWindowDialog = true;
@@ -99,7 +98,7 @@ namespace ZalnoZo.Controller
                 System.Threading.Thread.Sleep(250);
             } while (PauseBGWorker == true);
 
-            GlobalHelpers.setCurrentThreadPriorityFormSettings(ViewModel.BRIVOTO64LifeCircleManager.Instance.BGThreadHighPrior);
+            GlobalHelpers.setCurrentThreadPriorityFormSettings(BRIVOTO64LifeCircleManager.Instance.BGThreadHighPrior);
             worker.ReportProgress(Convert.ToInt32(RCSpeicherzellenAuslesen_PGB_Info.Progress), RCSpeicherzellenAuslesen_PGB_Info);
             return InfoErrBoxResult;
         }        
@@ -110,7 +109,7 @@ namespace ZalnoZo.Controller
         /// </summary>
         private void beendeBGWorkerEinheitlichundSicher(ref BackgroundWorker worker, String fehlermeldung, ref Exception ef)
         {
-            VaBus.LoggingHandler.Instance.WriteToLog(new VaBus.Log(Data.Globals.START, System.Reflection.MethodBase.GetCurrentMethod(), Data.Globals.TypeMessageBox.Info), Data.Globals.LogLevel.Info);
+            LoggingHandler.Instance.WriteToLog(new Log(Data.Globals.START, System.Reflection.MethodBase.GetCurrentMethod(), Data.Globals.TypeMessageBox.Info), Data.Globals.LogLevel.Info);
             // Here the shared progress model itself is replaced, unlike the show* methods, so the
             // error request becomes the current state.
             RCSpeicherzellenAuslesen_PGB_Info = new CustomTransferModelFürProgessbarInfos();
@@ -128,7 +127,7 @@ namespace ZalnoZo.Controller
                 System.Threading.Thread.Sleep(250);
             } while (PauseBGWorker == true);
            
-            GlobalHelpers.setCurrentThreadPriorityFormSettings(ViewModel.BRIVOTO64LifeCircleManager.Instance.BGThreadHighPrior);
+            GlobalHelpers.setCurrentThreadPriorityFormSettings(BRIVOTO64LifeCircleManager.Instance.BGThreadHighPrior);
             // Configuration mode is ended before the port is closed, while the bus connection is
             // still open.
             _BusConnector.ausConfigBenendenModusSetzen();
@@ -139,7 +138,7 @@ namespace ZalnoZo.Controller
             // CancelAsync only sets a request; the caller's DoWork must still check
             // CancellationPending and return.
             worker.CancelAsync();
-            VaBus.LoggingHandler.Instance.WriteToLog(new VaBus.Log(Data.Globals.END, System.Reflection.MethodBase.GetCurrentMethod(), Data.Globals.TypeMessageBox.Info), Data.Globals.LogLevel.Info);
+            LoggingHandler.Instance.WriteToLog(new Log(Data.Globals.END, System.Reflection.MethodBase.GetCurrentMethod(), Data.Globals.TypeMessageBox.Info), Data.Globals.LogLevel.Info);
         }
 
         /// <summary>
@@ -148,12 +147,12 @@ namespace ZalnoZo.Controller
         /// </summary>
         private void beendeBGWorkerEinheitlichundSicherOhneDisconnect(ref BackgroundWorker worker)
         {
-            VaBus.LoggingHandler.Instance.WriteToLog(new VaBus.Log(Data.Globals.START, System.Reflection.MethodBase.GetCurrentMethod(), Data.Globals.TypeMessageBox.Info), Data.Globals.LogLevel.Info);
+            LoggingHandler.Instance.WriteToLog(new Log(Data.Globals.START, System.Reflection.MethodBase.GetCurrentMethod(), Data.Globals.TypeMessageBox.Info), Data.Globals.LogLevel.Info);
             RCSpeicherzellenAuslesen_PGB_Info = new CustomTransferModelFürProgessbarInfos();
             worker.ReportProgress(0, RCSpeicherzellenAuslesen_PGB_Info);                                    
             _BusConnector.ausConfigBenendenModusSetzen();
             worker.CancelAsync();
-            VaBus.LoggingHandler.Instance.WriteToLog(new VaBus.Log(Data.Globals.END, System.Reflection.MethodBase.GetCurrentMethod(), Data.Globals.TypeMessageBox.Info), Data.Globals.LogLevel.Info);
+            LoggingHandler.Instance.WriteToLog(new Log(Data.Globals.END, System.Reflection.MethodBase.GetCurrentMethod(), Data.Globals.TypeMessageBox.Info), Data.Globals.LogLevel.Info);
         }
 
         /// <summary>
@@ -162,7 +161,7 @@ namespace ZalnoZo.Controller
         /// </summary>
         private void beendeBGWorkerEinheitlichundSicherOhneDisconnect(ref BackgroundWorker worker, String fehlermeldung)
         {
-            VaBus.LoggingHandler.Instance.WriteToLog(new VaBus.Log(Data.Globals.START, System.Reflection.MethodBase.GetCurrentMethod(), Data.Globals.TypeMessageBox.Info), Data.Globals.LogLevel.Info);
+            LoggingHandler.Instance.WriteToLog(new Log(Data.Globals.START, System.Reflection.MethodBase.GetCurrentMethod(), Data.Globals.TypeMessageBox.Info), Data.Globals.LogLevel.Info);
             RCSpeicherzellenAuslesen_PGB_Info = new CustomTransferModelFürProgessbarInfos();
             RCSpeicherzellenAuslesen_PGB_Info.ShowErrorWindowDialog = true;
             RCSpeicherzellenAuslesen_PGB_Info.MessageBoxType = Data.Globals.TypeMessageBox.Error;
@@ -177,12 +176,12 @@ namespace ZalnoZo.Controller
                 System.Threading.Thread.Sleep(250);
             } while (PauseBGWorker == true);
 
-            GlobalHelpers.setCurrentThreadPriorityFormSettings(ViewModel.BRIVOTO64LifeCircleManager.Instance.BGThreadHighPrior);
+            GlobalHelpers.setCurrentThreadPriorityFormSettings(BRIVOTO64LifeCircleManager.Instance.BGThreadHighPrior);
             _BusConnector.ausConfigBenendenModusSetzen();            
             RCSpeicherzellenAuslesen_PGB_Info = new CustomTransferModelFürProgessbarInfos();
             worker.ReportProgress(100, RCSpeicherzellenAuslesen_PGB_Info);
             worker.CancelAsync();
-            VaBus.LoggingHandler.Instance.WriteToLog(new VaBus.Log(Data.Globals.END, System.Reflection.MethodBase.GetCurrentMethod(), Data.Globals.TypeMessageBox.Info), Data.Globals.LogLevel.Info);
+            LoggingHandler.Instance.WriteToLog(new Log(Data.Globals.END, System.Reflection.MethodBase.GetCurrentMethod(), Data.Globals.TypeMessageBox.Info), Data.Globals.LogLevel.Info);
         }
 
         /// <summary>
@@ -191,12 +190,12 @@ namespace ZalnoZo.Controller
         /// </summary>
         private void beendeBGWorkerEinheitlichundSicherOhneDisconnectOhneNachricht(ref BackgroundWorker worker)
         {
-            VaBus.LoggingHandler.Instance.WriteToLog(new VaBus.Log(Data.Globals.START, System.Reflection.MethodBase.GetCurrentMethod(), Data.Globals.TypeMessageBox.Info), Data.Globals.LogLevel.Info);                        
+            LoggingHandler.Instance.WriteToLog(new Log(Data.Globals.START, System.Reflection.MethodBase.GetCurrentMethod(), Data.Globals.TypeMessageBox.Info), Data.Globals.LogLevel.Info);                        
             _BusConnector.ausConfigBenendenModusSetzen();            
             RCSpeicherzellenAuslesen_PGB_Info = new CustomTransferModelFürProgessbarInfos();
             worker.ReportProgress(100, RCSpeicherzellenAuslesen_PGB_Info);
             worker.CancelAsync();
-            VaBus.LoggingHandler.Instance.WriteToLog(new VaBus.Log(Data.Globals.END, System.Reflection.MethodBase.GetCurrentMethod(), Data.Globals.TypeMessageBox.Info), Data.Globals.LogLevel.Info);
+            LoggingHandler.Instance.WriteToLog(new Log(Data.Globals.END, System.Reflection.MethodBase.GetCurrentMethod(), Data.Globals.TypeMessageBox.Info), Data.Globals.LogLevel.Info);
         }
     }
 }

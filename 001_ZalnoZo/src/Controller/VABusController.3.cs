@@ -5,21 +5,15 @@ using System.Windows;
 using System.IO;
 using ZalnoZo.Resources;
 using ZalnoZo.Helpers;
-using ZalnoZo.Model.Globals;
-using ZalnoZo.Data.Globals;
-using ZalnoZo.Model.ProjektDaten.EKS;
-using ZalnoZo.Model.ProjektDaten.EKS.EKE;
+using static ZalnoZo.Data.Globals;
 using ZalnoZo.DataAccess;
 using ZalnoZo.Model.Zutrittskontrolle.EC;
-using ZalnoZo.Model.Zutrittskontrolle.RC;
-using KapselcodeGenerator;
 using ZalnoZo.Controller.VaBus.HelferDatenModels;
 using ZalnoZo.ViewModel.Zutrittskontrolle;
-using ZalnoZo.Model.ProjektDaten.Zutrittskontrolle.FMP;
+using ZalnoZo.Model.Zutrittskontrolle.FMP;
 using System.Windows.Controls;
 using ZalnoZo.View.BusController;
 using ZalnoZo.CustomControlls;
-using ZalnoZo.Model.Zutrittskontrolle.CAM;
 using ZalnoZo.ViewModel.BusController;
 
 namespace ZalnoZo.Controller
@@ -91,7 +85,7 @@ namespace ZalnoZo.Controller
             {
                 // On any exception the error is shown, DoWorkAfterBB is cleared and false is
                 // returned, so the caller marks the read with a cross.
-                MessageController.ErrorBox(ex);
+                MessageController.ErrorBox(ex, "", false);
                 DoWorkAfterBB = false;
                 return false;
             }

@@ -1,6 +1,5 @@
 using Tallavel.Vabus.Interfaces;
 using ZalnoZo.Helpers;
-using ZalnoZo.Misc;
 using ZalnoZo.ViewModel;
 using System;
 using System.Reflection;
@@ -11,7 +10,6 @@ using ZalnoZo.ViewModel.Zutrittskontrolle;
 using System.ComponentModel;
 using ZalnoZo.Helpers.Datatypes;
 using ZalnoZo.Model.Allgemein;
-using ZalnoZo.Data.Infoaustausch;
 using Tallavel;
 using ZalnoZo.DataAccess;
 

@@ -19,7 +19,6 @@ using ZalnoZo.ViewModel.Zutrittskontrolle;
 using ZalnoZo.Controller.VaBus;
 using static ZalnoZo.Data.Globals;
 using ZalnoZo.Helpers.Datatypes;
-using ICSharpCode.SharpZipLib.Zip;
 
 namespace ZalnoZo.Controller
 {

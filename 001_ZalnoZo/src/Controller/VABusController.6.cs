@@ -1,7 +1,5 @@
 using System;
 using System.IO;
-using VabusALSerial;
-using VabusTLSerial;
 using ZalnoZo.Data;
 using System.ComponentModel;
 using System.Reflection;
@@ -10,7 +8,6 @@ using ZalnoZo.ViewModel.Zutrittskontrolle;
 using ZalnoZo.ViewModel;
 using ZalnoZo.Resources;
 using System.Windows;
-using ZalnoZo.ViewModel.Ansicht;
 using ZalnoZo.Helpers;
 using ZalnoZo.DataAccess;
 using System.Xml.Serialization;
@@ -18,7 +15,6 @@ using System.Windows.Forms;
 using Tallavel.Vabus.Interfaces;
 using ZalnoZo.Helpers.Datatypes;
 using ZalnoZo.Controller.VaBus;
-using ZalnoZo.Ansicht;
 
 namespace ZalnoZo.Controller
 {

@@ -14,7 +14,6 @@ using ZalnoZo.Controller.VaBus;
 using System.Windows.Interop;
 using System.Xml.Serialization;
 using System.Collections.ObjectModel;
-using System.Printing;
 using Microsoft.Win32;
 using ZalnoZo.View;
 using ZalnoZo.Model.Zutrittskontrolle;
@@ -22,30 +21,15 @@ using System.Globalization;
 using ZalnoZo.Properties;
 using ZalnoZo.View.Zutrittskontrolle.FPM;
 using ZalnoZo.Helpers;
-using ZalnoZo.Controller.SerialPortController.Zutrittskontrolle;
-using ZalnoZo.Controller.FingerprintController;
-using ZalnoZo.Model.Administrator;
-using ZalnoZo.ViewModel.Rufkontrolle.RCBuilder;
 using ZalnoZo.Helpers.Datatypes;
-using ZalnoZo.Controller.SerialPortController.Expandmodule;
-using ZalnoZo.ViewModel.Rufmelder;
 using System.Windows.Forms;
 using System.Windows.Controls;
 using ZalnoZo.CustomControlls;
-using ZalnoZo.View.Zutrittskontrolle.Kommunikatioinsdaten;
-using ZalnoZo.CustomControlls.CustomTreeViews;
 using ZalnoZo.CustomControlls;
 using System.Windows.Threading;
 
-using DrmFacedetLib;
-using ZalnoZo.Model.Expandmodules;
-using ZalnoZo.Controller.FacedetController;
-using ZalnoZo.View.Rufkontrolle.RCDIM;
 using ZalnoZo.Model.Rufkontrolle;
 using ZalnoZo.Model.Rufkontrolle.RCDIM;
-using ZalnoZo.View.Rufkontrolle.RCAssistent;
-using ZalnoZo.Helpers.DynamischControl;
-using ZalnoZo.ViewModel.Rufkontrolle.RCDIM;
 
 namespace ZalnoZo.Controller
 {

@@ -17,14 +17,8 @@ using System.IO;
 using System.Linq;
 using System.Windows;
 using System.Windows.Threading;
-using static ZalnoZo.Controller.VaBus.progger;
 using static ZalnoZo.Helpers.Datatypes.CustomTransferModelFürProgessbarInfos;
 using static ZalnoZo.Helpers.GlobalHelpers;
-using static ZalnoZo.Model.RCGeräte.RCGeräteModelUIExtended;
-using static ZalnoZo.ViewModel.Zutrittskontrolle.EC_CodeAendernViewModel;
-using static ZalnoZo.ViewModel.Zutrittskontrolle.EC_EintrageViewModel;
-using static ZalnoZo.ViewModel.Zutrittskontrolle.EC_RelaiszeitenAendernViewModel;
-using static ZalnoZo.ViewModel.Zutrittskontrolle.EC_TransponderAblesenViewModel;
 
 namespace ZalnoZo.Controller
 {

@@ -10,7 +10,7 @@ using System.Windows;
 using System.Windows.Controls;
 using ZalnoZo.Controller;
 using ZalnoZo.Controller.VaBus;
-using ZalnoZo.Data.Globals;
+using static ZalnoZo.Data.Globals;
 using ZalnoZo.Helpers;
 using ZalnoZo.ViewModel;
 using ZalnoZo.ViewModel.Zutrittskontrolle;
@@ -142,7 +142,7 @@ namespace ZalnoZo.Controller
                     }
                     // The view model is created lazily from MappingKey only on first selection and
                     // kept on the node afterwards.
-                    _currentTabController.ThisViewContent = ZalnoZo.Helpers.ContentViewModelProvider.getSuitedViewModel(_currentTabController.MappingKey);
+                    _currentTabController.ThisViewContent = ContentViewModelProvider.getSuitedViewModel(_currentTabController.MappingKey);
                     if (_currentTabController.ThisViewContent != null)
                     {
                         this.Toolbar.refreshMainControllBar(_currentTabController.ThisViewContent.ToolbarCommands);
@@ -240,7 +240,7 @@ namespace ZalnoZo.Controller
             GeräteAccessNodeController.Instance.updateAnschlussController();
 
             RootNodes = GeräteAccessNodeController.Instance.setAccessToNodes(RootNodes, ProjectCommandFunktion.SaveAs);
-            RootNodes[0].ThisViewContent =  Helpers.ContentViewModelProvider.getSuitedViewModel(RootNodes[0].MappingKey);
+            RootNodes[0].ThisViewContent =  ContentViewModelProvider.getSuitedViewModel(RootNodes[0].MappingKey);
             CurrentTabController = RootNodes[0];
             updateSiteCommendsInToolbar();             
         }
@@ -300,7 +300,7 @@ namespace ZalnoZo.Controller
                         {
                             if (tn.ThisViewContent == null)
                             {
-                                tn.ThisViewContent = ZalnoZo.Helpers.ContentViewModelProvider.getSuitedViewModel(tn.MappingKey);
+                                tn.ThisViewContent = ContentViewModelProvider.getSuitedViewModel(tn.MappingKey);
                                 if (tn.ThisViewContent == null)
                                 {                                    
                                     MessageController.ErrorBox(ZalnoZo.Resources.Informessages.E1);
@@ -329,7 +329,7 @@ namespace ZalnoZo.Controller
                             {
                                 if (oc.ThisViewContent == null)
                                 {
-                                    oc.ThisViewContent = ZalnoZo.Helpers.ContentViewModelProvider.getSuitedViewModel(oc.MappingKey);
+                                    oc.ThisViewContent = ContentViewModelProvider.getSuitedViewModel(oc.MappingKey);
                                     if (oc.ThisViewContent == null)
                                     {                                            
                                         MessageController.ErrorBox(ZalnoZo.Resources.Informessages.E1);
@@ -437,7 +437,7 @@ namespace ZalnoZo.Controller
             }
             catch (Exception ef)
             {
-                VaBus.LoggingHandler.Instance.WriteToLog(new VaBus.Log(ef, ef.StackTrace, ef.Message, Data.Globals.TypeMessageBox.Error, false), Data.Globals.LogLevel.Exception);
+                LoggingHandler.Instance.WriteToLog(new Log(ef, ef.StackTrace, ef.Message, Data.Globals.TypeMessageBox.Error, false), Data.Globals.LogLevel.Exception);
             }
             // Configure open file dialog box            
             Microsoft.Win32.SaveFileDialog dlg = new Microsoft.Win32.SaveFileDialog();
@@ -460,7 +460,7 @@ namespace ZalnoZo.Controller
             }
             catch (Exception ef)
             {
-                VaBus.LoggingHandler.Instance.WriteToLog(new VaBus.Log(ef, ef.StackTrace, ef.Message, Data.Globals.TypeMessageBox.Error, false), Data.Globals.LogLevel.Exception);
+                LoggingHandler.Instance.WriteToLog(new Log(ef, ef.StackTrace, ef.Message, Data.Globals.TypeMessageBox.Error, false), Data.Globals.LogLevel.Exception);
             }
             return filepath;
         }

@@ -9,10 +9,8 @@ using Microsoft.Win32;
 using System.Windows.Threading;
 using ZalnoZo.Controller;
 using System;
-using ZalnoZo.Models.UIModels;
 using System.Windows.Forms;
 using System.Drawing;
-using ZalnoZo.MVVM.Models;
 
 
 namespace ZalnoZo.CustomControlls

@@ -3,10 +3,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using ZalnoZo.Controller;
-using ZalnoZo.Controller.Elements;
 using ZalnoZo.Data;
 using ZalnoZo.Resources;
-using ZalnoZo.Views.KippenView;
 
 namespace ZalnoZo.CustomControlls
 {

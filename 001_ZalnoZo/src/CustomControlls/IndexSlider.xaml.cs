@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.ComponentModel;
-using ZalnoZo.Controller.Elements;
 using System.Windows.Media.Animation;
 
 namespace ZalnoZo.CustomControlls

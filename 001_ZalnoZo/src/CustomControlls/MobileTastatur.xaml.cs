@@ -13,9 +13,7 @@ using ZalnoZo.Model.Rufkontrolle.DRM;
 using ZalnoZo.Model.Rufkontrolle.RCDIM;
 using ZalnoZo.ViewModel;
 using ZalnoZo.Controller;
-using ZalnoZo.ViewModel.Rufkontrolle;
 using ZalnoZo.ViewModel.BusController;
-using ZalnoZo.ViewModel.Rufkontrolle.DRM;
 using ZalnoZo.Helpers;
 using System.Windows.Resources;
 

@@ -1600,6 +1600,49 @@ namespace ZalnoZo.Data
             Beta
         }
 
+        /// <summary>
+        /// Ergebnis des Sendens in SendAndReceiveReturn.SendStatus
+        /// </summary>
+        public static class SendErgebnis
+        {
+            public const ushort SENDEN_ERFOLGREICH = 0;
+        }
+
+        /// <summary>
+        /// Ergebnis des Empfangens in SendAndReceiveReturn.ReceiveStatus
+        /// </summary>
+        public static class RecieveErgebnis
+        {
+            public const ushort EMPFANGEN_ERFOLGREICH = 0;
+        }
+
+        /// <summary>
+        /// Status eines gesendeten Telegramms: 0 = gesendet (Broadcast), 6 = vom Gerät quittiert,
+        /// ohne Antworttelegramm
+        /// </summary>
+        public enum ESendTelegramStatus
+        {
+            sendOk = 0,
+            sendNoResponse = 6
+        }
+
+        /// <summary>
+        /// Status des Empfangens in SendAndReceiveReturn.ReceiveStatus
+        /// </summary>
+        public enum ERecieveTelegrammStatus
+        {
+            emfpangOk = 0
+        }
+
+        /// <summary>
+        /// Befehle an die FPM. Der Code zeigt den Wert von DefaultSettings nicht; gewählt ist 0x70,
+        /// neben der Datenbankpflege (0x71 komprimieren).
+        /// </summary>
+        public enum FPMBefehle
+        {
+            DefaultSettings = 0x70
+        }
+
         #endregion
 
         #region FPM firmwere

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Text;
 using System.Xml;
-using ICSharpCode.SharpZipLib.Zip;
 using System.Windows;
 using ZalnoZo.Controller;
 using ZalnoZo.Helpers;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
 using ZalnoZo.Model.Allgemein;
-using ZalnoZo.Data.Globals;
+using static ZalnoZo.Data.Globals;
 using System.Collections.ObjectModel;
 using ZalnoZo.ViewModel;
 using ZalnoZo.ViewModel.Zutrittskontrolle;

@@ -1,5 +1,4 @@
 using ZalnoZo.Resources;
-using ZalnoZo.Resources.Texte;
 
 namespace ZalnoZo.Helpers
 {

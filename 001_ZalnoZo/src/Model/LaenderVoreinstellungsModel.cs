@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Xml;
-using ZalnoZo.Data.Globals;
+using static ZalnoZo.Data.Globals;
 using ZalnoZo.Model.HilfeTexte;
 
 namespace ZalnoZo.Model

@@ -1,6 +1,6 @@
 using ZalnoZo.Helpers;
 using ZalnoZo.Controller;
-using ZalnoZo.Data.Globals;
+using static ZalnoZo.Data.Globals;
 using ZalnoZo.ViewModel.Zutrittskontrolle;
 
 namespace ZalnoZo.ViewModel

@@ -11,7 +11,6 @@ using ZalnoZo.Controller;
 using ZalnoZo.Resources;
 using ZalnoZo.Helpers;
 using System.Windows.Threading;
-using ZalnoZo.Commands;
 using ZalnoZo.View;
 
 

@@ -6,7 +6,6 @@ using ZalnoZo.Controller;
 using ZalnoZo.Model;
 using ZalnoZo.Helpers;
 using ZalnoZo.Data;
-using ZalnoZo.Converter;
 
 namespace ZalnoZo.ViewModel
 {

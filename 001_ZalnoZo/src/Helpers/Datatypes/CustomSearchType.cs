@@ -1,6 +1,5 @@
 using ZalnoZo.ViewModel;
 using System.Windows;
-using ZalnoZo.HelperClass;
 
 
 

@@ -11,7 +11,6 @@ using ZalnoZo.Data;
 using ZalnoZo.Controller;
 using ZalnoZo.Helpers.Datatypes;
 using ZalnoZo.Resources;
-using ZalnoZo.Resources.Texte;
 using System.Windows.Forms;
 
 namespace ZalnoZo.Model.Allgemein

@@ -1,5 +1,5 @@
 using System;
-using ZalnoZo.Data.Globals;
+using static ZalnoZo.Data.Globals;
 using ZalnoZo.Helpers;
 using System.Xml;
 using ZalnoZo.Controller;

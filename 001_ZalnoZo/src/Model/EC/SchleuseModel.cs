@@ -1,6 +1,6 @@
 using ZalnoZo.Controller;
 using ZalnoZo.CustomControlls;
-using ZalnoZo.Data.Globals;
+using static ZalnoZo.Data.Globals;
 using ZalnoZo.DataAccess;
 using ZalnoZo.Helpers;
 using ZalnoZo.Resources;

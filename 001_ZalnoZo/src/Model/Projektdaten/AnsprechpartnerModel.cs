@@ -1,5 +1,5 @@
 using System.Xml;
-using ZalnoZo.Data.Globals;
+using static ZalnoZo.Data.Globals;
 using ZalnoZo.Controller;
 using ZalnoZo.ViewModel.Zutrittskontrolle;
 using ZalnoZo.DataAccess;

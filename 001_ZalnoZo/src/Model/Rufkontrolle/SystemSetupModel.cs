@@ -1,6 +1,6 @@
 using System;
 using ZalnoZo.DataAccess;
-using ZalnoZo.Data.Globals;
+using static ZalnoZo.Data.Globals;
 using ZalnoZo.Controller;
 using ZalnoZo.Helpers;
 

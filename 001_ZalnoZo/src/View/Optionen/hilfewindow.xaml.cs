@@ -5,7 +5,6 @@ using System.Windows.Media;
 using System.Threading;
 using System.Globalization;
 using ZalnoZo.Properties;
-using ZalnoZo.View.Controls;
 using ZalnoZo.Controller;
 using ZalnoZo.Data;
 

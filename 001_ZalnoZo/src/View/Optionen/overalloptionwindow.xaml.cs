@@ -39,7 +39,7 @@ namespace ZalnoZo.View.Optionen
             {
                 if (mgr.NeedRestart)
                 {
-                    MessageController.WarnBox(Resources.Informessages.O1);
+                    MessageController.WarnBox(ZalnoZo.Resources.Informessages.O1);
                     mgr.doRestart();
                 }
             }

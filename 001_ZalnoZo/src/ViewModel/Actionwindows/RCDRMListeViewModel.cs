@@ -5,7 +5,8 @@ using System.Windows.Media;
 using ZalnoZo.Model.Rufkontrolle.RCDIM;
 
 using ZalnoZo.DataAccess;
-using ZalnoZo.Data.Globals;
+using ZalnoZo.Data;
+using static ZalnoZo.Data.Globals;
 using ZalnoZo.Helpers;
 
 namespace ZalnoZo.ViewModel.Actionwindows

@@ -1,5 +1,6 @@
 using System;
 using ZalnoZo.Data;
+using static ZalnoZo.Data.Globals;
 using ZalnoZo.DataAccess;
 using System.Xml;
 using ZalnoZo.Model.Allgemein;
@@ -7,15 +8,10 @@ using System.Collections.ObjectModel;
 using ZalnoZo.Helpers;
 using ZalnoZo.Controller;
 
-using ZalnoZo.ViewModel.Ruffunktionen.PB.Commanddefinition;
-using ZalnoZo.ViewModel.Ruffunktionen.PB.Configurationdefinition;
 
 
 using System.Windows.Forms;
 using ZalnoZo.ViewModel.Ruffunktionen.DRM;
-using ZalnoZo.ViewModel.Ruffunktionen.BIM;
-using ZalnoZo.ViewModel.Ruffunktionen.EC;
-using ZalnoZo.ViewModel.Ruffunktionen.DIM;
 using ZalnoZo.ViewModel.Ruffunktionen.RCDRM;
 
 namespace ZalnoZo.ViewModel.Allgemein
@@ -156,7 +152,7 @@ namespace ZalnoZo.ViewModel.Allgemein
 
         public void loadDefaultGeräteliste()
         {
-                RCConfigModel[] alleRcs = manager.ladeRCs(XMLTypes.defaultXML);
+                System.ComponentModel.BindingList<RCModel> alleRcs = manager.ladeRCs(XMLTypes.defaultXML);
                 GereateListe.RCListeListModel.RcListe = alleRcs;
 
                 BIM650Model alleBims = manager.ladeBIM(XMLTypes.defaultXML);

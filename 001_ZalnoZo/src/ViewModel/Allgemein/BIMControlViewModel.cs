@@ -2,10 +2,7 @@ using System.Windows.Threading;
 
 using ZalnoZo.Model.Allgemein;
 using ZalnoZo.DataAccess;
-using ZalnoZo.Data.Globals;
-using ZalnoZo.Data.Globals.FehlerdateylisteDatentype;
-using ZalnoZo.ViewModel.Verkettung;
-using Vabus;
+using static ZalnoZo.Data.Globals;
 
 
 

@@ -5,10 +5,8 @@ using ZalnoZo.Model.Allgemein;
 using ZalnoZo.Data;
 using ZalnoZo.Helpers;
 using System.Windows;
-using ICSharpCode.SharpZipLib.Zip;
-using ZalnoZo.Data.Globals;
+using static ZalnoZo.Data.Globals;
 using ZalnoZo.ViewModel;
-using ZalnoZo.Controls;
 
 namespace ZalnoZo.ViewModel.Allgemein
 {

@@ -5,6 +5,7 @@ using ZalnoZo.Model.Allgemein;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using ZalnoZo.Data;
+using static ZalnoZo.Data.Globals;
 using ZalnoZo.Controller;
 
 namespace ZalnoZo.ViewModel.Allgemein

@@ -3,7 +3,7 @@ using System.Resources;
 using ZalnoZo.Resources;
 using System;
 using System.Diagnostics;
-using ZalnoZo.Data.Globals;
+using static ZalnoZo.Data.Globals;
 using ZalnoZo.Helpers;
 using ZalnoZo.Controller;
 using ZalnoZo.ViewModel.Zutrittskontrolle;
@@ -74,11 +74,11 @@ namespace ZalnoZo.ViewModel.Optionen
             DateTime date = version.Add(new TimeSpan(myVersion.Build * 864000000000L + myVersion.Revision * 20000000L));
             // The date is formatted in the short date pattern of the current culture.
             _datum= date.ToShortDateString();
-            _buildNummer = Data.Globals.Globals.BUILDNUMMBER;
-            _RelaseVersion = Data.Globals.Globals.BuidState.Release + " Version";
+            _buildNummer = Data.Globals.BUILDNUMMBER;
+            _RelaseVersion = Data.Globals.BuidState.Release + " Version";
 
             _Versionsnummer = string.Format("V {0}.{1}.{2}.{3}", myFileVersionInfo.ProductMajorPart, myFileVersionInfo.ProductMinorPart, myFileVersionInfo.ProductBuildPart, myFileVersionInfo.ProductPrivatePart);
-            _copyrightstring = Data.Globals.Globals.COPYRIGHT + ViewUIStrings.O19;
+            _copyrightstring = Data.Globals.COPYRIGHT + ViewUIStrings.O19;
 
             // Both commands have no CanExecute guard, so they are always enabled.
             openBrowser = new CommandViewModel(ViewUIStrings.O33,new RelayCommand(param => openBrowserWindow()));

@@ -1,7 +1,7 @@
 using System.Collections.ObjectModel;
 using System.Windows.Media;
 using ZalnoZo.Controller;
-using ZalnoZo.Data.Globals;
+using static ZalnoZo.Data.Globals;
 using ZalnoZo.DataAccess;
 using ZalnoZo.Helpers;
 using ZalnoZo.Properties;
@@ -47,7 +47,7 @@ namespace ZalnoZo.ViewModel.Optionen
         /// </summary>
         public SolidColorBrush MenuebackgroundColor
         {
-            get { return Data.Globals.Globals.MENUBACKGROUND; }
+            get { return Data.Globals.MENUBACKGROUND; }
         }
 
         /// <summary>

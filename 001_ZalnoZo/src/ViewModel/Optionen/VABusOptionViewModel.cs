@@ -4,7 +4,7 @@ using System.Windows.Media;
 using System.Windows.Input;
 using System;
 using ZalnoZo.Controller;
-using ZalnoZo.Data.Globals;
+using static ZalnoZo.Data.Globals;
 using ZalnoZo.Helpers;
 
 namespace ZalnoZo.ViewModel.Optionen
@@ -64,7 +64,7 @@ namespace ZalnoZo.ViewModel.Optionen
         /// </summary>
         public SolidColorBrush MenuebackgroundColor
         {
-            get { return Data.Globals.Globals.MENUBACKGROUND; }
+            get { return Data.Globals.MENUBACKGROUND; }
         }
 
         public ICommand ResetCommand
@@ -97,7 +97,7 @@ namespace ZalnoZo.ViewModel.Optionen
                     && !_selectedVABusPort.Equals(value))
                 {
                     LoggingHandler.Instance.WriteToLog(
-                        new Log("SelectedBusComPort" + Data.Globals.Globals.SETTO + value.ToString(), TypeMessageBox.Info),
+                        new Log("SelectedBusComPort" + Data.Globals.SETTO + value.ToString(), TypeMessageBox.Info),
                         Data.Globals.LogLevel.Info);
                     _vABusController.SetComport(value);
                     _selectedVABusPort = value;

@@ -1,5 +1,5 @@
 using ZalnoZo.Controller;
-using ZalnoZo.Data.Globals;
+using static ZalnoZo.Data.Globals;
 using ZalnoZo.ViewModel;
 using System.Windows.Controls;
 using System.Windows.Forms;

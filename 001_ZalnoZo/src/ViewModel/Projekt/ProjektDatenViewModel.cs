@@ -3,7 +3,7 @@ using System.Collections.ObjectModel;
 using System.Windows.Controls;
 using ZalnoZo.Controller;
 using ZalnoZo.DataAccess;
-using ZalnoZo.Data.Globals;
+using static ZalnoZo.Data.Globals;
 using ZalnoZo.Helpers;
 using ZalnoZo.View;
 using System.Windows;
@@ -11,15 +11,7 @@ using System.Xml;
 using System.Windows.Forms;
 using ZalnoZo.Model.Projektdaten;
 using ZalnoZo.Helpers.Datatypes;
-using ZalnoZo.Comunication;
-using ZalnoZo.Services.Command;
-using ZalnoZo.Controller.VerzeichnisConfirmController;
-using ZalnoZo.Model.Verzeichnis;
-using ZalnoZo.Data.Verzeichnis;
-using ZalnoZo.ViewModel.Ruffunktionen.DTMF;
-using ZalnoZo.Controller.Ruffunktionen.DTMF;
 
-using System.Printing;
 
 
 namespace ZalnoZo.ViewModel.Projekt

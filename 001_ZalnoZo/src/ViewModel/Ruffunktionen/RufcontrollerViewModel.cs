@@ -2,18 +2,12 @@ using System.Windows;
 using System.Windows.Controls;
 using ZalnoZo.Controller;
 using ZalnoZo.DataAccess;
-using ZalnoZo.Data.Globals;
+using static ZalnoZo.Data.Globals;
 using ZalnoZo.Helpers;
 using ZalnoZo.View;
 using System.Windows.Forms;
-using ZalnoZo.View.ProgressBar;
 using ZalnoZo.ViewModel;
-using ZalnoZo.Model.Fehlercount.Verzeichnis;
-using ZalnoZo.Data.Verzeichnis;
-using ZalnoZo.Controller.Ruffunktionen.DTMF;
-using ZalnoZo.DataAccess.Language;
 using ZalnoZo.Helpers.Datatypes;
-using ZalnoZo.Helpers.Analyze;
 
 namespace ZalnoZo.ViewModel.Ruffunktionen
 {

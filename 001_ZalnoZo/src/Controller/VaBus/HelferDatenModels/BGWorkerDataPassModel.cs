@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using ZalnoZo.Data;
 using ZalnoZo.Helpers;
-using Log = ZalnoZo.Data.Log;
 
 namespace ZalnoZo.Controller.VaBus.HelferDatenModels
 {

@@ -2,7 +2,7 @@ using ZalnoZo.ViewModel.Zutrittskontrolle;
 using System.Xml;
 using ZalnoZo.DataAccess;
 using ZalnoZo.Helpers;
-using  ZalnoZo.Data.Globals;
+using static ZalnoZo.Data.Globals;
 
 namespace ZalnoZo.Model.Rufkontrolle.DRM
 {

@@ -761,7 +761,7 @@ namespace ZalnoZo.Model.Rufkontrolle.RCDIM
 
             string returnString = "";
 
-            if (Globals.APPLOGLEVEL >= Globals.APPLOGLevel.DEBUG)
+            if (Globals.APPLOGLEVEL >= Globals.LogLevel.Info)
             {
                 returnString = GetType().Name + ": ";
             }

@@ -8,7 +8,7 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Xml;
 using ZalnoZo.Controller;
-using ZalnoZo.Data.Globals;
+using static ZalnoZo.Data.Globals;
 using ZalnoZo.DataAccess;
 using ZalnoZo.Helpers;
 using ZalnoZo.Model.Allgemein;

@@ -4,7 +4,7 @@ using System.Windows.Controls;
 using System.Xml;
 using ZalnoZo.Helpers;
 using ZalnoZo.DataAccess;
-using ZalnoZo.Data.Globals;
+using static ZalnoZo.Data.Globals;
 using ZalnoZo.Controller;
 
 namespace ZalnoZo.Model.Rufkontrolle.RCDIM

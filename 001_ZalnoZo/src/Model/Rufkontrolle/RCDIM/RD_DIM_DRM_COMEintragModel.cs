@@ -6,7 +6,8 @@
   using System.Xml;
 
   using ZalnoZo.DataAccess;
-  using ZalnoZo.Data.Globals;
+  using ZalnoZo.Data;
+  using static ZalnoZo.Data.Globals;
   using ZalnoZo.Resources;
   using ZalnoZo.ViewModel.Zutrittskontrolle;
   using ZalnoZo.Model.Allgemein;
@@ -1463,8 +1464,8 @@
       public override string ToString()
       {
         string retVal = "";
-        // At debug log level the short type name is used. Otherwise the full name is used.
-        if (Globals.APPLOGLEVEL >= DebugConsoleMessages.Debug)
+        // At Info log level the short type name is used. Otherwise the full name is used.
+        if (Globals.APPLOGLEVEL >= Globals.LogLevel.Info)
         {
           retVal = this.GetType().Name + ": ";
         }

@@ -616,7 +616,7 @@ namespace ZalnoZo.Model.Zutrittskontrolle.COM
             string InPutClassName = "";
             // At INFO level or higher the short type name is used, and below that level the full
             // name.
-            if (Globals.APPLOGLEVEL >= APPLOGLEVEL.INFO)
+            if (Globals.APPLOGLEVEL >= Globals.LogLevel.Info)
                 InPutClassName = this.GetType().Name + ": ";
             else
                 InPutClassName = this.GetType().FullName + ": ";

@@ -4,7 +4,7 @@ using ZalnoZo.ViewModel.Zutrittskontrolle;
 using ZalnoZo.Helpers;
 using ZalnoZo.Helpers.Datatypes;
 using ZalnoZo.Controller;
-using ZalnoZo.Data.Globals;
+using static ZalnoZo.Data.Globals;
 using System;
 using System.Xml;
 

@@ -823,7 +823,7 @@ namespace ZalnoZo.Model.Zutrittskontrolle.ELM
         public override string ToString()
         {
             string result = "";
-            if (Globals.APPLOGLEVEL >= Globals.LogLeveL.LogLevel_2)
+            if (Globals.APPLOGLEVEL >= Globals.LogLevel.Info)
             {
                 result = this.GetType().Name + ": ";
             }

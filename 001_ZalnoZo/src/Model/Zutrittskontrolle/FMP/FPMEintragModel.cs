@@ -1198,7 +1198,7 @@ namespace ZalnoZo.Model.Zutrittskontrolle.FMP
             string ret = string.Empty;
             // At INFO level or above, the short type name is used. Below that level, the full name
             // including the namespace is used.
-            if (Globals.APPLOGLEVEL >= Globals.LogLevel.INFO)
+            if (Globals.APPLOGLEVEL >= Globals.LogLevel.Info)
             {
                 ret = this.GetType().Name + ": ";
             }

@@ -451,7 +451,7 @@ namespace ZalnoZo.Model.Zutrittskontrolle.FMP
             String returnString = "";
             // At DEBUG level and above the template data is left out; below that the full template
             // is included.
-            if (Globals.APPLOGLEVEL >= Globals.LevelLogging.DEBUG)
+            if (Globals.APPLOGLEVEL >= Globals.LogLevel.Info)
             {
                 returnString = this.GetType().Name + ": ";
                 returnString += "{MasterDB: " + masterDB.ToString() + "}";

@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using ZalnoZo.Controller;
-using ZalnoZo.ViewModel.Listen;
 
 namespace ZalnoZo.View.Actionwindows.ECListen
 {

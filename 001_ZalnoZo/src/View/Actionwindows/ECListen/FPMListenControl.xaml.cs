@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using ZalnoZo.Controller;
-using ZalnoZo.ViewModel.Listen;
 
 namespace ZalnoZo.View.Actionwindows.ECListen
 {

@@ -5,13 +5,9 @@ using System.Threading;
 using System.Globalization;
 using ZalnoZo.Controller;
 using ZalnoZo.ViewModel.Actionwindows.ECRufZuordung;
-using ZalnoZo.ViewModel.Listen;
 using System.Windows.Threading;
-using ZalnoZo.Model.KartenliesungMultiEC;
 using ZalnoZo.Helpers;
-using ZalnoZo.Constants;
 using ZalnoZo.ViewModel.Actionwindows;
-using ZalnoZo.Helpers.SQLite;
 using ZalnoZo.Data;
 
 namespace ZalnoZo.View.Actionwindows.ECRufZuordung

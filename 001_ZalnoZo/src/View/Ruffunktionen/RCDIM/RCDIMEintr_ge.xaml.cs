@@ -2,7 +2,7 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using ZalnoZo.ViewModel.Ruffunktionen.RCDIM;
-using ZalnoZo.Data.Globals;
+using static ZalnoZo.Data.Globals;
 
 namespace ZalnoZo.View.Ruffunktionen.RCDIM
 {

@@ -6,7 +6,7 @@ using System.Threading;
 
 using ZalnoZo.ViewModel.Ruffunktionen.RCDIM;
 using ZalnoZo.Controller;
-using ZalnoZo.Data.Globals;
+using static ZalnoZo.Data.Globals;
 
 namespace ZalnoZo.View.Ruffunktionen.RCDIM
 {

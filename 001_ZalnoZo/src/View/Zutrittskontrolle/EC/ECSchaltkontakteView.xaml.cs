@@ -4,7 +4,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using ZalnoZo.ViewModel.Zutrittskontrolle.EC;
-using ZalnoZo.Data.Globals;
+using static ZalnoZo.Data.Globals;
 
 namespace ZalnoZo.View.Zutrittskontrolle.EC
 {

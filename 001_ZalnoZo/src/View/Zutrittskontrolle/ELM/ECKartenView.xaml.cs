@@ -1,4 +1,4 @@
-using ZalnoZo.Data.Globals;
+using static ZalnoZo.Data.Globals;
 using ZalnoZo.ViewModel.Zutrittskontrolle.ELM;
 using System.Windows.Controls;
 

@@ -1,7 +1,7 @@
 using System.Collections.ObjectModel;
 using ZalnoZo.Model.Rufkontrolle.RCDIM;
 using ZalnoZo.DataAccess;
-using ZalnoZo.Data.Globals;
+using static ZalnoZo.Data.Globals;
 using ZalnoZo.Helpers;
 using System.Windows;
 

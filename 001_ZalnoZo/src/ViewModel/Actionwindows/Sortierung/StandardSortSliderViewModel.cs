@@ -1,4 +1,4 @@
-using ZalnoZo.Data.Globals;
+using static ZalnoZo.Data.Globals;
 using ZalnoZo.Helpers;
 using ZalnoZo.ViewModel.Ruffunktionen.RCDIM;
 using ZalnoZo.Model.Rufkontrolle.RCDIM;
@@ -88,7 +88,7 @@ namespace ZalnoZo.ViewModel.Actionwindows.Sortierung
             {
                 return val;
             }
-            if (!GlobalHelpers.isStringValid(sortkrit[index].ToString(), Data.Globals.Globals.regExToValidSortKrit))
+            if (!GlobalHelpers.isStringValid(sortkrit[index].ToString(), Data.Globals.regExToValidSortKrit))
             {
                 return val;
             }

@@ -3,7 +3,7 @@ using System.Linq;
 using ZalnoZo.ViewModel.Zutrittskontrolle.COM;
 using ZalnoZo.Helpers;
 using ZalnoZo.Model.Zutrittskontrolle.COM;
-using ZalnoZo.Data.Globals;
+using static ZalnoZo.Data.Globals;
 
 namespace ZalnoZo.ViewModel.Actionwindows.Suchen
 {

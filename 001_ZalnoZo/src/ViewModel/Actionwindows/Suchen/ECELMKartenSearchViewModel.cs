@@ -3,7 +3,7 @@ using System.Linq;
 using ZalnoZo.ViewModel.Zutrittskontrolle.ELM;
 using ZalnoZo.Helpers;
 using ZalnoZo.Model.Zutrittskontrolle.ELM;
-using ZalnoZo.Data.Globals;
+using static ZalnoZo.Data.Globals;
 
 namespace ZalnoZo.ViewModel.Actionwindows.Suchen
 {

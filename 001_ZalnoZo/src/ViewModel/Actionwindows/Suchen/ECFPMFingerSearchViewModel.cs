@@ -3,7 +3,7 @@ using System.Linq;
 using ZalnoZo.ViewModel.Zutrittskontrolle.FMP;
 using ZalnoZo.Helpers;
 using ZalnoZo.Model.Zutrittskontrolle.FMP;
-using ZalnoZo.Data.Globals;
+using static ZalnoZo.Data.Globals;
 
 
 namespace ZalnoZo.ViewModel.Actionwindows.Suchen

@@ -1,4 +1,4 @@
-using ZalnoZo.Data.Globals;
+using static ZalnoZo.Data.Globals;
 using ZalnoZo.Helpers;
 using ZalnoZo.Model.Rufkontrolle.RCDIM;
 using ZalnoZo.ViewModel.Ruffunktionen.RCDRM;

@@ -3,7 +3,7 @@ using ZalnoZo.Helpers.Datatypes;
 using System.Collections.ObjectModel;
 using System.Globalization;
 using System;
-using ZalnoZo.Data.Globals;
+using static ZalnoZo.Data.Globals;
 
 namespace ZalnoZo.ViewModel.Actionwindows.Suchen
 {

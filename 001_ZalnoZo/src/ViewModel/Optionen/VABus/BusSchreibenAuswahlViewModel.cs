@@ -1,7 +1,7 @@
 using System;
 using ZalnoZo.Helpers;
 using System.Windows.Forms;
-using ZalnoZo.Data.Globals;
+using static ZalnoZo.Data.Globals;
 using ZalnoZo.DataAccess;
 using ZalnoZo.Resources;
 using ZalnoZo.Controller;

@@ -9,7 +9,6 @@ using System.Windows;
 using System.Collections.ObjectModel;
 using System.Windows.Threading;
 using System.Xml;
-using ZalnoZo.ViewModel.VabusAuswahlen;
 using ZalnoZo.View.Ruffunktionen.DRM;
 
 namespace ZalnoZo.ViewModel.Ruffunktionen.DRM

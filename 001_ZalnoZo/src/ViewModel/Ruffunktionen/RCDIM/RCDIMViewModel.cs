@@ -5,13 +5,12 @@ using ZalnoZo.Controller;
 using ZalnoZo.DataAccess;
 using ZalnoZo.Helpers;
 using ZalnoZo.View;
-using ZalnoZo.View.Ruffunktionen.BRIVOTO64;
 using ZalnoZo.View.Ruffunktionen.RCDRM;
 using ZalnoZo.ViewModel.Ruffunktionen.DRM;
-using ZalnoZo.ViewModel.Ruffunktionen.Slideshow;
 using ZalnoZo.ViewModel.Ruffunktionen.RCDIM;
 using ZalnoZo.ViewModel.Ruffunktionen.RCDRM;
-using ZalnoZo.Data.Globals;
+using ZalnoZo.Data;
+using static ZalnoZo.Data.Globals;
 
 namespace ZalnoZo.ViewModel.Ruffunktionen.RCDIM
 {

@@ -1,16 +1,13 @@
 namespace ZalnoZo.ViewModel.Ruffunktionen.RCDIM
 {
     using ZalnoZo.ViewModel.Allgemein;
-    using ICSharpCode.SharpZipLib.Zip;
     using ZalnoZo;
     using ZalnoZo.Controller;
     using ZalnoZo.Data;
-    using ZalnoZo.Data.Globals;
+    using static ZalnoZo.Data.Globals;
     using ZalnoZo.DataAccess;
     using ZalnoZo.Helpers;
-    using ZalnoZo.ListPrinter;
     using ZalnoZo.Model.Allgemein;
-    using ZalnoZo.Model.Gerätetype;
     using ZalnoZo.Model.Rufkontrolle.RCDIM;
     using ZalnoZo.Model.Rufkontrolle.DRM;
     using ZalnoZo.Resources;
@@ -25,10 +22,8 @@ namespace ZalnoZo.ViewModel.Ruffunktionen.RCDIM
     using System.Windows;
     using System.Windows.Controls;
     using System.Windows.Media;
-    using VABUS;
     using System.Xml;
     using ZalnoZo.Model.Rufkontrolle;
-    using ZalnoZo.ViewDimmer;
 
     /// <summary>
     /// View model for the call-entry screen of a DIM, DRM, RC or COM module. It loads entries,

@@ -410,10 +410,10 @@ namespace ZalnoZo.ViewModel.Ruffunktionen.RCDIM
         /// placeholder. Every node needs an id, Beschreibung, Icon1 and HilfeIndex. The ids 10, 11,
         /// 13, 14 and 17 also need an enable attribute, or the lookup throws.
         /// </summary>
-        public  System.Collections.ObjectModel.ObservableCollection<ZalnoZo.ViewModel.Allgemein.CommandViewModel> buildSiteCommands(ZalnoZo.Data.Globals.UserMode modus)
+        public  System.Collections.ObjectModel.ObservableCollection<CommandViewModel> buildSiteCommands(ZalnoZo.Data.Globals.UserMode modus)
         {
-            System.Collections.ObjectModel.ObservableCollection<ZalnoZo.ViewModel.Allgemein.CommandViewModel> tmpSite = new System.Collections.ObjectModel.ObservableCollection<ZalnoZo.ViewModel.Allgemein.CommandViewModel>();
-            ZalnoZo.ViewModel.Allgemein.CommandViewModel cmdEintrag = null;
+            System.Collections.ObjectModel.ObservableCollection<CommandViewModel> tmpSite = new System.Collections.ObjectModel.ObservableCollection<CommandViewModel>();
+            CommandViewModel cmdEintrag = null;
             XmlNode tmpNode = _myConfigProvider.getCommandBarConfig(BRIVOTO64LifeCircleManager.Instance.CurrentUser);
 
             foreach (XmlNode item in tmpNode.ChildNodes)
@@ -512,9 +512,9 @@ namespace ZalnoZo.ViewModel.Ruffunktionen.RCDIM
         #endregion
 
         #region "private Methods"
-        private ObservableCollection<ZalnoZo.ViewModel.Allgemein.CommandViewModel> _siteCommands;
+        private ObservableCollection<CommandViewModel> _siteCommands;
 
-        public ObservableCollection<ZalnoZo.ViewModel.Allgemein.CommandViewModel> SiteCommands
+        public ObservableCollection<CommandViewModel> SiteCommands
         {
             get { return _siteCommands; }
             set { _siteCommands = value; }

@@ -3,7 +3,7 @@ using System.Collections.ObjectModel;
 using System.Windows;
 using ZalnoZo.Controller;
 using ZalnoZo.DataAccess;
-using ZalnoZo.Data.Globals;
+using static ZalnoZo.Data.Globals;
 using ZalnoZo.Helpers;
 using ZalnoZo.Model.Rufkontrolle.RCDIM;
 using ZalnoZo.Resources;

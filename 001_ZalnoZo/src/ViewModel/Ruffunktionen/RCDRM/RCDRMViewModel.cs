@@ -1,6 +1,5 @@
 using System.Collections.ObjectModel;
 using ZalnoZo.Data;
-using ZalnoZo.Dialogs;
 using ZalnoZo.DataAccess;
 using System.Xml;
 using System.Windows;

@@ -2,7 +2,7 @@ using System.Collections.ObjectModel;
 using System.Windows;
 using ZalnoZo.Controller;
 using ZalnoZo.DataAccess;
-using ZalnoZo.Data.Globals;
+using static ZalnoZo.Data.Globals;
 using ZalnoZo.Helpers;
 using ZalnoZo.ViewModel.Ruffunktionen.DRM;
 

@@ -7,7 +7,6 @@ using ZalnoZo.Model.Allgemein;
 using ZalnoZo.Model.EC;
 using ZalnoZo.Model.Zutrittskontrolle.COM;
 using ZalnoZo.Resources;
-using ZalnoZo.Utilities;
 using ZalnoZo.View.Actionwindows.ECListen;
 using ZalnoZo.View.Actionwindows.Suchen;
 using ZalnoZo.ViewModel.Actionwindows.Suchen;

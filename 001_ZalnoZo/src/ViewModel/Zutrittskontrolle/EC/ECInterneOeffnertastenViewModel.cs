@@ -6,12 +6,11 @@ using ZalnoZo.Controller;
 using ZalnoZo.DataAccess;
 using ZalnoZo.Model;
 using ZalnoZo.Model.Zutrittskontrolle.EC;
-using ZalnoZo.Data.Globals;
+using static ZalnoZo.Data.Globals;
 using ZalnoZo.Helpers;
 using System.Xml;
 using System.Windows.Forms;
 using System.Collections.ObjectModel;
-using ZalnoZo.Controller.Zutrittskontrolle.EC;
 using System.Windows;
 
 

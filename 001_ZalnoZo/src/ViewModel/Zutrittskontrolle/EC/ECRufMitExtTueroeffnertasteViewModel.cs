@@ -5,7 +5,7 @@ using System.Windows;
 using ZalnoZo.Model.Zutrittskontrolle.EC;
 using ZalnoZo.Model.Allgemein;
 using ZalnoZo.DataAccess;
-using ZalnoZo.Data.Globals;
+using static ZalnoZo.Data.Globals;
 
 using ZalnoZo.Resources;
 

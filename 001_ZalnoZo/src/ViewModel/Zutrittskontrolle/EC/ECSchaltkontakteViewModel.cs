@@ -8,7 +8,7 @@ using System.Xml;
 using ZalnoZo.Resources;
 
 using ZalnoZo.Model.EC;
-using ZalnoZo.Data.Globals;
+using static ZalnoZo.Data.Globals;
 
 namespace ZalnoZo.ViewModel.Zutrittskontrolle.EC
 {

@@ -1,5 +1,5 @@
 using ZalnoZo.Controller;
-using ZalnoZo.Data.Globals;
+using static ZalnoZo.Data.Globals;
 using ZalnoZo.DataAccess;
 using ZalnoZo.Helpers;
 using ZalnoZo.Model.Zutrittskontrolle.EC;

@@ -1,7 +1,7 @@
 using ZalnoZo.DataAccess;
 using ZalnoZo.Helpers;
 using System.Collections.ObjectModel;
-using ZalnoZo.Data.Globals;
+using static ZalnoZo.Data.Globals;
 using ZalnoZo.Controller;
 using System.Windows.Forms;
 using System.Xml;

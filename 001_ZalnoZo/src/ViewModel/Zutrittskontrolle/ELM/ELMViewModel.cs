@@ -2,7 +2,7 @@ using System.Collections.ObjectModel;
 using System.Windows;
 using ZalnoZo.DataAccess;
 using ZalnoZo.Controller;
-using ZalnoZo.Data.Globals;
+using static ZalnoZo.Data.Globals;
 using System.Xml;
 using System.Windows.Controls;
 using ZalnoZo.Helpers;

@@ -3,7 +3,6 @@ using ZalnoZo.DataAccess;
 using ZalnoZo.Helpers;
 using ZalnoZo.Model.Allgemein;
 using ZalnoZo.Model.EC;
-using ZalnoZo.Model.Verwaltungsliste;
 using ZalnoZo.Model.Zutrittskontrolle.FMP;
 using ZalnoZo.Properties;
 using ZalnoZo.View.Actionwindows.ECEinlesen.FPM;

@@ -6,18 +6,16 @@ using System.Windows;
 using System.Windows.Controls;
 using ZalnoZo.Controller;
 using ZalnoZo.DataAccess;
-using ZalnoZo.Data.Globals;
+using static ZalnoZo.Data.Globals;
 using ZalnoZo.Helpers;
 using System.Windows.Forms;
 using ZalnoZo.View;
 using System.Xml;
 using System.ComponentModel.Design;
 using ZalnoZo.Model.Zutrittskontrolle.FMP;
-using ZalnoZo.Data.Zutrittskontrolle.FMP;
 using ZalnoZo.Model;
 using System.Windows.Media;
 using ZalnoZo.Model.Zutrittskontrolle.EC;
-using ZalnoZo.Services.Comparision;
 using ZalnoZo.Helpers.Datatypes;
 namespace ZalnoZo.ViewModel.Zutrittskontrolle.FPM
 {

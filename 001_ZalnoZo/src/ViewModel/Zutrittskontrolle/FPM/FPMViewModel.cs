@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using System.Windows.Controls;
 using ZalnoZo.Controller;
 using ZalnoZo.DataAccess;
-using ZalnoZo.Data.Globals;
+using static ZalnoZo.Data.Globals;
 using ZalnoZo.Helpers;
 using ZalnoZo.View;
 using System.Xml;

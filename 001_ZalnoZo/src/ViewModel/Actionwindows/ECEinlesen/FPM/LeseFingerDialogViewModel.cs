@@ -5,14 +5,14 @@ using System.Windows.Controls;
 using System.ComponentModel;
 using System.Threading;
 
-using ZalnoZo.Data.Globals;
+using ZalnoZo.Data;
+using static ZalnoZo.Data.Globals;
 using ZalnoZo.DataAccess;
 using ZalnoZo.Model.Allgemein;
 using ZalnoZo.Model.EC;
 using ZalnoZo.Model.Zutrittskontrolle.FMP;
 using ZalnoZo.Controller;
 using ZalnoZo.Helpers;
-using ZalnoZo.Views.Actionwindows.Gleitmoni.FPM;
 using ZalnoZo.Resources;
 
 

@@ -3,15 +3,12 @@ using System.Windows.Forms;
 using System.Windows.Controls;
 using ZalnoZo.Controller;
 using ZalnoZo.DataAccess;
-using ZalnoZo.Data.Globals;
+using static ZalnoZo.Data.Globals;
 using ZalnoZo.Helpers;
 using ZalnoZo.View;
 using System.ComponentModel.Design;
 using ZalnoZo.Model.Zutrittskontrolle.EC;
-using ZalnoZo.Data.Zutrittskontrolle.EC;
 using ZalnoZo.Model;
-using ZalnoZo.ViewModel.Zutrittskontrolle.Eject;
-using ZalnoZo.Controller.VerzeichnisConfirmController;
 
 namespace ZalnoZo.ViewModel.Zutrittskontrolle.EC.Oeffnertasten
 {
