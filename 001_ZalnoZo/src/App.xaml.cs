@@ -108,6 +108,7 @@ namespace ZalnoZo
             // The base call comes only after the instance check, so a second copy never reaches it
             // and never builds the main window.
             base.OnStartup(e);
+            Helpers.GlobalHelpers.setLANGResourcesInApplication();
 
 
             var window = new BRIVOTO64_Main();
