@@ -156,9 +156,10 @@ namespace ZalnoZo.Data
         public static String defaultSKNameforSetbackOrDouble = "Name_";
 
         /// <summary>
-        /// A WPF brush, taken from the system colours once, when the class is first used.
+        /// A WPF brush from the system colours, read on each use, so that the other members of
+        /// Globals stay usable where WPF is missing (the tests under Mono).
         /// </summary>
-        public static System.Windows.Media.SolidColorBrush MENUBACKGROUND = System.Windows.SystemColors.MenuBarBrush;
+        public static System.Windows.Media.SolidColorBrush MENUBACKGROUND { get { return System.Windows.SystemColors.MenuBarBrush; } }
 
         /// <summary>
         /// Placeholder text standing in for characters that are not allowed; it must not occur in
