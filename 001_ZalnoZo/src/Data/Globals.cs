@@ -780,6 +780,11 @@ namespace ZalnoZo.Data
         /// Upper limit of the DIM bus load, in percent.
         /// </summary>
         public const int kMaxProzBusDIM = 92;
+
+        /// <summary>
+        /// Anzahl der Etagen, für die DIMs ins Programmiergerät importiert werden (je Tür ein DIM, DIM 1..8)
+        /// </summary>
+        public static int EtageDIM = 8;
         /// <summary>
         /// Oldest FPM firmware date that is accepted; the value is compared as a number.
         /// </summary>

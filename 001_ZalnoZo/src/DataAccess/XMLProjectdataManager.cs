@@ -124,13 +124,14 @@ namespace ZalnoZo.DataAccess
                         , LogLevel.Info);
             }
         }
-        private System.Windows.Visibility _ShowECBrückenInfotext = System.Windows.Visibility.Hidden;
+        // Held as int, so the class loads where WPF is missing (the tests under Mono).
+        private int _ShowECBrückenInfotext = (int)System.Windows.Visibility.Hidden;
         public System.Windows.Visibility ShowECBrückenInfotext {
             get {
-                return _ShowECBrückenInfotext;
+                return (System.Windows.Visibility)_ShowECBrückenInfotext;
             }
             set {
-                _ShowECBrückenInfotext = value;
+                _ShowECBrückenInfotext = (int)value;
                 LoggingHandler.Instance.WriteToLog(
                         new Log("ShowECBrückenInfotext" + Globals.SETTO + value.ToString(), TypeMessageBox.Info)
                         , LogLevel.Info);

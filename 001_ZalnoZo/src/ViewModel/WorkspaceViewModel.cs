@@ -106,7 +106,7 @@ namespace ZalnoZo.ViewModel
         {
             get
             {
-                return _selectedTab;
+                return (TabItem)_selectedTab;
             }
 
             set
@@ -114,7 +114,10 @@ namespace ZalnoZo.ViewModel
                 _selectedTab = value;
             }
         }
-        private TabItem _selectedTab;
+        /// <summary>
+        /// Held as object, so view models load where WPF is missing (the tests under Mono).
+        /// </summary>
+        private object _selectedTab;
 
 
 
