@@ -39,7 +39,7 @@ namespace ZalnoZo.Controller
         /// <param name="RCs">Die RC aus der Geräteliste</param>
         /// <param name="dateiNamen">Dateinamen der ausgelesenen RC</param>
         /// <returns>true wenn erfolgreich</returns>
-        public bool insertRCInformationenAusDateiInProjekt(BindingList<RCModel> RCs, List<string> dateiNamen)
+        public bool insertRCInformationenAusDateiInProjekt(BindingList<RCModel> RCs, List<string> dateiNamen = null)
         {
             LoggingHandler.Instance.WriteToLog(new Log(Globals.START, MethodBase.GetCurrentMethod(), Globals.TypeMessageBox.Info), Globals.LogLevel.Info);
 

@@ -213,7 +213,7 @@ namespace ZalnoZo.Controller
         /// system type and expert bytes. All positions are absolute offsets from the start of the
         /// file.
         /// </summary>
-        public void schreibeDRMHeaderInformationAusDateiInProjekt(string headerTempFileName, FileStream fileStream)
+        public void schreibeDRMHeaderInformationAusDateiInProjekt(string headerTempFileName, FileStream fileStream = null)
         {
             #region logging
 
@@ -668,7 +668,7 @@ namespace ZalnoZo.Controller
                                 }
                                 else
                                 {
-                                    dispNoID = "RCE" + Convert.ToInt32(purposeZone[0]);
+                                    dispNoID = "RCE " + Convert.ToInt32(purposeZone[0]);
                                     dispNoNummer = ((Convert.ToInt32(purposeZone[1]) & GlobalHelpers.HexToDec("F")) + 1).ToString();
                                 }
                             }

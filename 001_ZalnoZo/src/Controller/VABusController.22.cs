@@ -188,11 +188,11 @@ namespace ZalnoZo.Controller
 
                                 if ((Convert.ToInt32(set[1]) & Convert.ToInt32(Math.Pow(2, sk.ID_AsInt - 1))) != 0)
                                 {
-                                    sk.Bereich = Data.Globals.SchaltkontakteBereich.lokal.ToString();
+                                    sk.Bereich = ViewUIStrings.ECAreaLocal;
                                 }
                                 else
                                 {
-                                    sk.Bereich = Data.Globals.SchaltkontakteBereich.global.ToString();
+                                    sk.Bereich = ViewUIStrings.ECAreaGlobal;
                                 }
                             }
                         }
