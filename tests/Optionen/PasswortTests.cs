@@ -1,0 +1,73 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Runtime.Serialization;
+using Xunit;
+using ZalnoZo.Data;
+using ZalnoZo.DataAccess;
+using ZalnoZo.SecurityandModus;
+
+namespace Tests.Optionen
+{
+    /// <summary>
+    /// Benutzerpasswörter. Ein Test setzt sein Passwort über den Weg des Programms
+    /// (VerschlüsselungsController, dann ConfigProvider.setUserPasswort, wie PasswortOptionenViewModel)
+    /// und prüft es wie die Anmeldung (BenutzeranmeldungViewModel); die View Models selbst halten
+    /// WPF-Typen und laden unter Mono nicht.
+    /// </summary>
+    public class PasswortTests : IDisposable
+    {
+        private static readonly FieldInfo Instanz = typeof(ConfigProvider).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static);
+
+        private readonly string _ordner = Path.Combine(Path.GetTempPath(), "PasswortTests_" + Guid.NewGuid().ToString("N"));
+        private readonly ConfigProvider _config;
+        private readonly VerschlüsselungsController _vs = new VerschlüsselungsController();
+
+        public PasswortTests()
+        {
+            // ConfigProvider liest Data/CustomConfigBRIVOTO64.xml unter Application.StartupPath, unter
+            // Mono dem Ordner des Testhosts, und sein Konstruktor lädt die eingebetteten Dokumente mit.
+            // Hier ist es eine beschreibbare Kopie der gelieferten Datei, das einzige Dokument, das die
+            // Passwörter brauchen.
+            string kopie = Path.Combine(_ordner, "Data", "CustomConfigBRIVOTO64.xml");
+            Directory.CreateDirectory(Path.GetDirectoryName(kopie));
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "CustomConfigBRIVOTO64.xml"), kopie);
+            _config = (ConfigProvider)FormatterServices.GetUninitializedObject(typeof(ConfigProvider));
+            typeof(ConfigProvider).GetField("_CustomConf", BindingFlags.NonPublic | BindingFlags.Instance)
+                .SetValue(_config, new XMLAccessor(kopie));
+            Instanz.SetValue(null, _config);
+        }
+
+        public void Dispose()
+        {
+            Instanz.SetValue(null, null);
+            Directory.Delete(_ordner, true);
+        }
+
+        [Fact]
+        public void GesetztesPasswort_WirdAngenommen_FalschesUndLeeresAbgewiesen()
+        {
+            string gespeichert = _vs.verschlüsslePasswortJeNachUser("Tür-Öffner 7", Globals.UserMode.Installateur);
+            Assert.DoesNotContain("Tür-Öffner 7", gespeichert);
+            _config.setUserPasswort(Globals.UserMode.Installateur, gespeichert);
+
+            Assert.True(_vs.validatePasswort("Tür-Öffner 7", Globals.UserMode.Installateur));
+            Assert.False(_vs.validatePasswort("tür-öffner 7", Globals.UserMode.Installateur));
+            Assert.False(_vs.validatePasswort("Tür-Öffner 7 ", Globals.UserMode.Installateur));
+            Assert.False(_vs.validatePasswort("", Globals.UserMode.Installateur));
+        }
+
+        [Fact]
+        public void OhneGespeichertesPasswort_UndInAndererRolle_WirdAbgewiesen()
+        {
+            // Geliefert ist kein Passwort: weder leer noch der Platzhalter des Masterpassworts meldet an.
+            Assert.False(_vs.validatePasswort("", Globals.UserMode.Expert));
+            Assert.False(_vs.validatePasswort(Globals.MASTERPASSWORT_EXPERT, Globals.UserMode.Expert));
+
+            // Der Wert gilt nur für die Rolle, für die er erzeugt wurde; None hat keinen Schlüssel.
+            _config.setUserPasswort(Globals.UserMode.Janitor, _vs.verschlüsslePasswortJeNachUser("Hauswart", Globals.UserMode.Installateur));
+            Assert.False(_vs.validatePasswort("Hauswart", Globals.UserMode.Janitor));
+            Assert.Equal("", _vs.verschlüsslePasswortJeNachUser("Hauswart", Globals.UserMode.None));
+        }
+    }
+}
