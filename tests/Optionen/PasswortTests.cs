@@ -29,9 +29,11 @@ namespace Tests.Optionen
             // Mono dem Ordner des Testhosts, und sein Konstruktor lädt die eingebetteten Dokumente mit.
             // Hier ist es eine beschreibbare Kopie der gelieferten Datei, das einzige Dokument, das die
             // Passwörter brauchen.
+            // Gelesen wird vor dem Anlegen des Ordners: fehlt die Datei, bleibt nichts zurück.
+            byte[] geliefert = File.ReadAllBytes(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "CustomConfigBRIVOTO64.xml"));
             string kopie = Path.Combine(_ordner, "Data", "CustomConfigBRIVOTO64.xml");
             Directory.CreateDirectory(Path.GetDirectoryName(kopie));
-            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "CustomConfigBRIVOTO64.xml"), kopie);
+            File.WriteAllBytes(kopie, geliefert);
             _config = (ConfigProvider)FormatterServices.GetUninitializedObject(typeof(ConfigProvider));
             typeof(ConfigProvider).GetField("_CustomConf", BindingFlags.NonPublic | BindingFlags.Instance)
                 .SetValue(_config, new XMLAccessor(kopie));
