@@ -658,10 +658,10 @@ namespace ZalnoZo.Controller
     {
       // The window is closed before any error box shows, so the error does not appear on top of a
       // modal progress window.
-      myCustomProgressbar.Close();
+      ((CustomProgressBarWindow)myCustomProgressbar).Close();
       if (e.Error != null)
       {
-        myCustomProgressbar.Close();
+        ((CustomProgressBarWindow)myCustomProgressbar).Close();
         MessageController.ErrorBox(e.Error.Message);
 
       }
@@ -881,7 +881,7 @@ namespace ZalnoZo.Controller
       // RunWorkerAsync throws if the worker is still busy. ShowDialog blocks here until
       // RunWorkerCompleted closes the window.
       this.ProgressBarBackGorundWorker.RunWorkerAsync(DatenÜbergabeModel);
-      if (!myCustomProgressbar.IsLoaded) { myCustomProgressbar.ShowDialog(); }
+      if (!((CustomProgressBarWindow)myCustomProgressbar).IsLoaded) { ((CustomProgressBarWindow)myCustomProgressbar).ShowDialog(); }
     }
 
     public void leseGeräteListe()
@@ -889,7 +889,7 @@ namespace ZalnoZo.Controller
       initializeProgressBarWindow();
       BGWorkerDataPassModel übergabeModel = new BGWorkerDataPassModel(Globals.GBMethodType.R_GeräteListe);
       this.ProgressBarBackGorundWorker.RunWorkerAsync(übergabeModel);
-      if (!myCustomProgressbar.IsLoaded) { myCustomProgressbar.ShowDialog(); }
+      if (!((CustomProgressBarWindow)myCustomProgressbar).IsLoaded) { ((CustomProgressBarWindow)myCustomProgressbar).ShowDialog(); }
     }
 
     public void SucheDRM()

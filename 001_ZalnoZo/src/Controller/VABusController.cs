@@ -255,7 +255,8 @@ namespace ZalnoZo.Controller
 
         private ZalnoZo.Controller.VaBus.VABusConnector _BusConnector;
 
-        private ZalnoZo.CustomControlls.CustomProgressBarWindow myCustomProgressbar;
+        // Held as object, so the class loads where WPF is missing (the tests under Mono).
+        private object myCustomProgressbar;
 
         /// <summary>
         /// The Busconnector.
@@ -503,9 +504,10 @@ namespace ZalnoZo.Controller
         {
             // WindowStyle None removes the title bar, so the user cannot close the progress window
             // from it.
-            this.myCustomProgressbar = new CustomProgressBarWindow();
-            this.myCustomProgressbar.WindowStyle = System.Windows.WindowStyle.None;
-            this.myCustomProgressbar.DataContext = ProgressbarViewModel;
+            CustomProgressBarWindow fenster = new CustomProgressBarWindow();
+            fenster.WindowStyle = System.Windows.WindowStyle.None;
+            fenster.DataContext = ProgressbarViewModel;
+            this.myCustomProgressbar = fenster;
         }
 
         #endregion
