@@ -61,7 +61,6 @@ namespace ZalnoZo.Controller
         /// </summary>
         private XMLProjectdataManager projectmanager = XMLProjectdataManager.Instance;
         private LoggingHandler logger = LoggingHandler.Instance;
-        private ViewModelUpdateController viewController = ViewModelUpdateController.Instance;
         private Collection<SpecialistModel> specialists = new Collection<SpecialistModel>();
         private Dictionary<string, string> archiveFiles = new Dictionary<string, string>();
         private Dictionary<SystemSprache, string> rcLanguageDatabase = 
@@ -383,6 +382,7 @@ namespace ZalnoZo.Controller
                     errorCounter = 0;
 
                     isImporting = true;
+                    isCancelled = false;
 
 
                     logger.WriteToLog(new Log(string.Format(@"Import gestart um {0}:", DateTime.Now.ToLongTimeString()), TypeMessageBox.Info, false));
@@ -393,8 +393,6 @@ namespace ZalnoZo.Controller
                     // create project data
                     ImportProjectData(customer, project);
 
-                    // isCancelled is never reset, so after one cancel every later import skips the
-                    // content database until a new controller instance exists.
                     if (!isCancelled)
                     {
                         // import content datatbase
@@ -536,6 +534,8 @@ namespace ZalnoZo.Controller
             ProjektdatenModel projektData = null;
 
             // if we have View on ProjektData, take this object; else, we have to create a new one
+            // (the update controller is read here, not in a field, so the controller loads without WPF)
+            ViewModelUpdateController viewController = ViewModelUpdateController.Instance;
             if (viewController.Mainviewmodel.CurrentTabController is ProjektDatenViewModel)
                 projektData = (viewController.Mainviewmodel.CurrentTabController as ProjektDatenViewModel).Projektdatenproperty;
             else
