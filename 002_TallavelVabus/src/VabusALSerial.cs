@@ -8,8 +8,6 @@ using Tallavel.Vabus.Interfaces;
 
 namespace Tallavel.Vabus
 {
-    public delegate void ReceiveTelegrammeEventHandler(object sender, ReceiveTelegrammeEventArgs e);
-
     public class VabusAL : UserControl, IVabusAL
     {
         public const BaudrateEnum DefaultBaudrate = BaudrateEnum.Baudrate9600;

@@ -10,7 +10,13 @@ namespace Tallavel.Vabus.Interfaces
     public enum BaudrateEnum : int
     {
         Standard = 9600,
-        Fast = 19200
+        Fast = 19200,
+        Baudrate9600 = Standard,
+        Baud9600 = Standard,
+        /// <summary>
+        /// Not set; VabusAL replaces it by 9600.
+        /// </summary>
+        Baudrate0 = 0
     }
 
     /// <summary>

@@ -18,6 +18,10 @@ namespace Tallavel.Vabus.Interfaces
         /// with.
         /// </summary>
         TelegramAnswerPositivReceived = 0x06,
+        /// <summary>
+        /// A telegram has been received (the driver reports status 6).
+        /// </summary>
+        Ok = TelegramAnswerPositivReceived,
         TelegramAnswerNegativReceived = 0x15,
         TelegramNothingReceived = 0xF001,
         TelegramAnswerUnknownReceived = 0xF002,
@@ -47,5 +51,14 @@ namespace Tallavel.Vabus.Interfaces
         UndefinedError = 0xF00F
 
 
+    }
+
+    /// <summary>
+    /// The two send statuses that count as sent: broadcast (0) and acknowledged by the target (6).
+    /// </summary>
+    public enum SendTelegramReturnValues : ushort
+    {
+        SENDING_TELEGRAM_OK = SendTelegramStatusValues.BroadcastTelegramSent,
+        SENDING_TELEGRAM_NOT_VERIFIED = SendTelegramStatusValues.TargetTelegramSentPositiv
     }
 }

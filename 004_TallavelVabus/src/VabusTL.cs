@@ -356,7 +356,8 @@ namespace Tallavel.Vabus
 		{
 			if (Address != null)
 			{
-				byte[] LocTelegram = new byte[3 + Address.Length]; 
+				// At least 3 address bytes, a shorter address gets leading zeros as in ReadDataBlock.
+				byte[] LocTelegram = new byte[3 + Math.Max(Address.Length, 3)]; 
 				LocTelegram[0] = VarioUnitAddress;
 				LocTelegram[1] = (byte)ProtocolFunctions.ReadData;
 				LocTelegram[2] = (byte)ProtocolFunctions.pcaddress;
@@ -364,13 +365,13 @@ namespace Tallavel.Vabus
 
 				for (int i = 0; i < Address.Length ;i++)
 				{
-					LocTelegram[3 + i] = Address[i];
+					LocTelegram[LocTelegram.Length - Address.Length + i] = Address[i];
 				}
 				if (Address.Length < 3)
 				{
 					for (int j = 0; j < (3 - Address.Length) ;j++)
 					{
-						LocTelegram[3 + Address.Length + j] = 0x00;
+						LocTelegram[3 + j] = 0x00;
 					}
 				}
 
@@ -410,8 +411,8 @@ namespace Tallavel.Vabus
 				// The address is packed into a UInt64, so at most 8 bytes are allowed.
 				if (Address.Length >8)
 				{
-					StatusChangedEventArgs e = new StatusChangedEventArgs(VabusErrorCode.ERROR_DEVICE_STATUS);
-					OnReadDataBlockResultEvent(e);
+					StatusChangedEventArgs ev = new StatusChangedEventArgs(VabusErrorCode.ERROR_DEVICE_STATUS);
+					OnReadDataBlockResultEvent(ev);
 					return;
 				}
 				// Big-endian packing: {0x01, 0x20} gives 0x0120.
@@ -470,12 +471,12 @@ namespace Tallavel.Vabus
 						}
 					}  
 					
+					// The telegram is sized for the trimmed address, which has at least 3 bytes.
+					locTelegram = new byte[3 + subReadAdr.Length];
 					locTelegram[0] = VarioUnitAddress;		 
 					locTelegram[1] = (byte)ProtocolFunctions.ReadData;
 					locTelegram[2] = (byte)ProtocolFunctions.pcaddress;
 					
-					// The trimmed address is copied into a telegram sized for Address.Length
-					// address bytes, so its length must not exceed Address.Length.
 					Array.Copy(subReadAdr, 0, locTelegram, 3, subReadAdr.Length ); 
 
 					ret = vabusAL1.SendAndWaitForReceive(locTelegram, PartWaitTime );
@@ -633,8 +634,8 @@ namespace Tallavel.Vabus
 				// At most 8 address bytes, since the start is packed into a UInt64.
 				if (Address.Length >8)
 				{
-					StatusChangedEventArgs e = new StatusChangedEventArgs(VabusErrorCode.ERROR_DEVICE_STATUS);
-					OnWriteDataBlockResultEvent(e);
+					StatusChangedEventArgs ev = new StatusChangedEventArgs(VabusErrorCode.ERROR_DEVICE_STATUS);
+					OnWriteDataBlockResultEvent(ev);
 					return;
 				}
 
@@ -706,8 +707,8 @@ namespace Tallavel.Vabus
 						{
 							if(Retry >= _maxRetryValue) 
 							{
-								StatusChangedEventArgs e = new StatusChangedEventArgs(VabusErrorCode.ERROR_CRC_DATA_BLOCK);
-								OnWriteDataBlockResultEvent(e);		
+								StatusChangedEventArgs ev = new StatusChangedEventArgs(VabusErrorCode.ERROR_CRC_DATA_BLOCK);
+								OnWriteDataBlockResultEvent(ev);		
 								return;			
 							}
 							Retry++;
@@ -721,8 +722,8 @@ namespace Tallavel.Vabus
 					{
 						if(Retry >= _maxRetryValue) 
 						{
-							StatusChangedEventArgs e = new StatusChangedEventArgs(VabusErrorCode.ERROR_CRC_DATA_BLOCK);
-							OnWriteDataBlockResultEvent(e);		
+							StatusChangedEventArgs ev = new StatusChangedEventArgs(VabusErrorCode.ERROR_CRC_DATA_BLOCK);
+							OnWriteDataBlockResultEvent(ev);		
 							return;			
 						}
 						Retry++;
@@ -797,10 +798,9 @@ namespace Tallavel.Vabus
 
 				telegramReceived = false;
 
-				// This polls telegramReceived, not waitForDeleteMemReply, so any reply that sets
-				// telegramReceived ends the wait. A timeout is still decided by
-				// waitForDeleteMemReply, which only the 0x1D handler clears.
-				while((!telegramReceived) && (tmppause > 0))
+				// Waits until the 0x1D handler has reported the result and cleared
+				// waitForDeleteMemReply, or the time is up.
+				while((waitForDeleteMemReply) && (tmppause > 0))
 				{
 					Thread.Sleep(10);
 					tmppause--;

@@ -80,6 +80,21 @@ namespace Tallavel.Vabus
     }
 
     /// <summary>
+    /// The function codes under the names VabusTL uses; pcaddress is the PC sender address.
+    /// </summary>
+    public enum ProtocolFunctions : byte
+    {
+        ResetDevice = VabusFunctions.Reset,
+        ReadDeviceDescriptor = VabusFunctions.GetInfos,
+        ReadData = VabusFunctions.ReadDataFromAddress,
+        WriteData = VabusFunctions.WriteDataToAddress,
+        ReadDeviceDescriptorResponse = VabusFunctions.StatusInfos,
+        ReadDataResponse = VabusFunctions.DataReply,
+        DoSystemCheckResponse = VabusFunctions.SystemCheckData,
+        pcaddress = VabusAddress.PC
+    }
+
+    /// <summary>
     /// Nonzero codes start at 0xF000, so Ok is the only value below it.
     /// </summary>
     public enum VabusOpenPortReturnValues : ushort
@@ -99,6 +114,35 @@ namespace Tallavel.Vabus
     {
         Ok = 0x0000,
         TransmitOrReceiveError = 0xF001
+    }
+
+    /// <summary>
+    /// VabusTL's names for the SendAndWaitForReceive results.
+    /// </summary>
+    public enum VabusStatus : ushort
+    {
+        NO_ERROR = VabusTransmitAndWaitReturnValues.Ok,
+        ERROR_WAIT_FOR_RECEIVE = VabusTransmitAndWaitReturnValues.TransmitOrReceiveError
+    }
+
+    /// <summary>
+    /// Send and receive status of SendAndReceiveReturn; xFlagOK is the passed state.
+    /// </summary>
+    public enum xtrXFlags : ushort
+    {
+        xFlagOK = VabusTransmitAndWaitReturnValues.Ok
+    }
+
+    /// <summary>
+    /// Result codes VabusTL reports in StatusChangedEventArgs, taken from the result enums below.
+    /// </summary>
+    public static class VabusErrorCode
+    {
+        public const int ERROR_NO_ERROR = (int)VabusReadDataReturnValues.Ok;
+        public const int ERROR_SEND_TELEGRAM = (int)VabusReadDataReturnValues.AckError;
+        public const int ERROR_INPUT_PARAMETER = (int)VabusReadDataReturnValues.InvalidParams;
+        public const int ERROR_DEVICE_STATUS = (int)VabusReadDataBlockReturnValues.InvalidReadAddress;
+        public const int ERROR_CRC_DATA_BLOCK = (int)VabusWriteDataBlockReturnValues.PartWriteError;
     }
 
     /// <summary>
