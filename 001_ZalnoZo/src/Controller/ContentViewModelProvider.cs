@@ -9,6 +9,7 @@ using ZalnoZo.ViewModel.Ruffunktionen;
 using ZalnoZo.ViewModel.Ruffunktionen.RCCOM;
 using ZalnoZo.ViewModel.Ruffunktionen.RCDIM;
 using ZalnoZo.ViewModel.Ruffunktionen.RCDRM;
+using ZalnoZo.ViewModel.Ruffunktionen.RufController;
 using ZalnoZo.ViewModel.Ruffunktionen.DRM;
 using ZalnoZo.ViewModel.Zutrittskontrolle;
 using ZalnoZo.ViewModel.Zutrittskontrolle.COM;
@@ -39,6 +40,7 @@ namespace ZalnoZo.Controller
                     case "MProjekt": return new ProjektDatenViewModel();
                     case "MSystem": return new AllgemeinViewModel();
                     case "MRuffunktion": return new RufcontrollerViewModel();
+                    case "MRC": return new RCViewModel();
                     case "MDRM": return new DRMViewModel();
                     case "MRCCOM": return new RCCOMViewModel();
                     case "MRCDRM": return new RCDRMViewModel();

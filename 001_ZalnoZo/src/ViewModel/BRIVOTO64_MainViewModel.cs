@@ -166,10 +166,11 @@ namespace ZalnoZo.ViewModel
 
              
 
-                // Both are raised so bindings re-read the content view and the toolbar list for
-                // the new selection.
+                // Raised so bindings re-read the content view and both command lists for the new
+                // selection; updateGlobalCommands replaces the global list before it gets here.
                 OnPropertyChanged("CurrentTabController");
                 OnPropertyChanged("ToolbarTopCommandsList");
+                OnPropertyChanged("GloablFixCommandList");
 
               }
             
