@@ -6,20 +6,19 @@ using ZalnoZo.DataAccess;
 using ZalnoZo.Helpers;
 using ZalnoZo.Model.Allgemein;
 using ZalnoZo.Model.EC;
-using ZalnoZo.Model.Rufkontrolle.RCDIM;
 
 namespace Tests.Helpers
 {
     /// <summary>
     /// Die Abfragen und Prüfungen von GlobalHelpers auf einem kleinen Projekt, das wie im Programm
     /// über den XMLProjectdataManager angelegt wird (Standardprojekt, dann Änderungen über die
-    /// Modelle). Der Manager ist ein Singleton, daher laufen diese Tests nacheinander.
+    /// Modelle). Der Manager ist ein Singleton, daher laufen diese Tests nacheinander. Die
+    /// Prüfungen auf doppelte logische Nummern und RC-Ausgänge brauchen Einträge, deren Modelle
+    /// WPF (Application.Current) aufrufen; sie laufen unter Mono nicht und sind hier nicht getestet.
     /// </summary>
     [Collection("XMLProjectdataManager")]
     public class GlobalHelpersProjektdatenTests
     {
-        private static readonly bool[] alleDIMs = { true, true, true, true, true, true, true, true };
-
         /// <summary>
         /// Neues Standardprojekt. Im Multi-System sind doppelte Nummern und Ausgänge erlaubt, die
         /// Prüfungen melden dann nur ihr Ergebnis und öffnen keinen Hinweis.
@@ -30,18 +29,6 @@ namespace Tests.Helpers
             projekt.createProject();
             projekt.ladeSystemSetup(Globals.XMLTypes.tempXML).SystemAsEnum = Globals.TallavelBusAnlage.MULTISYSTEM;
             return projekt;
-        }
-
-        private static RD_DIM_DRM_COMEintragModel NeuerEintrag(XMLProjectdataManager projekt, string nummer, string rc, string klemmeAn, string klemme, string text)
-        {
-            RC_DIM_DRM_COMEinträgeModel einträge = projekt.ladeRC_DIM_DRMCOMEinträge(Globals.XMLTypes.tempXML);
-            einträge.addNewEintrag(nummer, rc, klemmeAn, klemme, "0", "", Globals.RationSelect.First, 0, text, "", "", "", alleDIMs);
-            return einträge.AlleEinträge.Last();
-        }
-
-        private static void NeuerServicename(XMLProjectdataManager projekt, string nummer)
-        {
-            projekt.ladeDIMServiceNamen(Globals.XMLTypes.tempXML).addNewEintrag(nummer, "1", "", "", "0", "", "Service", "", "", "", alleDIMs);
         }
 
         [Fact]
@@ -73,61 +60,6 @@ namespace Tests.Helpers
             Assert.Equal(1, GlobalHelpers.berechneAnzahlBenötigterRCs(540, 5));
             Assert.Equal(2, GlobalHelpers.berechneAnzahlBenötigterRCs(541, 5));
             Assert.Equal(8, GlobalHelpers.berechneAnzahlBenötigterRCs(Globals.kMaxRCEntries, 5));
-        }
-
-        [Fact]
-        public void LogischeNummer_DoppeltNurWennEinAndererEintragOderServicenameSieTraegt()
-        {
-            XMLProjectdataManager projekt = NeuesProjekt();
-            RD_DIM_DRM_COMEintragModel a = NeuerEintrag(projekt, "101", "", "", "", "Anton");
-            RD_DIM_DRM_COMEintragModel b = NeuerEintrag(projekt, "102", "", "", "", "Berta");
-            NeuerServicename(projekt, "201");
-            bool doppelt = false;
-
-            GlobalHelpers.prüfeOBLogischeNummerDoppeltBelegt("101", ref doppelt, b, Globals.EintragsArt.rc_dim_drm);
-            Assert.True(doppelt);
-
-            GlobalHelpers.prüfeOBLogischeNummerDoppeltBelegt("201", ref doppelt, a, Globals.EintragsArt.rc_dim_drm);
-            Assert.True(doppelt);
-
-            GlobalHelpers.prüfeOBLogischeNummerDoppeltBelegt("103", ref doppelt, b, Globals.EintragsArt.rc_dim_drm);
-            Assert.False(doppelt);
-
-            // The entry that holds the number does not count against itself.
-            GlobalHelpers.prüfeOBLogischeNummerDoppeltBelegt("101", ref doppelt, a, Globals.EintragsArt.rc_dim_drm);
-            Assert.False(doppelt);
-        }
-
-        [Fact]
-        public void RCAusgang_DoppeltNurMitAndererNummerAufDemselbenVollstaendigenAusgang()
-        {
-            XMLProjectdataManager projekt = NeuesProjekt();
-            NeuerEintrag(projekt, "101", "1", "RC", "7.1", "Anton");
-            bool doppelt = false;
-
-            GlobalHelpers.checkForDoubleRCwithServicename("1", "RC", "7.1", "102", ref doppelt);
-            Assert.True(doppelt);
-
-            // The same number on the same output is the same call.
-            GlobalHelpers.checkForDoubleRCwithServicename("1", "RC", "7.1", "101", ref doppelt);
-            Assert.False(doppelt);
-
-            GlobalHelpers.checkForDoubleRCwithServicename("1", "RC", "7.2", "102", ref doppelt);
-            Assert.False(doppelt);
-
-            GlobalHelpers.checkForDoubleRCwithServicename("1", "RC", "", "102", ref doppelt);
-            Assert.False(doppelt);
-        }
-
-        [Fact]
-        public void NeueLogischeNummer_IstDieHoechsteAusEintraegenUndServicenamenPlusEins()
-        {
-            XMLProjectdataManager projekt = NeuesProjekt();
-            NeuerEintrag(projekt, "101", "", "", "", "Anton");
-            NeuerEintrag(projekt, "102", "", "", "", "Berta");
-            NeuerServicename(projekt, "205");
-
-            Assert.Equal("206", GlobalHelpers.getAutoGeneratedLogicalNumberForDIM(false));
         }
 
         [Fact]

@@ -13,8 +13,10 @@ namespace Tests.Optionen
     /// Benutzerpasswörter. Ein Test setzt sein Passwort über den Weg des Programms
     /// (VerschlüsselungsController, dann ConfigProvider.setUserPasswort, wie PasswortOptionenViewModel)
     /// und prüft es wie die Anmeldung (BenutzeranmeldungViewModel); die View Models selbst halten
-    /// WPF-Typen und laden unter Mono nicht.
+    /// WPF-Typen und laden unter Mono nicht. ConfigProvider ist ein Singleton wie der
+    /// XMLProjectdataManager, daher dieselbe Sammlung.
     /// </summary>
+    [Collection("XMLProjectdataManager")]
     public class PasswortTests : IDisposable
     {
         private static readonly FieldInfo Instanz = typeof(ConfigProvider).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static);
@@ -25,10 +27,9 @@ namespace Tests.Optionen
 
         public PasswortTests()
         {
-            // ConfigProvider liest Data/CustomConfigBRIVOTO64.xml unter Application.StartupPath, unter
-            // Mono dem Ordner des Testhosts, und sein Konstruktor lädt die eingebetteten Dokumente mit.
-            // Hier ist es eine beschreibbare Kopie der gelieferten Datei, das einzige Dokument, das die
-            // Passwörter brauchen.
+            // Das Setzen eines Passworts schreibt die Austauschkonfiguration zurück. Damit die
+            // gelieferte Datei unverändert bleibt, arbeitet der Test auf einer beschreibbaren Kopie,
+            // dem einzigen Dokument, das die Passwörter brauchen.
             // Gelesen wird vor dem Anlegen des Ordners: fehlt die Datei, bleibt nichts zurück.
             byte[] geliefert = File.ReadAllBytes(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "CustomConfigBRIVOTO64.xml"));
             string kopie = Path.Combine(_ordner, "Data", "CustomConfigBRIVOTO64.xml");

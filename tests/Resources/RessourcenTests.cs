@@ -5,7 +5,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Resources;
-using System.Runtime.Serialization;
 using System.Xml;
 using Xunit;
 using ZalnoZo.Data;
@@ -19,26 +18,9 @@ namespace Tests.Resources
     /// Die Daten, die das Programm mitbringt: Zugriffsregeln und Ländervoreinstellungen über den
     /// ConfigProvider, die Bilder hinter den Pack-URIs und das Schema der Projektdateien.
     /// </summary>
+    [Collection("XMLProjectdataManager")]
     public class RessourcenTests
     {
-        /// <summary>
-        /// ConfigProvider wie im Konstruktor, aber mit der Austauschkonfiguration aus dem
-        /// Ausgabeordner (Application.StartupPath ist unter dem Testhost ein anderer Ordner).
-        /// </summary>
-        private static ConfigProvider Konfiguration()
-        {
-            var config = (ConfigProvider)FormatterServices.GetUninitializedObject(typeof(ConfigProvider));
-            Setze(config, "_menueaccessor", new XMLAccessor("DefaultKonfig", true));
-            Setze(config, "_initConf", new XMLAccessor("InitConf", true));
-            Setze(config, "_CustomConf", new XMLAccessor(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "CustomConfigBRIVOTO64.xml")));
-            return config;
-        }
-
-        private static void Setze(ConfigProvider config, string feld, XMLAccessor wert)
-        {
-            typeof(ConfigProvider).GetField(feld, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(config, wert);
-        }
-
         /// <summary>
         /// Zugriffsregeln für Reiter und Controls, wie TreeNode (Tabs im Menü) und
         /// GeräteAccessNodeController.loadControlberechtigungen (Austauschkonfiguration) sie in ein
@@ -62,7 +44,7 @@ namespace Tests.Resources
         [Fact]
         public void Zugriffsregeln_JederAbgefragteSchluesselEinmal_ExpertDarfAllesWasDieAnderenDuerfen()
         {
-            ConfigProvider config = Konfiguration();
+            ConfigProvider config = ConfigProvider.Instance;
             // Die Schlüssel, nach denen die Ansichten GetAccessForControl fragen; ein fehlender gilt
             // als gesperrt.
             string[] abgefragt = { Globals.COM_EINGABEFORMULAR_TAB, Globals.COM_DIAGNOSE, Globals.DRM_SETUP_TAB, Globals.DRM_RUHETEXT_TAB,
@@ -108,7 +90,7 @@ namespace Tests.Resources
         [Fact]
         public void Laendervoreinstellungen_JedeSystemspracheMitHilfetextenWieDeutschlandUndEigenenZeichen0bis7()
         {
-            ConfigProvider config = Konfiguration();
+            ConfigProvider config = ConfigProvider.Instance;
             var deutschland = new LänderVoreinstellungsModel(config.getSprachenVoreinstellung(Globals.SystemSprache.Deutschland), Globals.SystemSprache.Deutschland);
             foreach (Globals.SystemSprache sprache in Enum.GetValues(typeof(Globals.SystemSprache)))
             {

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
-using System.Runtime.Serialization;
 using System.Xml;
 using Xunit;
 using ZalnoZo.Controller;
@@ -22,9 +20,8 @@ namespace Tests.Start
     /// singleton shared with other tests, hence the collection.
     /// </summary>
     [Collection("XMLProjectdataManager")]
-    public class StartTests : IDisposable
+    public class StartTests
     {
-        private static readonly FieldInfo Instanz = typeof(ConfigProvider).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static);
 
         /// <summary>
         /// The keys ContentViewModelProvider turns into a page view model.
@@ -36,24 +33,7 @@ namespace Tests.Start
 
         public StartTests()
         {
-            // ConfigProvider as its constructor builds it, but with the custom configuration from
-            // the output folder (Application.StartupPath is the test host's folder under Mono).
-            _config = (ConfigProvider)FormatterServices.GetUninitializedObject(typeof(ConfigProvider));
-            Setze("_projektaccessor", new XMLAccessor("DefaultProjekt", true));
-            Setze("_menueaccessor", new XMLAccessor("DefaultKonfig", true));
-            Setze("_initConf", new XMLAccessor("InitConf", true));
-            Setze("_CustomConf", new XMLAccessor(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "CustomConfigBRIVOTO64.xml")));
-            Instanz.SetValue(null, _config);
-        }
-
-        public void Dispose()
-        {
-            Instanz.SetValue(null, null);
-        }
-
-        private void Setze(string feld, XMLAccessor wert)
-        {
-            typeof(ConfigProvider).GetField(feld, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(_config, wert);
+            _config = ConfigProvider.Instance;
         }
 
         [Fact]

@@ -163,7 +163,9 @@ namespace ZalnoZo.DataAccess
 						xmlStream.Close();
 						break;
 					case "CustomConf":
-                        string filePathCustomConfig =Path.Combine(Application.StartupPath, @"Data/CustomConfigBRIVOTO64.xml");
+                        // The program's folder; unlike Application.StartupPath it is also the
+                        // output folder when a test host loads the program.
+                        string filePathCustomConfig =Path.Combine(AppDomain.CurrentDomain.BaseDirectory, @"Data/CustomConfigBRIVOTO64.xml");
                         XmlTextReader textReader = new XmlTextReader(filePathCustomConfig);
                         // Turning off the resolver keeps the custom file from pulling in external
                         // entities or a DTD while it is parsed.
