@@ -277,8 +277,9 @@ namespace AxVABUS32Lib
                         var von = Zahl(info, fpm ? 4 : info.Length, fpm);
                         return Telegramm(tele, 0x11, Enumerable.Range(0, lesen).Select(i => Lies(von + i)).ToArray());
                     case 0x04:
-                        // Address bytes, count, data: the address ends where the count matches the rest.
-                        var k = fpm ? 4 : Enumerable.Range(1, 8).FirstOrDefault(j => j < info.Length && info[j] == info.Length - j - 1);
+                        // Address bytes, count, data: the address ends where the count matches the rest;
+                        // addresses of 3 bytes and more (as the program and VabusTL send) are tried first.
+                        var k = fpm ? 4 : Enumerable.Range(3, 6).Concat(Enumerable.Range(1, 2)).FirstOrDefault(j => j < info.Length && info[j] == info.Length - j - 1);
                         if (k == 0 || k >= info.Length || info[k] != info.Length - k - 1) return null;
                         var nach = Zahl(info, k, fpm);
                         for (var i = 0; i < info[k]; i++) Schreib(nach + i, info[k + 1 + i]);
