@@ -108,10 +108,22 @@ namespace ZalnoZo
             // The base call comes only after the instance check, so a second copy never reaches it
             // and never builds the main window.
             base.OnStartup(e);
+
+            // The language is chosen at the first start (no language saved yet), then the user logs
+            // in: the main view model builds the command bars and the tree for that user. Until the
+            // main window is shown, closing these dialogs must not end the application.
+            ShutdownMode = ShutdownMode.OnExplicitShutdown;
+            if (String.IsNullOrEmpty(Settings.Default.CultureInfo))
+            {
+                new View.Optionen.SprachoptionenStartup().ShowDialog();
+            }
+            new View.Optionen.BenutzeranmeldungView().ShowDialog();
             Helpers.GlobalHelpers.setLANGResourcesInApplication();
 
 
             var window = new BRIVOTO64_Main();
+            MainWindow = window;
+            ShutdownMode = ShutdownMode.OnLastWindowClose;
 
             // Relative path, resolved against the current working directory rather than the
             // executable's folder.

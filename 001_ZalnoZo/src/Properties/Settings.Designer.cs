@@ -24,7 +24,7 @@ namespace ZalnoZo.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("de-DE")]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string CultureInfo {
             get {
                 return ((string)(this["CultureInfo"]));
