@@ -24,10 +24,13 @@ namespace ZalnoZo.View.Allgemein
 
             if (night != null)
             {
-
+                // The name is edited on the bound door itself (as TueranschluesseCtr does), and
+                // the text box bound to Ueberschrift1 reads the new door.
+                night._tuerProp1 = (TürModel)e.NewValue;
                 // Forwards the dependency property's own name, "TuerProp1", as the change
                 // notification.
                 night.OnPropertyChanged(e.Property.Name);
+                night.OnPropertyChanged("Ueberschrift1");
             }
         }
 
@@ -59,9 +62,8 @@ namespace ZalnoZo.View.Allgemein
             }
             set
             {
-                // Edits this control's own _tuerProp1 and then assigns it. A model bound to
-                // TuerProp1 from outside is therefore replaced by _tuerProp1, and because the
-                // binding is two-way, that replacement is pushed back to the source.
+                // _tuerProp1 follows TuerProp1 (OnTürChangedCallBack), so this renames the bound
+                // door and assigns the same model back; only an unbound control keeps its own.
                 this._tuerProp1.Name = value;
                 this.TuerProp1 = this._tuerProp1;
             }

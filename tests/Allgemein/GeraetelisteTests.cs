@@ -1,0 +1,38 @@
+using Xunit;
+using ZalnoZo.Data;
+using ZalnoZo.DataAccess;
+using ZalnoZo.Model.Allgemein;
+using ZalnoZo.ViewModel.Allgemein;
+
+namespace Tests.Allgemein
+{
+    /// <summary>
+    /// Die Systemseite (MSystem) auf einem neuen Standardprojekt: die Geräteliste lädt die acht
+    /// Türen, wie AllgemeinViewModel sie anlegt; der Türname wird über das Türmodell gespeichert,
+    /// an das die Seite bindet. RC, EC und BIM melden jede Änderung dem ViewModelUpdateController,
+    /// der WPF-Typen hält und unter Mono nicht lädt. Der Manager ist ein Singleton, daher laufen
+    /// diese Tests nacheinander.
+    /// </summary>
+    [Collection("XMLProjectdataManager")]
+    public class GeraetelisteTests
+    {
+        [Fact]
+        public void Tuernamen_StehenUnterDerNummerDerGebundenenTuerImProjekt()
+        {
+            XMLProjectdataManager projekt = XMLProjectdataManager.Instance;
+            projekt.createProject();
+            GeraetelisteViewModel liste = new GeraetelisteViewModel(Globals.XMLTypes.tempXML);
+
+            liste.Tuer3.Name = "Eingang Nord";
+
+            TürModel[] türen = projekt.ladeTüren(Globals.XMLTypes.tempXML);
+            Assert.Equal("Eingang Nord", türen[2].Name);
+            Assert.Equal("", türen[1].Name);
+
+            // Ein Türmodell, das nicht aus dem Projekt stammt (Nummer -1), trifft keine Tür: darum
+            // benennt die Türnamen-Ansicht die gebundene Tür selbst um.
+            new TürModel().Name = "Fremd";
+            Assert.DoesNotContain(projekt.ladeTüren(Globals.XMLTypes.tempXML), t => t.Name == "Fremd");
+        }
+    }
+}
