@@ -13,8 +13,9 @@ namespace Tests.Helpers
     /// Die Abfragen und Prüfungen von GlobalHelpers auf einem kleinen Projekt, das wie im Programm
     /// über den XMLProjectdataManager angelegt wird (Standardprojekt, dann Änderungen über die
     /// Modelle). Der Manager ist ein Singleton, daher laufen diese Tests nacheinander. Die
-    /// Prüfungen auf doppelte logische Nummern und RC-Ausgänge brauchen Einträge, deren Modelle
-    /// WPF (Application.Current) aufrufen; sie laufen unter Mono nicht und sind hier nicht getestet.
+    /// Prüfungen auf doppelte logische Nummern und RC-Ausgänge der Ruf-Einträge brauchen Einträge,
+    /// deren Modelle WPF (Application.Current) aufrufen; sie laufen unter Mono nicht. Die
+    /// Dublettensuche wird daher über die EC-Codes geprüft.
     /// </summary>
     [Collection("XMLProjectdataManager")]
     public class GlobalHelpersProjektdatenTests
@@ -60,6 +61,20 @@ namespace Tests.Helpers
             Assert.Equal(1, GlobalHelpers.berechneAnzahlBenötigterRCs(540, 5));
             Assert.Equal(2, GlobalHelpers.berechneAnzahlBenötigterRCs(541, 5));
             Assert.Equal(8, GlobalHelpers.berechneAnzahlBenötigterRCs(Globals.kMaxRCEntries, 5));
+        }
+
+        [Fact]
+        public void DoppelteCodes_GefundenNurWennEineNummerMehrfachVorkommt()
+        {
+            XMLProjectdataManager projekt = NeuesProjekt();
+            var codes = projekt.ladeECCOMEinträge(Globals.XMLTypes.tempXML);
+            codes.addNewEintrag("112", "Haupteingang");
+            codes.addNewEintrag("205", "Keller");
+            Assert.False(codes.checkForDoubleLogicalNumbers());
+
+            codes.addNewEintrag("112", "Nebeneingang");
+            Assert.True(codes.checkForDoubleLogicalNumbers());
+            Assert.Equal(new[] { "112" }, GlobalHelpers.SimleFindDuplicatesLogicalNumbers(codes.getCodeNumbersList()));
         }
 
         [Fact]
