@@ -606,7 +606,7 @@ namespace ZalnoZo.Helpers
         /// </summary>
         public static void setMouseCursorForDifferentThread()
         {
-            System.Windows.Application.Current.Dispatcher.Invoke(new Action(() => System.Windows.Input.Mouse.OverrideCursor = System.Windows.Input.Cursors.Wait));
+            if (IstWpfAnwendung) setzeMauszeiger(true);
         }
 
         /// <summary>
@@ -614,7 +614,21 @@ namespace ZalnoZo.Helpers
         /// </summary>
         public static void releaseMouseCursorForDifferentThread()
         {
-            System.Windows.Application.Current.Dispatcher.Invoke(new Action(() => System.Windows.Input.Mouse.OverrideCursor = null));
+            if (IstWpfAnwendung) setzeMauszeiger(false);
+        }
+
+        /// <summary>
+        /// Ohne WPF-Anwendung im Prozess (ein Host ohne Oberfläche wie die Tests) gibt es keinen
+        /// Mauszeiger; die WPF-Aufrufe stehen deshalb in einer eigenen Methode.
+        /// </summary>
+        private static bool IstWpfAnwendung
+        {
+            get { return AppDomain.CurrentDomain.GetAssemblies().Any(a => a.GetName().Name == "PresentationFramework"); }
+        }
+
+        private static void setzeMauszeiger(bool warten)
+        {
+            System.Windows.Application.Current.Dispatcher.Invoke(new Action(() => System.Windows.Input.Mouse.OverrideCursor = warten ? System.Windows.Input.Cursors.Wait : null));
         }
 
         /// <summary>
