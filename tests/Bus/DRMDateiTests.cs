@@ -21,6 +21,9 @@ namespace Tests.Bus
         {
             XMLProjectdataManager projekt = XMLProjectdataManager.Instance;
             projekt.createProject();
+            // Entry models reach WPF's dispatcher when they load (RefreshAllRCLists), which Mono
+            // cannot load: the header is built for a project whose entry list is empty.
+            projekt.TempXML.GetElementsByTagName("DIMDRMCOMEintraege")[0].RemoveAll();
             projekt.ladeDRMSetup(Globals.XMLTypes.tempXML).DRMPasswort = "1357";
             DRMRuhetextModel ruhetext = projekt.ladeDRMRuhetext(Globals.XMLTypes.tempXML);
             ruhetext.Zeile1 = "Willkommen";

@@ -20,6 +20,9 @@ namespace Tests.Optionen
         public void Sprachauswahl_WirdInDenSettingsGespeichertUndWiedergelesen()
         {
             string vorher = Settings.Default.CultureInfo;
+            // Erster Start: ohne gespeicherte Kultur ist keine Sprache vorgewählt, so dass auch
+            // die Wahl von Deutsch eine Änderung ist und gespeichert wird.
+            Assert.DoesNotContain(GlobalHelpers.uiCulturstringIntoLanguage(""), GlobalHelpers.getLanguageCollection());
             try
             {
                 foreach (string sprache in GlobalHelpers.getLanguageCollection())

@@ -8,6 +8,7 @@ using ZalnoZo.Controller;
 using ZalnoZo.Data;
 using ZalnoZo.DataAccess;
 using ZalnoZo.Helpers;
+using ZalnoZo.Resources;
 using ZalnoZo.ViewModel;
 
 namespace Tests.Start
@@ -93,6 +94,7 @@ namespace Tests.Start
                 foreach (XmlNode befehl in global.ChildNodes)
                 {
                     Braucht(befehl, "@id", "Beschreibung", "Icon1", "HilfeIndex", "Toolbar");
+                    Beschriftet(befehl);
                     string id = befehl.Attributes["id"].Value;
                     if (id == "5")
                         Braucht(befehl, "Beschreibung2", "Icon2");
@@ -110,6 +112,7 @@ namespace Tests.Start
                 foreach (XmlNode befehl in seite.ChildNodes)
                 {
                     Braucht(befehl, "@id", "Beschreibung", "Icon1", "HilfeIndex", "VisibleText", "VisibleImageFull");
+                    Beschriftet(befehl);
                     Assert.NotEqual("0", befehl.Attributes["id"].Value);
                     if (befehl.Attributes["id"].Value != "100")
                         Braucht(befehl, "@enable", "VisibleImage");
@@ -130,6 +133,8 @@ namespace Tests.Start
                 manager.createProject();
                 Assert.True(manager.IsStillDefaultProject);
                 Assert.False(manager.IsProjectLoaded);
+                // Its sluices start on the unassigned switching contact.
+                Assert.All(manager.ladeSchleusen(Globals.XMLTypes.tempXML), s => Assert.Equal(Globals.SchaltkontaktNameUnbelegt, s.Schaltausgang1));
 
                 // Written as "save as" writes it (.xml appended), then opened (command 1).
                 var speicherer = new XMLAccessor();
@@ -164,6 +169,15 @@ namespace Tests.Start
             {
                 Directory.Delete(ordner, true);
             }
+        }
+
+        /// <summary>
+        /// Asserts that the command's label (Beschreibung) has a text in ViewUIStrings.
+        /// </summary>
+        private static void Beschriftet(XmlNode befehl)
+        {
+            string schlüssel = befehl["Beschreibung"].InnerText;
+            Assert.True(ViewUIStrings.ResourceManager.GetString(schlüssel) != null, schlüssel + " hat keinen Text");
         }
 
         /// <summary>

@@ -34,13 +34,16 @@ namespace Tests.Zutrittskontrolle
         }
 
         /// <summary>
-        /// Die Code-Seite mit den Codes 112, 205 und 312.
+        /// Die Code-Seite mit den Codes 112, 205 und 312. Das Standardprojekt bringt einen leeren
+        /// Eintrag mit; die Seite zeigt ihn, und was dort eingegeben wird, steht im Projekt.
         /// </summary>
         private static ECCOMEinträgeViewModel CodeSeite(XMLProjectdataManager projekt)
         {
             ECCOMEinträgeViewModel seite = OhneKonstruktor<ECCOMEinträgeViewModel>();
             seite.AlleEinträgeModel = projekt.ladeECCOMEinträge(Globals.XMLTypes.tempXML);
-            seite.AlleEinträgeModel.addNewEintrag("112", "Haupteingang");
+            Assert.Single(seite.AlleEinträgeModel.AlleEinträge);
+            seite.AlleEinträgeModel.AusgewählterEintrag.CodeNummer = "112";
+            seite.AlleEinträgeModel.AusgewählterEintrag.Beschreibung = "Haupteingang";
             seite.AlleEinträgeModel.addNewEintrag("205", "Keller");
             seite.AlleEinträgeModel.addNewEintrag("312", "Büro");
             return seite;

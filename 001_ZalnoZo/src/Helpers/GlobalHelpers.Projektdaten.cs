@@ -71,11 +71,13 @@ namespace ZalnoZo.Helpers
         /// </summary>
         public static void prüfeOBLogischeNummerDoppeltBelegt()
         {
-            List<string> nummern = XMLProjectdataManager.Instance.ladeRC_DIM_DRMCOMEinträge(Globals.XMLTypes.tempXML).GetListOfLogicalNumbers();
+            RC_DIM_DRM_COMEinträgeModel einträge = XMLProjectdataManager.Instance.ladeRC_DIM_DRMCOMEinträge(Globals.XMLTypes.tempXML);
+            List<string> nummern = einträge.GetListOfLogicalNumbers();
             nummern.AddRange(getLogischeNummernDerServicenamen());
             if (SimleFindDuplicatesLogicalNumbers(nummern).Count > 0)
             {
-                zeigeN1HinweisDoppelbelegung();
+                zeigeN1HinweisDoppelbelegung(einträge.checkForDoubleLogicalNumbersAndReturnItems(),
+                    XMLProjectdataManager.Instance.ladeDIMServiceNamen(Globals.XMLTypes.tempXML).checkForDoubleLogicalNumbersAndReturnItems());
             }
         }
 
@@ -89,13 +91,15 @@ namespace ZalnoZo.Helpers
             XMLProjectdataManager projectmanager = XMLProjectdataManager.Instance;
             // The caller still holds its old number (the setter stores the new one after this
             // check), and so does its saved node, so the caller never counts itself.
-            int anzahl = projectmanager.ladeRC_DIM_DRMCOMEinträge(Globals.XMLTypes.tempXML).AlleEinträge
-                .Count(e => !ReferenceEquals(e, eintrag) && e.LogischeNummer == nummer);
+            RC_DIM_DRM_COMEinträgeModel einträge = projectmanager.ladeRC_DIM_DRMCOMEinträge(Globals.XMLTypes.tempXML);
+            int anzahl = einträge.AlleEinträge.Count(e => !ReferenceEquals(e, eintrag) && e.LogischeNummer == nummer);
             anzahl += getLogischeNummernDerServicenamen().Count(n => n == nummer);
             isDouble = anzahl > 0;
             if (isDouble && projectmanager.ladeSystemSetup(Globals.XMLTypes.tempXML).SystemAsEnum == Globals.TallavelBusAnlage.N1System)
             {
-                zeigeN1HinweisDoppelbelegung();
+                // The new number is not stored yet: the window lists those that already carry it.
+                zeigeN1HinweisDoppelbelegung(einträge.GetAllEntriesForLogicalNumber(nummer),
+                    projectmanager.ladeDIMServiceNamen(Globals.XMLTypes.tempXML).getalleEinträgeMitLogischerNummer(nummer));
             }
         }
 
@@ -223,9 +227,26 @@ namespace ZalnoZo.Helpers
             return nummern;
         }
 
-        private static void zeigeN1HinweisDoppelbelegung()
+        /// <summary>
+        /// Öffnet das Hinweisfenster mit den Einträgen und Servicenamen, die eine logische Nummer
+        /// teilen: mit angeschlossenem DIM beide Listen, sonst das DRM-Fenster nur mit den Einträgen.
+        /// </summary>
+        private static void zeigeN1HinweisDoppelbelegung(ObservableCollection<RD_DIM_DRM_COMEintragModel> einträge, ObservableCollection<DIMServiceName> servicenamen)
         {
-            MessageController.InfoBoxasDialog(Informessages.N1KeineDoppelbelegungHinweis + Environment.NewLine + ViewUIStrings.N1InfotextBeiDoppelbelegung);
+            logischeNummerDoppelHinweisViewModel hinweisModel = new logischeNummerDoppelHinweisViewModel();
+            hinweisModel.MöglicheEintragsDublikate = einträge ?? hinweisModel.MöglicheEintragsDublikate;
+            System.Windows.Window hinweis;
+            if (GeräteAccessNodeController.Instance.DIMConnected)
+            {
+                hinweisModel.MöglichServicenamenDublikate = servicenamen ?? hinweisModel.MöglichServicenamenDublikate;
+                hinweis = new doppelteLogNumerHinweisDIM();
+            }
+            else
+            {
+                hinweis = new doppelteLogNumerHinweisDRM();
+            }
+            hinweis.DataContext = hinweisModel;
+            hinweis.ShowDialog();
         }
 
         #endregion
@@ -569,7 +590,8 @@ namespace ZalnoZo.Helpers
         }
 
         /// <summary>
-        /// Kulturname ("de-DE") zur Sprache der Oberfläche; Deutsch, wenn er unbekannt ist.
+        /// Kulturname ("de-DE") zur Sprache der Oberfläche; keine Sprache (""), wenn er keine nennt,
+        /// etwa beim ersten Start, an dem noch keine Sprache gespeichert ist.
         /// </summary>
         public static string uiCulturstringIntoLanguage(string kultur)
         {
@@ -585,8 +607,10 @@ namespace ZalnoZo.Helpers
                     return Globals.Italienisch;
                 case Globals.nlNL:
                     return Globals.Niederländisch;
-                default:
+                case Globals.deDE:
                     return Globals.Deutsch;
+                default:
+                    return "";
             }
         }
 

@@ -229,7 +229,7 @@ namespace ZalnoZo.Helpers
         public static byte[] erstelleECWaittimeBytes()
         {
             List<byte> bytes = new List<byte>();
-            foreach (SchaltkontaktModel kontakt in XMLProjectdataManager.Instance.ladeSchaltkontakte(Globals.XMLTypes.tempXML))
+            foreach (SchaltkontaktModel kontakt in XMLProjectdataManager.Instance.ladeSchaltkontakte(Globals.XMLTypes.tempXML).Where(k => k.ID_AsInt != 0))
             {
                 bytes.AddRange(erstelleECZeitSatz(kontakt.ID_AsInt, Convert.ToInt32(kontakt.SchaltzeitenMin), Convert.ToInt32(kontakt.SchaltzeitenSec)));
             }
