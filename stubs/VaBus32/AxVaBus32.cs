@@ -3,7 +3,12 @@
  * simulates the bus in memory: the units named in the environment variable VABUS32_UNITS answer the
  * telegrams sent to them. The setting lists hex unit addresses, each optionally followed by "=" and the
  * unit's device descriptor text (version digits and type, e.g. "20=000104DRM C1=000300FPM").
- * A unit's memory starts zeroed and holds what was written to it; deleting a sector erases it to 0xFF.
+ * A unit's memory starts erased (0xFF), as flash does, and holds what was written to it; deleting a
+ * sector erases it again. A fingerprint module (0xC0 block) also keeps its finger templates there
+ * (620 bytes each from 0x30000, the first two bytes the finger number, low byte first), its ID at
+ * 0x1F0000 and the thresholds and security level it was sent at 0x1F0004; it reports, deletes,
+ * compacts and counts its templates, and its delete names areas (1 configuration, 2 templates).
+ * After a reset it registers at the EC (0x40), whose answer passes the PC on the bus.
  */
 using System;
 using System.Collections.Generic;
@@ -67,9 +72,10 @@ namespace AxVABUS32Lib
         public DateTime TransmitTeleTimeDate { get; private set; }
         public int TransmitTeleTimerTicks { get; private set; }
 
-        // The last received telegram stays until the next one is received.
+        // The last received telegram stays until the next one is received; while a receive that timed
+        // out is reported, its length reads 0.
         public short ReceivedTeleStatus { get; private set; }
-        public short ReceivedTeleLen { get { return (short)empfangen.Length; } }
+        public short ReceivedTeleLen { get { return ReceivedTeleStatus == Quittiert ? (short)empfangen.Length : (short)0; } }
         public short[] ReceivedTeleBytes { get { return empfangen; } }
         public string ReceivedTeleString { get { return new string(empfangen.Select(b => (char)b).ToArray()); } }
         public DateTime ReceivedTeleTimeDate { get; private set; }
@@ -189,6 +195,12 @@ namespace AxVABUS32Lib
                 {
                     antworten.Add(antwort);
                 }
+                // A reset FPM asks the EC for its status; the EC's answer passes the PC on the bus.
+                var ec = einheiten.FirstOrDefault(e => e.Adresse == 0x40);
+                if (tele[1] == 0x01 && (einheit.Adresse & 0xF0) == 0xC0 && ec != null)
+                {
+                    lock (ec) antworten.Add(ec.Antwort(new byte[] { 0x40, 0x02, einheit.Adresse }));
+                }
             }
             return antworten;
         }
@@ -236,7 +248,7 @@ namespace AxVABUS32Lib
 
         private void Empfange(short[] tele)
         {
-            empfangen = tele ?? new short[0];
+            empfangen = tele ?? empfangen;
             ReceivedTeleStatus = tele != null ? Quittiert : KeineAntwort;
             ReceivedTeleTimeDate = DateTime.Now;
             ReceivedTeleTimerTicks = Environment.TickCount;
@@ -250,6 +262,9 @@ namespace AxVABUS32Lib
             public readonly byte Adresse;
             private readonly byte[] kennung = new byte[12];
             private readonly Dictionary<long, byte[]> sektoren = new Dictionary<long, byte[]>();
+            private const int Konfiguration = 0x1F0000;
+            private const long Vorlagen = 0x30000;
+            private const int Vorlage = 620;
 
             public Einheit(byte adresse, string kennung)
             {
@@ -270,7 +285,7 @@ namespace AxVABUS32Lib
                 switch (tele[1])
                 {
                     case 0x02:
-                        return Telegramm(tele, 0x10, kennung);
+                        return Telegramm(tele, 0x10, fpm ? kennung.Take(9).Concat(Enumerable.Range(Konfiguration, 3).Select(a => Lies(a))).ToArray() : kennung);
                     case 0x03:
                         if (fpm && info.Length < 5) return null;
                         var lesen = fpm ? info[4] : 16;
@@ -285,16 +300,54 @@ namespace AxVABUS32Lib
                         for (var i = 0; i < info[k]; i++) Schreib(nach + i, info[k + 1 + i]);
                         return Telegramm(tele, 0x1D, new[] { info[k] });
                     case 0x05:
+                        // An FPM names areas: 1 its configuration sector, 2 its templates (sectors 3 to 28).
                         var geloescht = info.Where(s => s != 0xFF).ToArray();
-                        foreach (var s in geloescht) sektoren[s] = Enumerable.Repeat((byte)0xFF, 0x10000).ToArray();
-                        return Telegramm(tele, 0x1D, new[] { (byte)geloescht.Length });
+                        foreach (var s in geloescht.SelectMany(b => !fpm ? new[] { (int)b } : b == 2 ? Enumerable.Range(3, 26) : new[] { Konfiguration >> 16 })) sektoren.Remove(s);
+                        return Telegramm(tele, 0x1D, new[] { (byte)geloescht.Length }.Concat(geloescht).ToArray());
                     case 0x06:
-                        // Status 1: a checksum over the whole memory follows.
-                        var summe = (uint)sektoren.Values.Sum(s => s.Sum(b => (long)b));
-                        return Telegramm(tele, 0x12, new byte[] { 1, (byte)(summe >> 24), (byte)(summe >> 16), (byte)(summe >> 8), (byte)summe });
+                        // Type 3: the number of fingers; else status 1 and the CRC-32 of the template
+                        // area (0x30000, 1703936 bytes), low byte first.
+                        var n = Finger().Count();
+                        if (info.Length > 0 && info[0] == 3) return Telegramm(tele, 0x12, new byte[] { 1, 0, (byte)n, (byte)(n >> 8) });
+                        var crc = 0xFFFFFFFF;
+                        for (long a = Vorlagen; a < Vorlagen + 0x1A0000; a++)
+                        {
+                            crc ^= Lies(a);
+                            for (var b = 0; b < 8; b++) crc = (crc >> 1) ^ (0xEDB88320 & (0u - (crc & 1)));
+                        }
+                        return Telegramm(tele, 0x12, new byte[] { 1, (byte)~crc, (byte)(~crc >> 8), (byte)(~crc >> 16), (byte)(~crc >> 24) });
+                    case 0x53 when fpm:
+                        return Telegramm(tele, 0x11, Finger().SelectMany(p => new[] { Lies(p), Lies(p + 1) }).ToArray());
+                    case 0x5A when fpm:
+                        // Finger number low, high; 0 deletes all. Status 1: deleted, 0: not found.
+                        var weg = Finger().Where(p => info[0] + info[1] == 0 || (Lies(p) == info[0] && Lies(p + 1) == info[1])).ToList();
+                        foreach (var p in weg) for (var i = 0; i < Vorlage; i++) Schreib(p + i, 0xFF);
+                        return Telegramm(tele, 0x1D, new[] { (byte)(weg.Count > 0 ? 1 : 0) });
+                    case 0x5E when fpm:
+                        return Telegramm(tele, 0x5F, Enumerable.Range(Konfiguration + 4, 5).Select(a => Lies(a)).ToArray());
+                    case 0x60 when fpm:
+                        // 01, then enrol quality and minutiae, identify quality and minutiae, security level
+                        for (var i = 0; i < 5; i++) Schreib(Konfiguration + 4 + i, info[1 + i]);
+                        return Telegramm(tele, 0x1D, new byte[] { 1 });
+                    case 0x62 when fpm:
+                        // A block of the new firmware: the count of bytes taken.
+                        return Telegramm(tele, 0x1D, new[] { (byte)info.Length });
+                    case 0x71 when fpm:
+                        // Compacts the templates to the front of the area.
+                        var vorlagen = Finger().Select(p => Enumerable.Range(0, Vorlage).Select(i => Lies(p + i)).ToArray()).ToList();
+                        for (var i = 0; i < 0x10000; i++) Schreib(Vorlagen + i, i < vorlagen.Count * Vorlage ? vorlagen[i / Vorlage][i % Vorlage] : (byte)0xFF);
+                        return Telegramm(tele, 0x1D, new byte[] { 1 });
                     default:
                         return null;
                 }
+            }
+
+            /// <summary>
+            /// The addresses of the templates in use (finger number not 0xFFFF).
+            /// </summary>
+            private IEnumerable<long> Finger()
+            {
+                return Enumerable.Range(0, 0x10000 / Vorlage).Select(i => Vorlagen + i * Vorlage).Where(p => Lies(p) != 0xFF || Lies(p + 1) != 0xFF);
             }
 
             private short[] Telegramm(byte[] anfrage, byte funktion, byte[] info)
@@ -315,7 +368,7 @@ namespace AxVABUS32Lib
             private byte Lies(long adresse)
             {
                 byte[] sektor;
-                return sektoren.TryGetValue(adresse >> 16, out sektor) ? sektor[adresse & 0xFFFF] : (byte)0;
+                return sektoren.TryGetValue(adresse >> 16, out sektor) ? sektor[adresse & 0xFFFF] : (byte)0xFF;
             }
 
             private void Schreib(long adresse, byte wert)
@@ -323,7 +376,7 @@ namespace AxVABUS32Lib
                 byte[] sektor;
                 if (!sektoren.TryGetValue(adresse >> 16, out sektor))
                 {
-                    sektor = sektoren[adresse >> 16] = new byte[0x10000];
+                    sektor = sektoren[adresse >> 16] = Enumerable.Repeat((byte)0xFF, 0x10000).ToArray();
                 }
                 sektor[adresse & 0xFFFF] = wert;
             }

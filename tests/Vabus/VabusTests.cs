@@ -133,7 +133,7 @@ namespace Tests.Vabus
             Assert.Equal(new[] { 0, 16 }, fortschritt);
 
             bus.ReadDataBlock(0x21, new byte[] { 0x00, 0x20 }, 36);
-            Assert.Equal(new byte[] { 0xAA, 0xBB }.Concat(new byte[14]).Concat(Bytes(1, 20)), bus.ReadDataBlockValues);
+            Assert.Equal(new byte[] { 0xAA, 0xBB }.Concat(Enumerable.Repeat((byte)0xFF, 14)).Concat(Bytes(1, 20)), bus.ReadDataBlockValues);
         }
 
         [Fact]
@@ -154,11 +154,11 @@ namespace Tests.Vabus
         {
             var bus = OffenerBus();
             var pruefen = Ergebnisse(h => bus.SystemCheckResultEvent += h);
-            bus.WriteData(0x20, new byte[] { 0x00, 0x00, 0x00 }, new byte[] { 1, 2, 3 });
 
             bus.DoSystemCheck(0x20, 0x02);
             Assert.Equal(0, Naechstes(pruefen));
-            Assert.Equal(new byte[] { 1, 0, 0, 0, 6 }, bus.SystemCheckStatus);
+            // status 1 and the CRC-32 of erased memory, low byte first
+            Assert.Equal(new byte[] { 1, 0xAA, 0xBF, 0xD6, 0xE0 }, bus.SystemCheckStatus);
         }
 
         [Fact]
