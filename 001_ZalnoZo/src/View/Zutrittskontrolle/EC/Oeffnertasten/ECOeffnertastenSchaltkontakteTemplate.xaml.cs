@@ -8,7 +8,7 @@ namespace ZalnoZo.View.Zutrittskontrolle.EC.Oeffnertasten
     public partial class ECOeffnertastenSchaltkontakteTemplate : UserControl
     {
         /// <summary>
-        /// The view holds only the eight switching-contact check boxes.
+        /// The view holds the eight switching-contact check boxes, each with the name of its door.
         /// </summary>
         public ECOeffnertastenSchaltkontakteTemplate()
         {

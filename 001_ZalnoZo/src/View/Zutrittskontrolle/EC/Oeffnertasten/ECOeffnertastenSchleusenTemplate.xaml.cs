@@ -8,7 +8,7 @@ namespace ZalnoZo.View.Zutrittskontrolle.EC.Oeffnertasten
     public partial class ECOeffnertastenSchleusenTemplate : UserControl
     {
         /// <summary>
-        /// The view holds only the four airlock check boxes, A to D.
+        /// The view holds the four airlock check boxes, A to D, each with its second contact's name.
         /// </summary>
         public ECOeffnertastenSchleusenTemplate()
         {
