@@ -151,6 +151,7 @@ namespace ZalnoZo
                 if (e.Exception.Message.Contains("EditItem") || e.Exception.Message.Contains("ShowDialog"))
                 {
                      flaga = false;
+                     e.Handled = true;
 
                 }
                 else
