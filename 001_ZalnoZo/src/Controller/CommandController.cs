@@ -1095,6 +1095,10 @@ namespace ZalnoZo.Controller
                     {
                         // For a real project this saves to its old path before closing.
                         this.saveProject();
+                        if (!this._projectmanager.IsConfigSaved)
+                        {
+                            return false;
+                        }
                         //schliesst das Projekt
                         this._projectmanager.closeProject();
 
@@ -1181,7 +1185,11 @@ namespace ZalnoZo.Controller
                     if (decision == DialogResult.Yes)
                     {
                         //Projekt speichern zu Werken
-                        this._projectmanager.fullSaveProjectData();
+                        this.saveProject();
+                        if (!this._projectmanager.IsConfigSaved)
+                        {
+                            return false;
+                        }
 
                         //schliesst das Projekt
                         this._projectmanager.closeProject();
