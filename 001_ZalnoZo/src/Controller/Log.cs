@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Reflection;
 
 namespace ZalnoZo.Controller
@@ -38,7 +39,7 @@ namespace ZalnoZo.Controller
             this.LogDate = DateTime.Now.ToString("yyyy-MM-dd");
             // "hh" is a 12-hour clock; the AM/PM marker from "tt" is what tells 09 in the morning
             // from 09 at night.
-            this.LogTime = DateTime.Now.ToString("hh:mm:ss.fff tt");
+            this.LogTime = DateTime.Now.ToString("hh:mm:ss.fff tt", CultureInfo.InvariantCulture);
             LogType = infotype;
         }
 
@@ -59,7 +60,7 @@ namespace ZalnoZo.Controller
 
             this.Message = finalMessage;
             this.LogDate = DateTime.Now.ToString("yyyy-MM-dd");
-            this.LogTime = DateTime.Now.ToString("hh:mm:ss.fff tt");
+            this.LogTime = DateTime.Now.ToString("hh:mm:ss.fff tt", CultureInfo.InvariantCulture);
             LogType = infotype;
         }
 
@@ -82,7 +83,7 @@ namespace ZalnoZo.Controller
 
             this.Message = finalMessage;
             this.LogDate = DateTime.Now.ToString("yyyy-MM-dd");
-            this.LogTime = DateTime.Now.ToString("hh:mm:ss.fff tt");
+            this.LogTime = DateTime.Now.ToString("hh:mm:ss.fff tt", CultureInfo.InvariantCulture);
             LogType = infotype;
         }
 
@@ -103,7 +104,7 @@ namespace ZalnoZo.Controller
 
             this.Message = finalMessage;
             this.LogDate = DateTime.Now.ToString("yyyy-MM-dd");
-            this.LogTime = DateTime.Now.ToString("hh:mm:ss.fff tt");
+            this.LogTime = DateTime.Now.ToString("hh:mm:ss.fff tt", CultureInfo.InvariantCulture);
             LogType = infotype;
         }
 
@@ -129,7 +130,7 @@ namespace ZalnoZo.Controller
 
             this.Message = finalMessage;
             this.LogDate = DateTime.Now.ToString("yyyy-MM-dd");
-            this.LogTime = DateTime.Now.ToString("hh:mm:ss.fff tt");
+            this.LogTime = DateTime.Now.ToString("hh:mm:ss.fff tt", CultureInfo.InvariantCulture);
             LogType = infotype;
         }
 
@@ -146,7 +147,7 @@ namespace ZalnoZo.Controller
 
             this.Message = finalMessage;
             this.LogDate = DateTime.Now.ToString("yyyy-MM-dd");
-            this.LogTime = DateTime.Now.ToString("hh:mm:ss.fff tt");
+            this.LogTime = DateTime.Now.ToString("hh:mm:ss.fff tt", CultureInfo.InvariantCulture);
             LogType = infotype;
         }
 
@@ -186,7 +187,7 @@ namespace ZalnoZo.Controller
 
             this.Message = finalMessage;
             this.LogDate = DateTime.Now.ToString("yyyy-MM-dd");
-            this.LogTime = DateTime.Now.ToString("hh:mm:ss.fff tt");
+            this.LogTime = DateTime.Now.ToString("hh:mm:ss.fff tt", CultureInfo.InvariantCulture);
             LogType = infotype;
         }
 
