@@ -250,7 +250,7 @@ namespace ZalnoZo.Controller
 
                                 string dateiAnzahlNummer = Globals.RCDATAFILE_READ + "_" + dateiAnzahl.ToString() + "_" + RCs[dateiAnzahl].Anzahl + Globals.BRIVOTO_64FILEENDING;
 
-                                if (RCs[dateiAnzahl].IsChecked && File.Exists(dateiAnzahlNummer))
+                                if (RCs[dateiAnzahl].IsChecked && File.Exists(dateiAnzahlNummer) && testForBreak < anzahlRCCommunity)
                                 {
                                     do
                                     {                                        
@@ -740,7 +740,7 @@ namespace ZalnoZo.Controller
                         }
                         else
                         {
-                            if (übersetzteStelle > 0)
+                            if (übersetzteStelle > GlobalHelpers.HexToDec("80"))
                             {
                                 übersetzteStelle--;
                             }
