@@ -281,6 +281,9 @@ namespace ZalnoZo.Controller
 
                     worker.CancelAsync();
                     DoWorkAfterBB = false;
+                    fpmMaster.MasterDB = false;
+                    XMLProjectdataManager.Instance.ladeECFPMSetup(Data.Globals.XMLTypes.tempXML).FPMMasterDBUsers = fpmMasterDBUsersBakcup;
+                    XMLProjectdataManager.Instance.ladeECFPMSetup(Data.Globals.XMLTypes.tempXML).FPMMasterTemplateIDs = templateIDsBakcup;
                     return;
                 }
 
@@ -297,6 +300,9 @@ namespace ZalnoZo.Controller
                         // local comparison further down offers a retry.
                         beendeBGWorkerEinheitlichundSicherOhneDisconnectOhneNachricht(ref worker);
                         worker.CancelAsync();
+                        fpmMaster.MasterDB = false;
+                        XMLProjectdataManager.Instance.ladeECFPMSetup(Data.Globals.XMLTypes.tempXML).FPMMasterDBUsers = fpmMasterDBUsersBakcup;
+                        XMLProjectdataManager.Instance.ladeECFPMSetup(Data.Globals.XMLTypes.tempXML).FPMMasterTemplateIDs = templateIDsBakcup;
                         return;
                     }
                 }
@@ -305,6 +311,9 @@ namespace ZalnoZo.Controller
                     beendeBGWorkerEinheitlichundSicher(ref worker, Informessages.VABUSFPMUnerwarteterFehler, ref ex);
                     worker.CancelAsync();
                     DoWorkAfterBB = false;
+                    fpmMaster.MasterDB = false;
+                    XMLProjectdataManager.Instance.ladeECFPMSetup(Data.Globals.XMLTypes.tempXML).FPMMasterDBUsers = fpmMasterDBUsersBakcup;
+                    XMLProjectdataManager.Instance.ladeECFPMSetup(Data.Globals.XMLTypes.tempXML).FPMMasterTemplateIDs = templateIDsBakcup;
                     return;
                 }
 
