@@ -329,13 +329,17 @@ namespace ZalnoZo.Controller
 
                     // The template CRC has passed its own check here; this block compares the
                     // templates with those of the previous pass and with a CRC computed locally.
-                    // The project's master entry is fetched again from the temporary project data,
-                    // not reused from fpmMaster above.
+                    // The project's master entry is fetched again from the temporary project data;
+                    // if none is marked, the selected module's entry fpmMaster is used.
                     BGWorkerDataPassModel workerDataParse = e.Argument as BGWorkerDataPassModel;
                     int adress = GlobalHelpers.getFPMAdress(workerDataParse.FPMGerätLesenOrderSchreiben);
                     string fpmName = "FPM #" + GlobalHelpers.DecToHex(adress);
 
                     FPMFingerDataEintrag fpmMasterx = XMLProjectdataManager.Instance.ladeECFPMSetup(Data.Globals.XMLTypes.tempXML).getMasterFPMID();
+                    if (fpmMasterx == null)
+                    {
+                        fpmMasterx = fpmMaster;
+                    }
 
                     if (fpmMasterx != null)
                     {

@@ -483,9 +483,9 @@ namespace ZalnoZo.Controller
                                     //Fehlermeldung?, irgentwas schief gelaufen, Starten wir einen erneuten Versuch.
                                     if (!String.IsNullOrEmpty(RCSpeicherzellenlesenErrorMessage) && (RCSpeicherzellenlesenCurrentRetries <= initMaxRetry))
                                     {
-                                        // Each block has its own retry counter. The user's
-                                        // decision can end the loop for this block, and then the
-                                        // next address is read.
+                                        // Each block has its own retry counter. Answering No,
+                                        // or running out of retries, makes the prompt throw; the
+                                        // catch below then ends the read with false.
                                         showInfoFehlerDecisionMeldungRepeat(ref RCSpeicherzellenlesenCurrentRetries, ref RCSpeicherzellenlesenSchreiben, ref worker,
                                                                              "FPM ", ref RCSpeicherzellenlesenErrorMessage, Informessages.VABUSRCREAD6);
                                         _BusConnector.pullAllTelegrammsLeft(Globals.PullTeleInTime);
@@ -624,11 +624,16 @@ namespace ZalnoZo.Controller
 
                                 Console.WriteLine("CRC CHECKSUM FROM FPM: {0}", crc32);
 
-                                // getMasterFPMID must return an entry here, because the CRC is
-                                // written into it without a null check.
-                                aktuellesFPMSetUpModel.getMasterFPMID().DataCRC32 = crc32;
+                                // If no entry is marked as master, the configuration of the
+                                // selected device is used instead and marked as the master DB.
+                                FPMFingerDataEintrag masterEintrag = aktuellesFPMSetUpModel.getMasterFPMID();
+                                if (masterEintrag == null)
+                                {
+                                    masterEintrag = aktuellesFPMSetUpModel.getFPMConfigFromID(((int)CallBackArrayDatas.FPMGerätLesenOrderSchreiben + 1)); masterEintrag.MasterDB = true;
+                                }
+                                masterEintrag.DataCRC32 = crc32;
 
-                                string aus = "Gelesene CRC-Nummer: " + aktuellesFPMSetUpModel.getMasterFPMID().DataCRC32 + Environment.NewLine + "Hex: " + hex;
+                                string aus = "Gelesene CRC-Nummer: " + masterEintrag.DataCRC32 + Environment.NewLine + "Hex: " + hex;
 
                                 LoggingHandler.Instance.WriteToLog(new Log(aus, Globals.TypeMessageBox.Info), Globals.LogLevel.Info);
 
