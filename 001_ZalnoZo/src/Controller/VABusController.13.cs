@@ -121,7 +121,7 @@ namespace ZalnoZo.Controller
                     //vorsichtshalber konfigmodus setzen
                     if (!(_BusConnector.inConfigModusSetzen(false)))
                     {
-                        return;
+                        throw new Exception(Informessages.VABUS_DEVICE_DISCONNECTED);
                     }
 
                     //Füllbyte
@@ -236,6 +236,13 @@ namespace ZalnoZo.Controller
                                         }
 
                                     }
+                                }
+                                else
+                                {
+                                    Ergebnis = Informessages.VABUS_SEND_ERROR_QUIT +
+                                               GlobalHelpers.erstelleLesbareAusgabeEinesTelegramArraysFürFehlermeldung
+                                                   (telegramm, Globals.TelegrammSendeArt.gesendet);
+                                    retryShowInfo = true;
                                 }
                             }
                             else
