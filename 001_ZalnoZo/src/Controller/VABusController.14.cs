@@ -398,7 +398,6 @@ namespace ZalnoZo.Controller
                                 if (writeSicherheitslvlInforMindUNDBQ(worker, e, fpm, false))
                                 {
                                     wasErrorOccoured = true;
-                                    isFPMSchreiben = true;
                                     setup.getFPMDataConfigForConnectedFPMSAndOverrideOfSpecialOne((int)fpm + 1, true);
                                     setup.setFPMAsMaster((int)fpm + 1, true);
                                 }
@@ -766,7 +765,6 @@ namespace ZalnoZo.Controller
                                 if (writeSicherheitslvlInforMindUNDBQ(worker, e, fpm, false))
                                 {
                                     wasErrorOccoured = true;
-                                    isFPMSchreiben = true;
                                     // After the config write succeeds, this module (enum value
                                     // plus one, for example FPM2 becomes 2) is recorded in the
                                     // setup as master.
