@@ -657,13 +657,15 @@ namespace ZalnoZo.Controller
                             error = Informessages.VABUSREADFPMDeleteDataFehler + Environment.NewLine + ZalnoZo.Helpers.GlobalHelpers.erstelleLesbareAusgabeEinesTelegramArraysFürFehlermeldung(teleToSendTest, Data.Globals.TelegrammSendeArt.gesendet);
                             // On the send/receive failure at repeat == initMaxRetry - 1, the
                             // templates are checked directly. If they are already erased, the
-                            // error is cleared. The loop then ends because doRepeat is false, but
-                            // erg stays -1.
+                            // error is cleared. The loop then ends because doRepeat is set to
+                            // false, and erg becomes 0.
                             if (repeat == (initMaxRetry - 1))
                             {
                                 if (this.checkeObFPMTemplatesGelöscht(worker, e, fpmGerät, false))
                                 {
                                     error = "";
+                                    doRepeat = false;
+                                    erg = 0;
                                 }
                             }
                         }
