@@ -133,6 +133,8 @@ namespace ZalnoZo.Controller
                             if (controlCount == initMaxRetry - 1 && checkeObFPMTemplatesGelöscht(worker, e, fpmGerät, false) == true)
                             {
                                 info = "";
+                                whileCtrl = false;
+                                state = true;
                             }
                         
                         }
@@ -309,6 +311,8 @@ namespace ZalnoZo.Controller
                             {
                                 if (alleDeletionFingers.Contains(alleMarkedForDeletion[i]))
                                 {
+                                    controlCount = 0;
+                                    whileCtrl = true;
 
 
                                     do
@@ -507,6 +511,8 @@ namespace ZalnoZo.Controller
 
                             if (alleDeletionFingers.Contains(alleMarkedForDeletion[i]))
                             {
+                                controlCount = 0;
+                                whileCtrl = true;
 
 
                                 do
