@@ -108,6 +108,7 @@ namespace ZalnoZo.Controller
                             _BusConnector.pullAllTelegrammsLeft(Globals.PullTeleInTime);
                             _BusConnector.pullAllTelegrammsLeft(Globals.PullTeleInTime);
                             retryB = false;
+                            tempB = true;
                         }
                         else
                         {
