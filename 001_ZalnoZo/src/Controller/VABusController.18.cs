@@ -711,7 +711,7 @@ namespace ZalnoZo.Controller
             else
             {
                 LoggingHandler.Instance.WriteToLog(new Log("Das Telegramm zum Setzen des Security-Levels konnte nicht auf den Bus gesendet werden.", Globals.TypeMessageBox.Error), Globals.LogLevel.Warining);
-                return true;
+                return false;
             }
         }
     }
