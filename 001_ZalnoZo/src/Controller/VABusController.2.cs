@@ -802,7 +802,7 @@ namespace ZalnoZo.Controller
       }
       else
       {
-        Connect();
+        if (!Connect() && !_istComportAusgewählt) { return false; }
       }
       // Driver result codes from 61441 upward are told apart here. Some of them still count as a
       // connection, with only an info message, while 61441 and 61445 are failures that show a
