@@ -758,7 +758,7 @@ namespace ZalnoZo.Controller
                                     }
                                     else
                                     {
-                                        if (phoneSortNo > 0)
+                                        if (phoneSortNo > GlobalHelpers.HexToDec("80"))
                                         {
                                             phoneSortNo--;
                                         }
