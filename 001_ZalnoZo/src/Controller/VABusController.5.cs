@@ -91,7 +91,6 @@ namespace ZalnoZo.Controller
                         };
                         #endregion
                         #region senden und empfangen
-                        SendAndReceive = _BusConnector.SendAndWaitForReceive(Sendetelegramm, ZalnoZo.Data.Globals.LeseDRMTelegrammZeit);
                         #endregion
                         #region empfangenes telegramm prüfen
                         #region variable deklarationen
@@ -106,9 +105,11 @@ namespace ZalnoZo.Controller
                         do
                         {
                             InfoHeaderDRMSpeicher = "";
+                            SendAndReceive = _BusConnector.SendAndWaitForReceive(Sendetelegramm, ZalnoZo.Data.Globals.LeseDRMTelegrammZeit);
                             #region Status abfrage
                             if (SendAndReceive.SendStatus == (int)xtrXFlags.xFlagOK && SendAndReceive.ReceiveStatus == (int)xtrXFlags.xFlagOK)
                             {
+                                trytoRepeat = false;
                                 //gesendet und entwpfangen ohne probleme
                                 if (Convert.ToInt32(SendAndReceive.ReceiveTelebytes[1]) ==
                                     GlobalHelpers.HexToDec("11")
@@ -297,6 +298,8 @@ namespace ZalnoZo.Controller
                                 }
                                 catch (Exception ex)
                                 {
+                                    if (ex.Message == Resources.Informessages.VABUS_DEVICE_DISCONNECTED)
+                                        throw;
                                     InfoHeaderDRMSpeicher = Resources.Informessages.VABUSDRMHeader3;
                                 }
                                 #endregion
@@ -463,6 +466,8 @@ namespace ZalnoZo.Controller
                                 }
                                 catch (Exception ex)
                                 {
+                                    if (ex.Message == Resources.Informessages.VABUS_DEVICE_DISCONNECTED)
+                                        throw;
                                     InfoHeaderDRMSpeicher = Resources.Informessages.VABUSDRMREADDATA1;
                                 }
                                 #endregion
