@@ -362,7 +362,7 @@ namespace ZalnoZo.Controller
                                     {
                                         // The full temp content of header, services, entries and
                                         // padding is copied into the device file. If the copy
-                                        // fails, both streams are closed and the method returns 0.
+                                        // fails, both streams are closed and the exception is passed on.
                                         GlobalHelpers.CopyFileToAnotherFile(tmpfileHeader, tmpfile);
                                         tmpfile.Close();
                                         LoggingHandler.Instance.WriteToLog(new Log("{" + tmpfile.Name + "},FileStream geschlossen", ZalnoZo.Data.Globals.TypeMessageBox.Info), ZalnoZo.Data.Globals.LogLevel.Info);
@@ -379,7 +379,7 @@ namespace ZalnoZo.Controller
                                             tmpfileHeader.Close();
                                             LoggingHandler.Instance.WriteToLog(new Log("{" + tmpfileHeader.Name + "},FileStream geschlossen", ZalnoZo.Data.Globals.TypeMessageBox.Info), ZalnoZo.Data.Globals.LogLevel.Info);
                                         }
-                                        return 0;
+                                        throw;
                                     }
                                 }
                                 if (tmpfileHeader != null)
@@ -390,14 +390,15 @@ namespace ZalnoZo.Controller
                             }
                             catch (Exception ex)
                             {
-                                // A failure while writing the pages is only logged. The loop goes
-                                // on with the next device, and the method can still return 0.
+                                // A failure while writing the pages is logged and passed on to
+                                // the caller.
                                 LoggingHandler.Instance.WriteToLog(new Log(ex, ex.StackTrace.ToString(), "", Globals.TypeMessageBox.Error, false), Globals.LogLevel.Exception);
                                 if (tmpfileHeader != null)
                                 {
                                     tmpfileHeader.Close();
                                     LoggingHandler.Instance.WriteToLog(new Log("{" + tmpfileHeader.Name + "},FileStream geschlossen", ZalnoZo.Data.Globals.TypeMessageBox.Info), ZalnoZo.Data.Globals.LogLevel.Info);
                                 }
+                                throw;
                             }
                         }
                     }
@@ -717,9 +718,8 @@ namespace ZalnoZo.Controller
                         DestinationBRIVOTOFile.Close();
                         LoggingHandler.Instance.WriteToLog(new Log("{" + DestinationBRIVOTOFile.Name + "},FileStream geschlossen", ZalnoZo.Data.Globals.TypeMessageBox.Info), ZalnoZo.Data.Globals.LogLevel.Info);
                     }
-                    // A write failure returns 0 as the end position. The caller then writes
-                    // services and entries from byte 0.
-                    return 0;
+                    // A write failure is passed on to the caller.
+                    throw;
                 }
             }
         }
