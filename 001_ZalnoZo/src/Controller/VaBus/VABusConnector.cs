@@ -341,6 +341,7 @@ namespace ZalnoZo.Controller.VaBus
                             {
                                 rückgabe = true;
                                 reload = false;
+                                msg = "";
                             }
                         }
                         else
@@ -357,7 +358,7 @@ namespace ZalnoZo.Controller.VaBus
                     }
 
 
-                    // The message is never cleared, so after the first failure every pass retries.
+                    // The message is cleared on a successful send, so only failed passes retry.
                     // After 4 failed passes, about 400 ms, the method throws.
                     if (!String.IsNullOrEmpty(msg) && counter <= 3)
                     {
@@ -446,6 +447,7 @@ namespace ZalnoZo.Controller.VaBus
                             {
                                 rückgabe = true;
                                 reload = false;
+                                msg = "";
                             }
                         }
                         else
@@ -500,10 +502,9 @@ namespace ZalnoZo.Controller.VaBus
             {
                 AXBusObject.ReadyForReceive = true;
                 AXBusObject.WaitForReceive(waitingTime);
-                // i is never increased, so this test is true on the first pass. The loop always
-                // ends after at most one wait of 100 ms, whatever millisec is, and then returns
-                // false.
-                if (i <= getMaxCountIteration)
+                // The loop ends once the limit of waits is reached, and then returns false.
+                i++;
+                if (i >= getMaxCountIteration)
                 {
                     noMoretefPulled = false;
                 }
