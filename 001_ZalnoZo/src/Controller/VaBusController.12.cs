@@ -204,6 +204,11 @@ namespace ZalnoZo.Controller
                                         }
 
                                     }
+                                    else
+                                    {
+                                        errorcode = Informessages.VABUS_SEND_ERROR_QUIT + erstelleLesbareAusgabeEinesTelegramArraysFürFehlermeldung(telegramtosend, Data.Globals.TelegrammSendeArt.gesendet);
+                                        reload = true;
+                                    }
                                 }
                                 else
                                 {
@@ -312,8 +317,7 @@ namespace ZalnoZo.Controller
                                         try
                                         {
                                             // If the copy fails, both streams are closed and the
-                                            // exception is not passed on, so the loop continues
-                                            // with a header that may be incomplete.
+                                            // exception is passed on.
                                             CopyFileToAnotherFile(fs_sourcebinary, fs_targetheader, 0, 0);
                                             fs_sourcebinary.Close();
                                             LoggingHandler.Instance.WriteToLog(new Log("{" + fs_sourcebinary.Name + "},FileStream geschlossen", Data.Globals.TypeMessageBox.Info), Data.Globals.LogLevel.Info);
@@ -330,6 +334,7 @@ namespace ZalnoZo.Controller
                                                 fs_targetheader.Close();
                                                 LoggingHandler.Instance.WriteToLog(new Log("{" + fs_targetheader.Name + "},FileStream geschlossen", Data.Globals.TypeMessageBox.Info), Data.Globals.LogLevel.Info);
                                             }
+                                            throw;
                                         }
                                     }
                                 }
