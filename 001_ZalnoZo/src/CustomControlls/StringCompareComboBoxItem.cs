@@ -17,8 +17,8 @@ namespace ZalnoZo.CustomControlls
          if (Object.ReferenceEquals(other, null))
             return false;
 
-         // A null Content on this item would throw NullReferenceException below.
-         if (other.Content == null)
+         // A null Content on either item is treated as not equal.
+         if (this.Content == null || other.Content == null)
             return false;
 
          return this.Content.ToString().Equals(other.Content.ToString());
