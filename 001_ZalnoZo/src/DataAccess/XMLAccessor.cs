@@ -69,10 +69,10 @@ namespace ZalnoZo.DataAccess
             {
                 slash = "\\";
             }
-            xmlxmlFilePath = directory + slash + filename;
+            xmlxmlFilePath = directory + slash + (filename.EndsWith(".xml") ? filename : filename + ".xml");
             this.LoadXMLDocument(xmlxmlFilePath);
-            // The path was already loaded once above; these loads add to the same document, and
-            // errors in them are swallowed.
+            // The first load above already uses the name with .xml; the block below loads that
+            // same file once more, and errors in it are swallowed.
             try
             {
                 if (filename.EndsWith(".xml"))
