@@ -441,7 +441,8 @@ namespace ZalnoZo.DataAccess
                 XMLAccessor saver = new XMLAccessor();
                 // The temp document is written to the current project folder under the current
                 // file name.
-                saver.SaveXMLfile(_tempXML, ProjektspeicherOrt, Projektfilename);
+                if (!saver.SaveXMLfile(_tempXML, ProjektspeicherOrt, Projektfilename))
+                    return false;
                 //Neuing originale erstellen
                 _originalXML = (new XMLAccessor(ProjektspeicherOrt, Projektfilename)).MyXMLDocument;
                 _accessor = new XMLAccessor(ProjektspeicherOrt, Projektfilename);
@@ -1662,9 +1663,8 @@ namespace ZalnoZo.DataAccess
         //neuen FPMData-Eintrag erstellen
         public void Add_new_EC_FPMFingerData(Model.Zutrittskontrolle.FMP.FPMFingerDataEintrag NeuerEintrag) {
             LoggingHandler.Instance.WriteToLog(new Log(Globals.START, MethodInfo.GetCurrentMethod(), TypeMessageBox.Info, NeuerEintrag), LogLevel.Info);
-            // A new finger database entry is added under the first FPMFingerDB element. The
-            // anzahlUser and templateIDs attributes are not created here, although the save branch
-            // updates them.
+            // A new finger database entry is added under the first FPMFingerDB element, with every
+            // attribute that the save branch updates.
             XmlNode _unRoot = _tempXML.GetElementsByTagName("FPMFingerDB")[0];
             XmlNode _neueNode = _tempXML.CreateNode(XmlNodeType.Element, "FPMFingerDBEintrag", null);
             XmlAttribute a1 = _tempXML.CreateAttribute("FPMNr");
@@ -1699,6 +1699,12 @@ namespace ZalnoZo.DataAccess
             XmlAttribute a10 = _tempXML.CreateAttribute("masterDB");
             a10.Value = NeuerEintrag.MasterDB.ToString();
 
+            XmlAttribute a11 = _tempXML.CreateAttribute("anzahlUser");
+            a11.Value = NeuerEintrag.AnzahlUser.ToString();
+
+            XmlAttribute a12 = _tempXML.CreateAttribute("templateIDs");
+            a12.Value = NeuerEintrag.TemplateIDs_AsString;
+
             _neueNode.Attributes.Append(a1);
             _neueNode.Attributes.Append(a2);
             _neueNode.Attributes.Append(a3);
@@ -1709,6 +1715,8 @@ namespace ZalnoZo.DataAccess
             _neueNode.Attributes.Append(a8);
             _neueNode.Attributes.Append(a9);
             _neueNode.Attributes.Append(a10);
+            _neueNode.Attributes.Append(a11);
+            _neueNode.Attributes.Append(a12);
             _unRoot.AppendChild(_neueNode);
         }
 
