@@ -21,8 +21,8 @@ namespace ZalnoZo.Helpers.CRCBerechnung
         private static int CCRCFehlerFlag = -1;
 
         /// <summary>
-        /// The registers are instance fields and are not set back at the start of any method. Each
-        /// call starts from whatever value the previous call on this instance left.
+        /// The registers are instance fields and are set back to their start values at the start
+        /// of each CRC calculation method.
         /// </summary>
         private int CRC32Reg = CCRCFehlerFlag;
         private int CRC16Reg;
@@ -52,6 +52,8 @@ namespace ZalnoZo.Helpers.CRCBerechnung
         {
             // CRC16 goes over every character with no padding. The character code is XORed with
             // the low byte of the register to index the table.
+            CRC16Reg = 0;
+
             for (int i = 1; i <= message.Length; i++)
             {
                 charAsByte = (short)GlobalHelpers.Mid(message, i - 1, 1)[0];
@@ -75,6 +77,7 @@ namespace ZalnoZo.Helpers.CRCBerechnung
         {
             // The CRC32 always covers all 1703936 entries: the message fills the front and the
             // rest stays 255. A message longer than that array throws IndexOutOfRangeException.
+            CRC32Reg = CCRCFehlerFlag;
             int[] AsciiArrayZeros = this.getFFFilledArrayForCRCCheck();
 
             for (int i = 0; i < message.Length; i++)
@@ -108,6 +111,7 @@ namespace ZalnoZo.Helpers.CRCBerechnung
         {
             // The same padding as for strings: the ints are copied to the front, and the remaining
             // entries keep 255.
+            CRC32Reg = CCRCFehlerFlag;
             int[] AsciiArrayZeros = this.getFFFilledArrayForCRCCheck();
 
             for (int i = 0; i < message.Length; i++)
@@ -143,6 +147,7 @@ namespace ZalnoZo.Helpers.CRCBerechnung
         {
             // Sets the progress texts before the long loop, because the worker passes this object
             // to ReportProgress.
+            CRC32Reg = CCRCFehlerFlag;
             RCSpeicherzellenAuslesen_PGB_Info.BarText = "";
             RCSpeicherzellenAuslesen_PGB_Info.Überschrift = Informessages.VABUSCRCCheck;
             RCSpeicherzellenAuslesen_PGB_Info.TextZeile1 = Informessages.VABUSREADFPMErmittleCRC;
@@ -188,6 +193,7 @@ namespace ZalnoZo.Helpers.CRCBerechnung
         /// <returns></returns>
         public int berechneCRC32ViaTable(ref BackgroundWorker worker, ref CustomTransferModelFürProgessbarInfos RCSpeicherzellenAuslesen_PGB_Info, System.ComponentModel.DoWorkEventArgs e, string message, String GerätInforText)
         {
+            CRC32Reg = CCRCFehlerFlag;
             RCSpeicherzellenAuslesen_PGB_Info.BarText = "";
             RCSpeicherzellenAuslesen_PGB_Info.Überschrift = Informessages.VABUSCRCCheck;
             RCSpeicherzellenAuslesen_PGB_Info.TextZeile1 = Informessages.VABUSREADFPMErmittleCRC;
