@@ -229,7 +229,7 @@ namespace ZalnoZo.Helpers
             XmlNode berechtigungen = ConfigProvider.Instance.getControlberechigungen(Controller.BRIVOTO64LifeCircleManager.Instance.CurrentUser);
             try
             {
-                // A missing permission node, a missing attribute or an exception from Add ends the
+                // A missing permission node or a missing attribute ends the
                 // loop. Entries read before that stay in place, and the user sees two error boxes.
                 foreach (XmlNode knoten in berechtigungen.ChildNodes)
                 {
@@ -239,8 +239,8 @@ namespace ZalnoZo.Helpers
                     // present with the same value is skipped, so repeated loads add nothing new.
                     if (!this.ZugriffsRegelWerkfürControls.Contains(Paar))
                     {
-                        zugriffsRegelWerkControls.Add(knoten.Attributes["Name"].Value.ToString(),
-                            GlobalHelpers.stringtoBool(knoten.Attributes["isEnabled"].Value.ToString()));
+                        zugriffsRegelWerkControls[knoten.Attributes["Name"].Value.ToString()] =
+                            GlobalHelpers.stringtoBool(knoten.Attributes["isEnabled"].Value.ToString());
                     }
                 }
             }
@@ -326,7 +326,7 @@ namespace ZalnoZo.Helpers
                         // with DIM, while doors [DIM, DRM] end with DRM.
                         if ((DIMSet.Equals(false) || DRMSet))
                         {
-                            DIMConnected = Tür.IsDIMEnabled;
+                            DIMConnected = DIMSet || Tür.IsDIMEnabled;
                             if (Tür.IsDIMEnabled.Equals(true))
                             {
                                 DIMSet = Tür.IsDIMEnabled;
