@@ -109,7 +109,7 @@ namespace ZalnoZo.Helpers
                 bytesRead = stream.Read(buffer, totalBytesRead, buffer.Length - totalBytesRead);
                 totalBytesRead += bytesRead;
                 readingPosition = readingPosition + bytesRead;
-            } while (bytesRead > 0 && bytesRead < buffer.Length);
+            } while (bytesRead > 0 && totalBytesRead < buffer.Length);
 
             // Done only when the last Read returned 0. A full buffer leaves done false, and the
             // next round reads on.
