@@ -216,7 +216,21 @@ namespace ZalnoZo.Model.EC
         public string Schaltausgang1
         {
             get { return _schaltausgang1; }
-            set { _schaltausgang1 = value; OnPropertyChanged("Schaltausgang1"); _projectmanager.saveObjectinXML(this); }
+            set
+            {
+                _schaltausgang1 = value;
+                if (_schaltkontakte != null)
+                {
+                    foreach (SchaltkontaktModel item in _schaltkontakte)
+                    {
+                        if (item.Name.Equals(value))
+                        {
+                            _SchaltkontaktID1 = item.ID;
+                        }
+                    }
+                }
+                OnPropertyChanged("Schaltausgang1"); _projectmanager.saveObjectinXML(this);
+            }
         }
 
         public StringCompareComboBoxItem Schaltausgang1ComboBoxItem
