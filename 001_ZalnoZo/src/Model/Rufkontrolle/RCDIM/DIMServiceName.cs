@@ -446,8 +446,11 @@ namespace ZalnoZo.Model.Rufkontrolle.RCDIM
                     if (value != null)
                     {
                         // The terminal list is reloaded even when the value is unchanged.
-                        // getRCHelper returns null if RC is not among the active call centres.
-                        KlemmenListe = getRCHelper(RC).getKlemmenListe(value);
+                        // getRCHelper returns null if RC is not among the active call centres;
+                        // the terminal list then stays as it is.
+                        RCModel selectedRC = getRCHelper(RC);
+                        if (selectedRC != null)
+                            KlemmenListe = selectedRC.getKlemmenListe(value);
 
                         if (!KlemmeAn.Equals(value))
                         {
@@ -476,10 +479,9 @@ namespace ZalnoZo.Model.Rufkontrolle.RCDIM
                         // set for KlemmenListe
                         KlemmenAnListe = currentRC.getKlemmenAnListe();
 
-                        // The terminal list comes from the first active call centre, not from
-                        // currentRC.
+                        // The terminal list comes from currentRC.
                         if (_klemmeAn != "")
-                            KlemmenListe = GlobalHelpers.getActiveRCsList(_projectmanager.ladeRCs(Globals.XMLTypes.tempXML))[0].getKlemmenListe(_klemmeAn);
+                            KlemmenListe = currentRC.getKlemmenListe(_klemmeAn);
                     }
                 }
             }
