@@ -1075,9 +1075,11 @@
 
                         if (value != null)
                         {
-                            // The selected RC must be in the active RC list. getRCHelper returns
-                            // null otherwise, and this call would then throw.
-                            this.KlemmenListe = (getRCHelper(this.RC)).getKlemmenListe(value);
+                            // getRCHelper returns null when the selected RC is not in the active
+                            // RC list; the terminal list then stays as it is.
+                            RCModel selectedRC = getRCHelper(this.RC);
+                            if (selectedRC != null)
+                                this.KlemmenListe = selectedRC.getKlemmenListe(value);
                             if (!this.KlemmeAn.Equals(value))
                             {
                                 this.KlemmeAn = value;
@@ -1105,10 +1107,9 @@
                             this.KlemmenAnListe = kom.getKlemmenAnListe();
                             if (this._klemmeAn != "")
                             {
-                                // The terminal list is taken from the first active RC, whatever RC
-                                // this entry holds.
+                                // The terminal list is taken from the RC this entry holds.
                                 this.KlemmenListe =
-                                    GlobalHelpers.getActiveRCsList(_projectmanager.ladeRCs(XMLTypes.tempXML))[0].getKlemmenListe(_klemmeAn);
+                                    kom.getKlemmenListe(_klemmeAn);
                             }
                         }
                     }
