@@ -55,7 +55,7 @@ namespace ZalnoZo.Model.Zutrittskontrolle.COM
                 COMEintragModel neuerEintrag = new COMEintragModel(eintrag, Eintragsnummer);
                 // Runs before the Add below, so the duplicate check sees only the entries read so
                 // far; the first of two equal code numbers is not flagged, the second is.
-                neuerEintrag.setFlagWhenCodenummerIsIncorrect(checkForDoubleCodeNumbersgetBool(neuerEintrag.CodeNummer));
+                neuerEintrag.setFlagWhenCodenummerIsIncorrect(einträge.Any(e => e.CodeNummer == neuerEintrag.CodeNummer));
                 einträge.Add(neuerEintrag);
                 Eintragsnummer++;
             }
@@ -185,9 +185,10 @@ namespace ZalnoZo.Model.Zutrittskontrolle.COM
                 //Falls Code Zuordnung besteht
                 if (!string.IsNullOrEmpty(code.Beschreibung))
                 {
-                    // Dictionary.Add throws ArgumentException on a second entry with the same code
-                    // number and a non-empty description.
-                    CodeBeschreibungsDict.Add(code.CodeNummer, code.Beschreibung);
+                    // Only the first entry with a given code number and a non-empty description
+                    // is kept.
+                    if (!CodeBeschreibungsDict.ContainsKey(code.CodeNummer))
+                        CodeBeschreibungsDict.Add(code.CodeNummer, code.Beschreibung);
                 }
             }
         }
