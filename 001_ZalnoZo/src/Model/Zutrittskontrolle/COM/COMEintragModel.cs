@@ -474,10 +474,8 @@ namespace ZalnoZo.Model.Zutrittskontrolle.COM
             bool schleuD,
             bool IsSperreMitEingangChecked)
         {
-            // Most values go to the backing fields, but IsSperreMitEingangChecked and Beschreibung
-            // use their setters. These can save while ItemCanBeSaved still has its default true,
-            // before the code is validated, and at that moment index and entry number still hold
-            // their defaults.
+            // All values go to the backing fields, so nothing is saved while ItemCanBeSaved still
+            // has its default true, before the code is validated.
             isNewRecordAfterECRead = true;
             this._isSK1Checked = sk1;
             this._isSK2Checked = sk2;
@@ -491,9 +489,9 @@ namespace ZalnoZo.Model.Zutrittskontrolle.COM
             this._isSchleuseBChecked = schleuB;
             this._isSchleuseCChecked = schleuC;
             this._isSchleuseDChecked = schleuD;
-            this.IsSperreMitEingangChecked= IsSperreMitEingangChecked;
+            this._IssperreMitEingangChecked= IsSperreMitEingangChecked;
             
-            this.Beschreibung = beschreibung;
+            this._Beschreibung = beschreibung;
             this._CodeNummer = codenummer;
 
             setFlagWhenCodenummerIsIncorrect();
@@ -506,8 +504,8 @@ namespace ZalnoZo.Model.Zutrittskontrolle.COM
         }
 
         /// <summary>
-        /// Loading from XML does not check for duplicates. The setters for Index and
-        /// SetEintragsnummer run last and both save while ItemCanBeSaved is still true. Every
+        /// Loading from XML does not check for duplicates. The setter for SetEintragsnummer
+        /// runs last and saves while ItemCanBeSaved is still true. Every
         /// listed attribute must be present, or the code throws.
         /// </summary>
         public COMEintragModel(XmlNode COMEintrag, int eintragsnummer)
@@ -532,7 +530,7 @@ namespace ZalnoZo.Model.Zutrittskontrolle.COM
             _isSchleuseCChecked = Helpers.GlobalHelpers.stringtoBool(COMEintrag.Attributes["schleu3"].Value);
             _isSchleuseDChecked = Helpers.GlobalHelpers.stringtoBool(COMEintrag.Attributes["schleu4"].Value);
             _IssperreMitEingangChecked = Helpers.GlobalHelpers.stringtoBool(COMEintrag.Attributes["sperre"].Value);
-            Index = Convert.ToInt32(COMEintrag.Attributes["index"].Value);
+            index = Convert.ToInt32(COMEintrag.Attributes["index"].Value);
             SetEintragsnummer = eintragsnummer;
         }
 
