@@ -181,6 +181,7 @@ namespace ZalnoZo.Model.Zutrittskontrolle.ELM
         public ELMKartenEinträgeModel(XmlNode einträgeNodelist)
         {
             SafeObservableCollection<ELMKartenEintragModel> einträge = new SafeObservableCollection<ELMKartenEintragModel>();
+            _alleEinträge = einträge;
             int currentIndex = 1;
             ELMKartenEintragModel tempeintrag;
             foreach (XmlNode node in einträgeNodelist)
@@ -226,14 +227,15 @@ namespace ZalnoZo.Model.Zutrittskontrolle.ELM
 
             Controller.LoggingHandler.Instance.WriteToLog(new Controller.Log(Data.Globals.START,
 System.Reflection.MethodBase.GetCurrentMethod(), Data.Globals.TypeMessageBox.Info), Data.Globals.LogLevel.Info);
-            // Dictionary.Add throws when a card number appears twice with a description, so
-            // repeated numbers must be handled before this runs.
+            // Only the first entry with a given card number and a non-empty description is
+            // kept.
             KennungBeschreibungsDict = new Dictionary<string, string>();
             foreach (var item in AlleEinträge)
             {
                 if (!String.IsNullOrEmpty(item.Beschreibung))
                 {
-                    KennungBeschreibungsDict.Add(item.KartenNummer, item.Beschreibung);
+                    if (!KennungBeschreibungsDict.ContainsKey(item.KartenNummer))
+                        KennungBeschreibungsDict.Add(item.KartenNummer, item.Beschreibung);
                 }
             }
         }
