@@ -640,9 +640,8 @@ namespace ZalnoZo.Model.Zutrittskontrolle.ELM
 
 
         /// <summary>
-        /// Unlike the other constructors, IsSperreMitEingangChecked and Beschreibung go through
-        /// their setters. Each of them calls the save gate while the ID field is still empty and
-        /// the flag still holds its default.
+        /// Like the other constructors, fields are assigned directly so that constructing the entry
+        /// does not save it.
         /// </summary>
         public ELMKartenEintragModel(string kartenKennung, int eintragsnummer, int index, string beschreibung, bool sk1, bool sk2, bool sk3, bool sk4, bool sk5, bool sk6, bool sk7, bool sk8, bool schleuA, bool schleuB, bool schleuC, bool schleuD, bool IsSperreMitEingangChecked)
         {
@@ -659,8 +658,8 @@ namespace ZalnoZo.Model.Zutrittskontrolle.ELM
             _isSchleuseBChecked = schleuB;
             _isSchleuseCChecked = schleuC;
             _isSchleuseDChecked = schleuD;
-            this.IsSperreMitEingangChecked = IsSperreMitEingangChecked;
-            this.Beschreibung = beschreibung;
+            _IssperreMitEingangChecked = IsSperreMitEingangChecked;
+            _Beschreibung = beschreibung;
             _KartenNummer = kartenKennung;
             setFlagWhenKartenKennungIsIncorrect();
             this.index = index;
