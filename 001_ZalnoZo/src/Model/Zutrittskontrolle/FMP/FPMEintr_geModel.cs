@@ -342,10 +342,10 @@ namespace ZalnoZo.Model.Zutrittskontrolle.FMP
             {
                 if (!string.IsNullOrEmpty(eintrag.Beschreibung))
                 { 
-                    // Dictionary.Add throws on a repeated key, so finger numbers must be unique
-                    // among entries that have a description. Entries with an empty description are
-                    // left out.
-                    this.FingerNummerBeschreibungsDict.Add(eintrag.FingerNummer, eintrag.Beschreibung);
+                    // Only the first entry with a given finger number is kept. Entries with an
+                    // empty description are left out.
+                    if (!this.FingerNummerBeschreibungsDict.ContainsKey(eintrag.FingerNummer))
+                        this.FingerNummerBeschreibungsDict.Add(eintrag.FingerNummer, eintrag.Beschreibung);
                 }
             }
         }
@@ -356,9 +356,9 @@ namespace ZalnoZo.Model.Zutrittskontrolle.FMP
             this.FingerNummerMinutienDict = new Dictionary<int, int>();
             foreach (FPMEintragModel eintrag in this.AlleEinträge)
             {
-                    // Every entry is added, so two entries with the same finger number make
-                    // Dictionary.Add throw.
-                    this.FingerNummerMinutienDict.Add(eintrag.FingerNummer,  eintrag.AnzMinutien);
+                    // Every entry is added. For a repeated finger number the value of the later
+                    // entry is kept.
+                    this.FingerNummerMinutienDict[eintrag.FingerNummer] = eintrag.AnzMinutien;
             }
         }
 
@@ -368,7 +368,7 @@ namespace ZalnoZo.Model.Zutrittskontrolle.FMP
             this.FingerNummerBQDict = new Dictionary<int, int>();
             foreach (FPMEintragModel eintrag in this.AlleEinträge)
             {
-                    this.FingerNummerBQDict.Add(eintrag.FingerNummer, eintrag.BildQualität);
+                    this.FingerNummerBQDict[eintrag.FingerNummer] = eintrag.BildQualität;
             }
         }
 
@@ -378,7 +378,7 @@ namespace ZalnoZo.Model.Zutrittskontrolle.FMP
             this.FingerBestätigtDict = new Dictionary<int, bool>();
             foreach (FPMEintragModel eintrag in this.AlleEinträge)
             {
-                   this.FingerBestätigtDict.Add(eintrag.FingerNummer, eintrag.EintragBestätig);
+                   this.FingerBestätigtDict[eintrag.FingerNummer] = eintrag.EintragBestätig;
             }
         }    
 
@@ -877,7 +877,7 @@ namespace ZalnoZo.Model.Zutrittskontrolle.FMP
             ObservableCollection<FPMEintragModel> eintrage = new ObservableCollection<FPMEintragModel>();
             foreach (FPMEintragModel eintrag in this.AlleEinträge)
             {
-                if (eintrag.getEintragsnummer == number)
+                if (eintrag.FingerNummer == number)
                 {
                     eintrage.Add(eintrag);
                 }
@@ -989,7 +989,12 @@ namespace ZalnoZo.Model.Zutrittskontrolle.FMP
 
         public void löscheEintrag(int fingerNummer)
         {
-            this.AusgewählterEintrag = this.getEintragmitFingerNummer(fingerNummer);
+            FPMEintragModel eintrag = this.getEintragmitFingerNummer(fingerNummer);
+            if (eintrag == null)
+            {
+                return;
+            }
+            this.AusgewählterEintrag = eintrag;
             this.removeCurrentEintrag();
             this.OnPropertyChanged("IsListEnable");
         }
