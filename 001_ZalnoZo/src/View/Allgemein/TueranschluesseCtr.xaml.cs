@@ -124,9 +124,9 @@ namespace ZalnoZo.View.Allgemein
             }
             set
             {
-                // Writes Name on the current TuerProp value, not on _internalTuer. The two are
-                // different objects until TuerProp has been set once.
-                this.TuerProp.Name = value;
+                // Writes Name on _internalTuer, which is then assigned to TuerProp like the
+                // other setters.
+                this._internalTuer.Name = value;
                 this.TuerProp = this._internalTuer;
                 this.OnPropertyChanged("TuerProp");
             }
@@ -363,29 +363,29 @@ namespace ZalnoZo.View.Allgemein
         
        /// <summary>
        /// NONE enables both rows, DIM only the DIM row and DRM only the DRM row. Any other value
-       /// leaves the flags as they were. Only the fields are written, so no IsDIMRowEnabled or
-       /// IsDRMRowEnabled change is raised here.
+       /// leaves the flags as they were. The flags are set through their properties, so each
+       /// IsDIMRowEnabled and IsDRMRowEnabled change is raised.
        /// </summary>
        void setDIMOrDRMorNone()
         {
             if(_internalTuer.DRMDIMNone == Globals.DIMORDRM.NONE)
             {
-                this._isDIMRowEnabled = true;
-                this._isDRMRowEnabled = true;
+                this.IsDIMRowEnabled = true;
+                this.IsDRMRowEnabled = true;
                 this.OnPropertyChanged("TuerProp");
                 return;
             }
             if(_internalTuer.DRMDIMNone == Globals.DIMORDRM.DIM)
             {
-                this._isDIMRowEnabled = true;
-                this._isDRMRowEnabled = false;
+                this.IsDIMRowEnabled = true;
+                this.IsDRMRowEnabled = false;
                 this.OnPropertyChanged("TuerProp");
                 return;
             }
             if(this._internalTuer.DRMDIMNone == Globals.DIMORDRM.DRM)
             {
-                this._isDIMRowEnabled = false;
-                this._isDRMRowEnabled = true;
+                this.IsDIMRowEnabled = false;
+                this.IsDRMRowEnabled = true;
                 this.OnPropertyChanged("TuerProp");
                 return;
             }
