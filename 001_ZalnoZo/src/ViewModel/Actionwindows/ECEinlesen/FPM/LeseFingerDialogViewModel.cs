@@ -633,9 +633,10 @@ namespace ZalnoZo.ViewModel.Actionwindows.ECEinlesen.FPM
 
 
 
-                        // When leaving config mode succeeds, the code logs "stop", switches event
-                        // mode back on and returns. That exits before IsInReadMode is cleared and
-                        // before the reset is sent.
+                        // ausConfigBenendenModusSetzen returns InConfigModus, so false means the
+                        // devices left config mode. When leaving fails, the code logs "stop",
+                        // switches event mode back on and returns, before IsInReadMode is cleared
+                        // and before the reset is sent.
                         if (!VABusController.Instance.BusConnector.ausConfigBenendenModusSetzen())
                         {
                             addLineToTextOutput(Informessages.VABUSOutPutTextGeräteAusKonfig);
@@ -996,8 +997,8 @@ namespace ZalnoZo.ViewModel.Actionwindows.ECEinlesen.FPM
             // Event-Methode wird bei Tastendruck am FPM oder EC aufgerufen
             VABusController.Instance.BusConnector.VabusWrapperTL.VabusAL1.ReceiveTelegramme += BusObject_TeleReceived_FingerEinleseTelegramm;
 
-           //Handler für die Auswahländerung abmelden
-            this.AlleEinträgeModel.SelectionChanged -= triggerFingerNumerUpdate;
+           //Handler für die Auswahländerung anmelden
+            this.AlleEinträgeModel.SelectionChanged += triggerFingerNumerUpdate;
            
 
         }
