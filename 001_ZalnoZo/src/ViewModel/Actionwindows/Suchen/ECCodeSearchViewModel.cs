@@ -104,8 +104,8 @@ namespace ZalnoZo.ViewModel.Actionwindows.Suchen
         }
 
         /// <summary>
-        /// Mirror of suchenVorwärts: wraps to the last entry when at or before index 0 and walks
-        /// down to index 0.
+        /// Mirror of suchenVorwärts: wraps to the last entry when at or before index 0 or past the
+        /// end of the list, and walks down to index 0.
         /// </summary>
         public override void suchenRückwärts()
         {
@@ -113,8 +113,8 @@ namespace ZalnoZo.ViewModel.Actionwindows.Suchen
 
             if (einträgeM.AlleEinträge.Count > 0)
             {
-                //  erster Eintrag erreicht? Wenn ja Index auf den letzten Eintrag setzen.
-                if (CurrentSearchIndex <= 0)
+                //  erster Eintrag erreicht oder Index außerhalb der Liste? Wenn ja Index auf den letzten Eintrag setzen.
+                if (CurrentSearchIndex <= 0 || CurrentSearchIndex >= einträgeM.AlleEinträge.Count())
                 {
                     CurrentSearchIndex = einträgeM.AlleEinträge.Count() - 1;
                     this.SearchInProgress = false;  // wieder Neu beginnen
