@@ -291,6 +291,7 @@ namespace ZalnoZo.ViewModel.Allgemein
             TürModel[] alletueren = _projectmanager.ladeTüren(ConfigOrDefault);
 
             _tuer1 = alletueren[0];
+            setDIMOrDRMorNone();
             _tuer2 = alletueren[1];
             _tuer3 = alletueren[2];
             _tuer4 = alletueren[3];
