@@ -114,7 +114,7 @@ namespace ZalnoZo.ViewModel.Allgemein
         {
             // Only a change to IsChecked of the first entry acts; PropertyDescriptor is null for
             // add, remove or reset changes.
-            if (e.PropertyDescriptor.Name == "IsChecked" && e.NewIndex == 0)
+            if (e.PropertyDescriptor != null && e.PropertyDescriptor.Name == "IsChecked" && e.NewIndex == 0)
             {
                 BindingList<RCModel> objectwhichchanged = sender as BindingList<RCModel>;
 
