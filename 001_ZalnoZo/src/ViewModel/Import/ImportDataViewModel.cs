@@ -24,10 +24,15 @@ namespace ZalnoZo.ViewModel.Import
         #region private static members
 
         /// <summary>
-        /// Shared controller singleton; its events are subscribed in the constructor and never
-        /// removed here.
+        /// Shared controller singleton; its events are subscribed in the constructor and removed
+        /// when a newer view model replaces this one.
         /// </summary>
         private static ImportController import = ImportController.Instance;
+
+        /// <summary>
+        /// The view model currently subscribed to the controller events.
+        /// </summary>
+        private static ImportDataViewModel current;
 
         #endregion
 
@@ -57,6 +62,12 @@ namespace ZalnoZo.ViewModel.Import
             this.SelectArchiveCommand = new RelayCommand(this.SelectArchive);
             this.StartImportCommand = new RelayCommand(this.StartImport);
             this.CancelImportCommand = new RelayCommand(this.CancelImport);
+
+            if (current != null)
+            {
+                current.DetachControllerEvents();
+            }
+            current = this;
 
             import.ArchiveUncompressed += this.ArchiveUncompressed;
             import.ArchiveContentRetrieved += this.ArchiveContentRetrieved;
@@ -411,6 +422,20 @@ namespace ZalnoZo.ViewModel.Import
                 MessageController.WarnBox(string.Format(Informessages.ImportFinishedWithErrors,
                                                         ImportController.Instance.ErrorCounter));
             }
+        }
+
+        #endregion
+
+        #region subscription helper
+
+        /// <summary>
+        /// Removes this instance's handlers from the controller events.
+        /// </summary>
+        private void DetachControllerEvents()
+        {
+            import.ArchiveUncompressed -= this.ArchiveUncompressed;
+            import.ArchiveContentRetrieved -= this.ArchiveContentRetrieved;
+            import.ImportCompleted -= this.ImportCompleted;
         }
 
         #endregion
