@@ -178,7 +178,7 @@ namespace ZalnoZo.ViewModel.Optionen
             {
                 // Opens the default mail client; errors are caught and reported the same way as
                 // for the browser.
-                Process.Start("mailto:info@vendor.example&subject=contact");
+                Process.Start("mailto:info@vendor.example?subject=contact");
             }
             catch (Exception ex)
             {
