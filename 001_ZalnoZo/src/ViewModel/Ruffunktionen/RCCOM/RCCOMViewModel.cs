@@ -39,10 +39,10 @@ namespace ZalnoZo.ViewModel.Ruffunktionen.RCCOM
         }
 
         /// <summary>
-        /// The entries view model is created for the DIM connection while the diagnostics view
-        /// model below uses COM.
+        /// The entries view model is created for the COM connection, as is the diagnostics view
+        /// model below.
         /// </summary>
-        private Diam1 _einträgeViewModel = new Diam1(Globals.Geräteanschlüsse.DIM);
+        private Diam1 _einträgeViewModel = new Diam1(Globals.Geräteanschlüsse.COM);
 
         public Diam3 RCDRMDiagnoseViewModel
         {
