@@ -266,6 +266,7 @@ namespace ZalnoZo.ViewModel.Ruffunktionen.RCDIM
                     if (getRCHelper(_ausgewählterEintrag.RC) != null)
                     {
                         KlemmenAnListe = getRCHelper(_ausgewählterEintrag.RC).getKlemmenAnListe();
+                        KlemmenListe = getRCHelper(_ausgewählterEintrag.RC).getKlemmenListe(ausgewählte_KlemmeAn);
                     }
                     else
                     {
@@ -561,6 +562,7 @@ namespace ZalnoZo.ViewModel.Ruffunktionen.RCDIM
         public void loadDefault()
         {
             AlleEinträgeModel.addNewEintrag();
+            this.AusgewählterEintrag = AlleEinträgeModel.AusgewählterEintrag;
             createNewLogicalNumberFor();
         }
         public void delete()
