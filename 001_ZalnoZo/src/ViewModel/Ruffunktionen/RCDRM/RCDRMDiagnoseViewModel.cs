@@ -50,7 +50,7 @@ namespace ZalnoZo.ViewModel.Ruffunktionen.RCDRM
         public string Anzahl_RC_Einträge
         {
             get { return _Anzahl_RC_Einträge; }
-            set { _Anzahl_RC_Einträge = value; OnPropertyChanged("Anzahl_RC_Einträge");}
+            set { _Anzahl_RC_Einträge = value; OnPropertyChanged("Anzahl_RC_Einträge"); OnPropertyChanged("Benötigte_AnzahlRC");}
 
         }
 
@@ -65,9 +65,8 @@ namespace ZalnoZo.ViewModel.Ruffunktionen.RCDRM
 
 
         /// <summary>
-        /// Computed on every read and never raises its own change notification. The view only sees
-        /// a new value when it re-reads this property, for example after AngeschlosseneRC or the
-        /// entry counts change.
+        /// Computed on every read. Setting Anzahl_RC_Einträge raises its change as well;
+        /// LadeGeräte sets the service-name count first, so the view re-reads the new value.
         /// </summary>
         public string Benötigte_AnzahlRC
         {
