@@ -226,6 +226,10 @@ namespace ZalnoZo.ViewModel
                     }
                 }
                 string startPath = System.Windows.Forms.Application.StartupPath;
+                if (Temp2 == null)
+                {
+                    continue;
+                }
                 
 
                 // Id keeps the XML string. Sorting by it in sortCommandCollectionafterID compares
