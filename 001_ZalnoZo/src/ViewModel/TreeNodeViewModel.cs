@@ -84,7 +84,7 @@ namespace ZalnoZo.ViewModel
                 if (value != _isExpanded)
                 {
                     _isExpanded = value;
-                    this.OnPropertyChanged("IsExpanded");
+                    this.OnPropertyChanged("isExpanded");
                 }
             }
         }
@@ -111,7 +111,7 @@ namespace ZalnoZo.ViewModel
                 if (value != _isSelected)
                 {
                     _isSelected = value;
-                    this.OnPropertyChanged("IsSelected");
+                    this.OnPropertyChanged("isSelected");
                 }
             }
         }
