@@ -136,15 +136,15 @@ namespace ZalnoZo.ViewModel.Zutrittskontrolle.EC
 
             foreach (SchleuseModel item in _schleusenListe)
             {
-                // Dictionary.ContainsKey throws on a null key. If only one of the two outputs is
-                // set, the null one still reaches ContainsKey.
+                // Dictionary.ContainsKey throws on a null key, so each output is checked for null
+                // before the lookup.
                 if (item.Schaltausgang1 != null || item.Schaltausgang2 != null)
                 {
-                    if (_statusSchaltkontakte.ContainsKey(item.Schaltausgang1))
+                    if (item.Schaltausgang1 != null && _statusSchaltkontakte.ContainsKey(item.Schaltausgang1))
                     {
                         _statusSchaltkontakte[item.Schaltausgang1] = false;
                     }
-                    if (_statusSchaltkontakte.ContainsKey(item.Schaltausgang2))
+                    if (item.Schaltausgang2 != null && _statusSchaltkontakte.ContainsKey(item.Schaltausgang2))
                     {
                         _statusSchaltkontakte[item.Schaltausgang2] = false;
                     }
@@ -302,11 +302,11 @@ namespace ZalnoZo.ViewModel.Zutrittskontrolle.EC
             {
                 if (item.Schaltausgang1 != null || item.Schaltausgang2 != null)
                 {
-                    if (_statusSchaltkontakte.ContainsKey(item.Schaltausgang1))
+                    if (item.Schaltausgang1 != null && _statusSchaltkontakte.ContainsKey(item.Schaltausgang1))
                     {
                         _statusSchaltkontakte[item.Schaltausgang1] = false;
                     }
-                    if (_statusSchaltkontakte.ContainsKey(item.Schaltausgang2))
+                    if (item.Schaltausgang2 != null && _statusSchaltkontakte.ContainsKey(item.Schaltausgang2))
                     {
                         _statusSchaltkontakte[item.Schaltausgang2] = false;
                     }
