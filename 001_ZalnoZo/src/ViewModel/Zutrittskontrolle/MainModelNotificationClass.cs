@@ -62,7 +62,7 @@ namespace ZalnoZo.ViewModel.Zutrittskontrolle
         protected void OnCollectionChanged(string propertyName)
         {
             if (this.CollectionChanged != null)
-                this.CollectionChanged(this, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add));
+                this.CollectionChanged(this, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
         }
 
         protected void OnListItemChangeChanged(string propertyName, ListChangedType listchange, int index)
