@@ -347,6 +347,7 @@ namespace Tallavel.Vabus
 						// The for-increment then pushes i past pollCount, so this round is the
 						// last.
 						i = pollCount; // telegram received, exit polling
+						_isTeleReceived = false;
 					}
 					else if((UInt16) axVaBus321.ReceivedTeleStatus == 0) {
 						var receiveTelebytes = new byte[axVaBus321.ReceivedTeleLen];
@@ -357,6 +358,7 @@ namespace Tallavel.Vabus
 						returnValues.ReceiveTimeAndDateInfo = axVaBus321.ReceivedTeleTimeDate;
 						returnValues.ReceiveStatus = 0;//RCV_PASSED;
 						i = pollCount; // telegram received, exit polling
+						_isTeleReceived = false;
 					}
 					else if(_isTeleReceived) {
 						var receiveTelebytes = new byte[axVaBus321.ReceivedTeleLen];
