@@ -108,7 +108,7 @@ namespace ZalnoZo.Controller
                 System.Windows.Forms.DialogResult result = MessageController.DecicionTripleBoxYesNoCancleOrVar(Informessages.PM10, Informessages.HLQuestion,
                     Informessages.DrippleB1, Informessages.DrippleB2, Informessages.DrippleB3);
                 // No leaves without saving and Yes saves first; both exit the process, so only
-                // Cancel or another answer reaches the return.
+                // Cancel, another answer or a save that did not happen reaches the return.
                 if (result == System.Windows.Forms.DialogResult.No)
                 {
                     bool test = System.Windows.Application.Current.MainWindow.IsActive;
@@ -119,6 +119,8 @@ namespace ZalnoZo.Controller
                 else if (result == System.Windows.Forms.DialogResult.Yes)
                 {
                     CommandController.Instance.saveProject();
+                    if (!XMLProjectdataManager.Instance.IsConfigSaved)
+                        return true;
                     XMLProjectdataManager.Instance.closeProject();
                     bool test = System.Windows.Application.Current.MainWindow.IsActive;
                     LoggingHandler.Instance.WriteToLog(new Log(Globals.APPENDSTRING, Globals.TypeMessageBox.Info), Globals.LogLevel.ShowAll);
@@ -167,12 +169,14 @@ namespace ZalnoZo.Controller
                     System.Windows.Forms.DialogResult result = MessageController.DecicionTripleBoxYesNoCancleOrVar(Informessages.PM10, Informessages.HLQuestion,
                     Informessages.DrippleB1, Informessages.DrippleB2, Informessages.DrippleB3);
                     // No closes without saving, Yes saves and closes the project first, and any
-                    // other answer keeps the application open.
+                    // other answer, or a save that did not happen, keeps the application open.
                     if (result == System.Windows.Forms.DialogResult.No)
                         return true;
                     else if (result == System.Windows.Forms.DialogResult.Yes)
                     {
                         CommandController.Instance.saveProject();
+                        if (!XMLProjectdataManager.Instance.IsConfigSaved)
+                            return false;
                         XMLProjectdataManager.Instance.closeProject();
                         return true;
                     }
@@ -186,6 +190,8 @@ namespace ZalnoZo.Controller
                 else if (result2 == System.Windows.Forms.DialogResult.Yes)
                 {
                     CommandController.Instance.saveProject();
+                    if (!XMLProjectdataManager.Instance.IsConfigSaved)
+                        return false;
                     XMLProjectdataManager.Instance.closeProject();
                     return true;
                 }
