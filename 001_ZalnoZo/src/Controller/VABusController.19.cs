@@ -285,7 +285,7 @@ namespace ZalnoZo.Controller
                         LoggingHandler.Instance.WriteToLog(new Log("{" + fs.Name + "},FileStream geschlossen", Globals.TypeMessageBox.Info), Globals.LogLevel.Info);                                                
                         fs.Close();
                     }
-                    return 0;
+                    throw;
                 }
                
                 
@@ -424,9 +424,9 @@ namespace ZalnoZo.Controller
                         fs9.Close();
                         LoggingHandler.Instance.WriteToLog(new Log("{" + fs9.Name + "},FileStream geschlossen", Globals.TypeMessageBox.Info), Globals.LogLevel.Info); 
                     }
-                    // Returns 0 on a write error, otherwise the number of bytes written, 32768
-                    // when the padding succeeded.
-                    return 0;
+                    // A write error is passed on to the caller; otherwise the number of bytes
+                    // written is returned, 32768 when the padding succeeded.
+                    throw;
                 }
 
                 return countWriteTallavelBus;
