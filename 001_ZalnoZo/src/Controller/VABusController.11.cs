@@ -743,7 +743,7 @@ namespace ZalnoZo.Controller
         /// <summary>
         /// The header file is sent before the data file. Each one is first built from the project
         /// into a temp file and then sent from there. If config mode cannot be entered, nothing is
-        /// sent, and no error is raised.
+        /// sent, and an exception ends the transfer.
         /// </summary>
         private void DRMKonfigProgrammieren(DRMGeräte zuProgrammierendesDRMGerät, BackgroundWorker worker, DoWorkEventArgs e)
         {
@@ -756,6 +756,10 @@ namespace ZalnoZo.Controller
                 sendeProgTelegrammsToDRMDevice_useDataVromTemp(Globals.DRMHeaderFile_WRITE, HeaderIDinAkutellemProjekt, 0, adresseDRMDevice, worker, Globals.Busaktion.Konfiguration);
                 int DATAIDinAkutellemProjekt = erstelleDRMDatenDateiAusProjekt((int)zuProgrammierendesDRMGerät, Globals.DRMDATAFILE_WRITE);
                 sendeProgTelegrammsToDRMDevice_useDataVromTemp(Globals.DRMDATAFILE_WRITE, DATAIDinAkutellemProjekt, 0, adresseDRMDevice, worker, Globals.Busaktion.Daten);
+            }
+            else
+            {
+                throw new Exception(Informessages.VABUS_DEVICE_DISCONNECTED);
             }
             LoggingHandler.Instance.WriteToLog(new Log(Globals.END, MethodBase.GetCurrentMethod(), TypeMessageBox.Info), LogLevel.Info);
         }

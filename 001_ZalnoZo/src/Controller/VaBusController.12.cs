@@ -82,8 +82,7 @@ namespace ZalnoZo.Controller
                     int TelegrammCount = 0;
 
                     // Blocks are sent only if the bus can first be put in the state given by
-                    // inConfigModusSetzen(false). Otherwise nothing is written and the method
-                    // returns without any error.
+                    // inConfigModusSetzen(false). Otherwise an exception ends the transfer.
                     if (_BusConnector.inConfigModusSetzen(false))
                     {
 
@@ -237,6 +236,10 @@ namespace ZalnoZo.Controller
                         // file close
                         fs_massenProgrammierungReceive.Close();
                         LoggingHandler.Instance.WriteToLog(new Log("{" + fs_massenProgrammierungReceive.Name + "},FileStream geschlossen", Data.Globals.TypeMessageBox.Info), Data.Globals.LogLevel.Info);
+                    }
+                    else
+                    {
+                        throw new Exception(Informessages.VABUS_DEVICE_DISCONNECTED);
                     }
 
                 }
