@@ -635,9 +635,8 @@ namespace ZalnoZo.Controller
                                 FehlerText = Informessages.VABUS_SEND_ERROR_QUIT + GlobalHelpers.erstelleLesbareAusgabeEinesTelegramArraysFürFehlermeldung(tele, TelegrammSendeArt.gesendet);
                                 tryIsNeeded = true;
                                 // After a transport error config mode is entered again. If the
-                                // device no longer answers, the exception thrown here is caught
-                                // just below and turned into the generic delete error, so the user
-                                // still gets the retry prompt.
+                                // device no longer answers, the exception thrown here is passed on
+                                // by the catch just below, and the delete ends.
                                 _BusConnector.inConfigModusSetzen(false);
                                 if (!_BusConnector.checkIfDeviceIsConnected((byte)adresseDRMDevice))
                                 {
@@ -647,6 +646,8 @@ namespace ZalnoZo.Controller
                         }
                         catch (Exception ex2)
                         {
+                            if (ex2.Message == Informessages.VABUS_DEVICE_DISCONNECTED)
+                                throw;
                             FehlerText = Informessages.VABUSDELETEDRM3;
                         }
 
@@ -720,6 +721,8 @@ namespace ZalnoZo.Controller
                         }
                         catch (Exception e2)
                         {
+                            if (e2.Message == Informessages.VABUS_DEVICE_DISCONNECTED)
+                                throw;
                             FehlerText = Informessages.VABUSDELETEDRM4;
                         }
 

@@ -183,8 +183,7 @@ namespace ZalnoZo.Controller
                                     else
                                     {
                                         // If the device no longer answers, the local catch below
-                                        // turns this exception into an error text for the retry
-                                        // dialog. It does not abort directly.
+                                        // passes this exception on, and the read ends.
                                         throw (new Exception(Resources.Informessages.VABUS_DEVICE_DISCONNECTED));
                                     }
 
@@ -192,9 +191,11 @@ namespace ZalnoZo.Controller
                             }
                             catch (Exception ex)
                             {
-                                // Any exception inside one block attempt becomes an error text.
-                                // That lets the user decide through the retry dialog instead of
-                                // the whole read failing.
+                                if (ex.Message == Resources.Informessages.VABUS_DEVICE_DISCONNECTED)
+                                    throw;
+                                // Any other exception inside one block attempt becomes an error
+                                // text. That lets the user decide through the retry dialog instead
+                                // of the whole read failing.
                                 propverwendeterFehlerStringProInstanzierung = Resources.Informessages.VABUSECUnerwarteterFehler + Environment.NewLine + ex.Message;
                             }
                             // The retry dialog is shown only when this attempt produced an error

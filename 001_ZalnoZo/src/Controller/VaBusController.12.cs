@@ -513,8 +513,10 @@ namespace ZalnoZo.Controller
                                 }
                             }
                         }
-                        catch (Exception)
+                        catch (Exception ex)
                         {
+                            if (ex.Message == Informessages.VABUS_DEVICE_DISCONNECTED)
+                                throw;
                             // Datenbus konnte nicht initialisiert werden!
                             delerrorcode = Informessages.VABUS_DELETEDEVICE_INFO_ERROR_KON;
                         }
@@ -634,9 +636,11 @@ namespace ZalnoZo.Controller
                             }
                             catch (Exception ex)
                             {
-                                // Errors thrown in this attempt, including a disconnect, are
-                                // turned into a retry message with the exception text. They only
-                                // leave the loop through the user's choice in the dialog.
+                                if (ex.Message == Informessages.VABUS_DEVICE_DISCONNECTED)
+                                    throw;
+                                // Other errors thrown in this attempt are turned into a retry
+                                // message with the exception text. They only leave the loop
+                                // through the user's choice in the dialog.
                                 delerrorcode = Informessages.VABUS_DELETEDEVICE_INFO_ERROR_DATA + Environment.NewLine + ex.Message; // Vabus konnte nicht initialisiert werden!
                             }
 
