@@ -90,7 +90,8 @@ namespace ZalnoZo.ViewModel.Actionwindows.Suchen
         }
 
         /// <summary>
-        /// Walks downward from the entry before the last hit and wraps to the end at index 0.
+        /// Walks downward from the entry before the last hit and wraps to the end at index 0 or past
+        /// the end of the list.
         /// </summary>
         public override void suchenRückwärts()
         {
@@ -98,8 +99,8 @@ namespace ZalnoZo.ViewModel.Actionwindows.Suchen
 
             if (einträgeM.AlleEinträge.Count > 0)
             {
-                //  erster Eintrag erreicht? Wenn ja Index auf den letzten Eintrag setzen.
-                if (CurrentSearchIndex <= 0)
+                //  erster Eintrag erreicht oder Index außerhalb der Liste? Wenn ja Index auf den letzten Eintrag setzen.
+                if (CurrentSearchIndex <= 0 || CurrentSearchIndex >= einträgeM.AlleEinträge.Count())
                 {
                     CurrentSearchIndex = einträgeM.AlleEinträge.Count() - 1;
                     this.SearchInProgress = false;  // wieder Neu beginnen

@@ -91,7 +91,8 @@ namespace ZalnoZo.ViewModel.Actionwindows.Suchen
         }
 
         /// <summary>
-        /// Backward variant; it wraps to the last entry when at or before index 0.
+        /// Backward variant; it wraps to the last entry when at or before index 0 or past the end of
+        /// the list.
         /// </summary>
         public override void suchenRückwärts()
         {
@@ -99,8 +100,8 @@ namespace ZalnoZo.ViewModel.Actionwindows.Suchen
 
             if (einträgeM.AlleEinträge.Count > 0)
             {
-                //  erster Eintrag erreicht? Wenn ja Index auf den letzten Eintrag setzen.
-                if (CurrentSearchIndex <= 0)
+                //  erster Eintrag erreicht oder Index außerhalb der Liste? Wenn ja Index auf den letzten Eintrag setzen.
+                if (CurrentSearchIndex <= 0 || CurrentSearchIndex >= einträgeM.AlleEinträge.Count())
                 {
                     CurrentSearchIndex = einträgeM.AlleEinträge.Count() - 1;
                     this.SearchInProgress = false;  // wieder Neu beginnen

@@ -117,9 +117,9 @@ namespace ZalnoZo.ViewModel.Actionwindows.Suchen
             {
 
          
-                // At index 0 or below the backward search wraps to the last entry, and the flag is
-                // cleared so that entry is tested itself.
-                if (CurrentSearchIndex <= 0)
+                // At index 0 or below, or past the end of the list, the backward search wraps to
+                // the last entry, and the flag is cleared so that entry is tested itself.
+                if (CurrentSearchIndex <= 0 || CurrentSearchIndex >= modelZumDurchsuchen.AlleEinträge.Count())
                 {
                     CurrentSearchIndex = modelZumDurchsuchen.AlleEinträge.Count() - 1;
                     SearchInProgress = false;
