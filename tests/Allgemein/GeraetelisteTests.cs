@@ -1,6 +1,7 @@
 using Xunit;
 using ZalnoZo.Data;
 using ZalnoZo.DataAccess;
+using ZalnoZo.Helpers;
 using ZalnoZo.Model.Allgemein;
 using ZalnoZo.ViewModel.Allgemein;
 
@@ -33,6 +34,20 @@ namespace Tests.Allgemein
             // benennt die Türnamen-Ansicht die gebundene Tür selbst um.
             new TürModel().Name = "Fremd";
             Assert.DoesNotContain(projekt.ladeTüren(Globals.XMLTypes.tempXML), t => t.Name == "Fremd");
+        }
+
+        [Fact]
+        public void Anschluesse_DIMVorDRMUndTuerOhneModul_DIMBleibtAngeschlossen()
+        {
+            XMLProjectdataManager projekt = XMLProjectdataManager.Instance;
+            projekt.createProject();
+            // Benannte Türen: Tür 1 mit DIM, Tür 2 mit DRM, Tür 3 ohne Modul.
+            for (int tür = 1; tür <= 3; tür++)
+                projekt.TempXML.SelectSingleNode("//Tuer[@id='" + tür + "']/Name").InnerText = "Tür " + tür;
+            ((System.Xml.XmlElement)projekt.TempXML.SelectSingleNode("//Tuer[@id='1']/DIM")).SetAttribute("connected", "True");
+            ((System.Xml.XmlElement)projekt.TempXML.SelectSingleNode("//Tuer[@id='2']/DRM")).SetAttribute("connected", "True");
+            GeräteAccessNodeController.Instance.updateAnschlussController();
+            Assert.True(GeräteAccessNodeController.Instance.DIMConnected);
         }
     }
 }

@@ -184,6 +184,22 @@ namespace Tests.Bus
             FPMFingerDataEintrag fpm = XMLProjectdataManager.Instance.ladeECFPMSetup(Globals.XMLTypes.tempXML).getFPMConfigFromID(1);
             Assert.Equal(new[] { 30, 14, 30, 11 }, new[] { fpm.MinBQEnroll, fpm.MinMinEnroll, fpm.MinBQIdent, fpm.MinMinIdent });
             Assert.Equal(5, fpm.SecLvl);
+
+            // Without a connection the level telegram cannot go out, and the write says so.
+            controller.BusConnector.AXBusObject.ClosePort();
+            Assert.False(controller.WriteFPMSecurityLevel(4));
+        }
+
+        [Fact]
+        public void FPM_Gelesen_OhneFPMAnDerTuer_EndetOhneFehler()
+        {
+            // No door has an FPM, so the project has no master entry for the read CRC.
+            FPMAnTuer1();
+            XMLProjectdataManager.Instance.TempXML.SelectSingleNode("//Tuer[@id='1']")["FPM"].SetAttribute("connected", "False");
+            var lauf = System.Threading.Tasks.Task.Run(() => Lauf(new BGWorkerDataPassModel(Globals.GBMethodType.R_ECFPM) { FPMGerätLesenOrderSchreiben = Globals.FPMGeräte.FPM1 }));
+            Assert.True(lauf.Wait(60000));
+            Assert.True(meldungen.Count == 0, string.Join("\n", meldungen));
+            Assert.True((bool)Lies("DoWorkAfterBB"));
         }
 
         [Fact]

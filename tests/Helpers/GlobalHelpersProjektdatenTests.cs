@@ -75,6 +75,9 @@ namespace Tests.Helpers
             codes.addNewEintrag("112", "Nebeneingang");
             Assert.True(codes.checkForDoubleLogicalNumbers());
             Assert.Equal(new[] { "112" }, GlobalHelpers.SimleFindDuplicatesLogicalNumbers(codes.getCodeNumbersList()));
+            // Die Beschreibungen der Codes nehmen bei doppelter Nummer die erste.
+            codes.fülleBeschreibungsDict();
+            Assert.Equal("Haupteingang", codes.CodeBeschreibungsDict["112"]);
         }
 
         [Fact]

@@ -5,6 +5,7 @@ using ZalnoZo.Data;
 using ZalnoZo.DataAccess;
 using ZalnoZo.Helpers;
 using ZalnoZo.Model.Zutrittskontrolle.EC;
+using ZalnoZo.Model.Zutrittskontrolle.FMP;
 using ZalnoZo.ViewModel.Actionwindows.Suchen;
 using ZalnoZo.ViewModel.Zutrittskontrolle.COM;
 using ZalnoZo.ViewModel.Zutrittskontrolle.EC;
@@ -88,6 +89,21 @@ namespace Tests.Zutrittskontrolle
         }
 
         [Fact]
+        public void FPMFinger_NachFingernummerGefundenUndGeloescht()
+        {
+            XMLProjectdataManager projekt = NeuesProjekt();
+            FPMEinträgeModel finger = projekt.ladeFPMFingerEinträge(Globals.XMLTypes.tempXML);
+            finger.addNewEintrag(5, "Anna");
+            finger.addNewEintrag(7, "Bernd");
+            // Die Busjobs suchen die Einträge eines Fingers über seine Nummer; eine Nummer, die kein
+            // Eintrag hat, löscht nichts.
+            Assert.Equal("Bernd", finger.getalleEinträgeMitFingerNummer(7).Single().Beschreibung);
+            int[] vorher = finger.AlleEinträge.Select(e => e.FingerNummer).ToArray();
+            finger.löscheEintrag(9);
+            Assert.Equal(vorher, finger.AlleEinträge.Select(e => e.FingerNummer));
+        }
+
+        [Fact]
         public void ECCodeSuche_NachKriterium_VorwaertsMitUmlaufUndRueckwaerts()
         {
             XMLProjectdataManager projekt = NeuesProjekt();
@@ -129,6 +145,15 @@ namespace Tests.Zutrittskontrolle
             suche.Suchstring = "büro";
             suche.SucheListenAnfangCommand.Command.Execute(null);
             Assert.Equal("312", seite.AlleEinträgeModel.AusgewählterEintrag.CodeNummer);
+
+            // Bei offenem Suchfenster gelöscht: rückwärts beginnt die Suche beim letzten Eintrag
+            // der kürzeren Liste.
+            seite.delete();
+            seite.delete();
+            suche.SuchRichtung = Globals.RationSelect.Second;
+            suche.Suchstring = "12";
+            suche.WeitersuchenCommand.Command.Execute(null);
+            Assert.Equal("112", seite.AlleEinträgeModel.AusgewählterEintrag.CodeNummer);
         }
 
         [Fact]
