@@ -9,8 +9,9 @@ namespace Tests.Helpers
 {
     /// <summary>
     /// The records the program writes into the units, taken apart the way its readers do: leseECSets
-    /// (VABusController.22.cs) for the EC file, the RC reader (VABUSController.21.cs) and the DRM reader
-    /// (VABusController.20.cs). Those readers sit in the WPF controller, so the bytes are checked at
+    /// (VABusController.ECSetsEinlesenUndWiederholdialoge.cs) for the EC file, the RC reader
+    /// (VABusController.RCDateienEinlesen.cs) and the DRM reader
+    /// (VABusController.ECDateiErstellenUndDRMDateienEinlesen.cs). Those readers sit in the WPF controller, so the bytes are checked at
     /// the positions they read, through the pieces they call themselves (getECPasswort, extract*).
     /// </summary>
     public class GlobalHelpersTelegramTests
@@ -151,7 +152,7 @@ namespace Tests.Helpers
         [Fact]
         public void FPMAntwort_CRCKommtNiedrigesByteZuerst_UndKennungWirdWieGemeldetGeschrieben()
         {
-            // After deleting its templates the FPM answers AA BF D6 E0 (VABusController.16.cs): the
+            // After deleting its templates the FPM answers AA BF D6 E0 (VABusController.FPMSpeicherLoeschen.cs): the
             // CRC32 the program computes over the erased template memory.
             string hex = null;
             GlobalHelpers.extractCRC32CodeFom4Bytes(ref hex, 0xAA, 0xBF, 0xD6, 0xE0);

@@ -28,8 +28,8 @@ namespace ZalnoZo.Helpers
     /// Telegramm- und Datensatzbausteine: die Datensätze, die in die Geräte geschrieben werden
     /// (EC-Datei, RC- und DRM-Einträge, Kopfkennungen), und das Zerlegen der Bytes, die aus den
     /// Geräten gelesen werden. Jeder Baustein legt die Bytes so ab, wie sie der Leser im Programm
-    /// wieder auseinandernimmt (EC: VABusController.22.cs leseECSets, RC: VABUSController.21.cs,
-    /// DRM: VABusController.20.cs).
+    /// wieder auseinandernimmt (EC: VABusController.ECSetsEinlesenUndWiederholdialoge.cs leseECSets,
+    /// RC: VABusController.RCDateienEinlesen.cs, DRM: VABusController.ECDateiErstellenUndDRMDateienEinlesen.cs).
     /// </summary>
     public static partial class GlobalHelpers
     {
@@ -406,14 +406,14 @@ namespace ZalnoZo.Helpers
         public static void extractCRC32CodeFom4Bytes(ref string hex, byte b4, byte b5, byte b6, byte b7)
         {
             // Das FPM sendet die CRC niedriges Byte zuerst: nach dem Löschen antwortet es AA BF D6 E0
-            // (VABusController.16.cs), und CRCHelper.berechneCRC32ViaTable gibt für den leeren
+            // (VABusController.FPMSpeicherLoeschen.cs), und CRCHelper.berechneCRC32ViaTable gibt für den leeren
             // (mit 0xFF gefüllten) Speicher 0xE0D6BFAA.
             hex = DecToHexWith2Digits(b7) + DecToHexWith2Digits(b6) + DecToHexWith2Digits(b5) + DecToHexWith2Digits(b4);
         }
 
         /// <summary>
         /// Wie extractCRC32CodeFom4Bytes. Beide Formen müssen für dieselben Bytes dasselbe geben,
-        /// ihre Ergebnisse werden miteinander verglichen (VABusController.11.cs); was der Schalter
+        /// ihre Ergebnisse werden miteinander verglichen (VABusController.FPMCRCPruefungUndDRMSchreiben.cs); was der Schalter
         /// sonst bedeutet, zeigt der Code nicht, er ändert das Ergebnis nicht.
         /// </summary>
         public static void extractCRC32CodeFom4Bytes(ref string hex, byte b4, byte b5, byte b6, byte b7, bool schalter)
@@ -429,7 +429,7 @@ namespace ZalnoZo.Helpers
         {
             // Die Kennung steht, wie das FPM sie in den Bytes 12 bis 14 seiner Antwort meldet und wie
             // der EC-Fingersatz sie trägt, mit dem höchsten Byte zuerst; das vierte Byte zeigt der
-            // Code nicht und bleibt auf 0xFF, womit der Aufrufer das Feld vorbelegt (VABusController.17.cs).
+            // Code nicht und bleibt auf 0xFF, womit der Aufrufer das Feld vorbelegt (VABusController.FPMKennzifferUndSicherheitslevel.cs).
             byte[] kennung = HexToDec(hexKennziffer).ToThreeByteArray();
             return new byte[] { kennung[0], kennung[1], kennung[2], 0xFF };
         }
@@ -583,7 +583,7 @@ namespace ZalnoZo.Helpers
         /// <summary>
         /// <paramref name="anzahl"/> Bytes des Telegramms ab der Stelle <paramref name="start"/>, von 1
         /// an gezählt: die Leseantwort [F0, 11, Adresse, d0..d15] gibt mit (4, 16) d0..d15, wie
-        /// Right(ReceivedTeleString, 16) (VABusController.7.cs).
+        /// Right(ReceivedTeleString, 16) (VABusController.ECLesenUndELMFPMSuche.cs).
         /// </summary>
         /// <exception cref="Exception">ReadFromBusObjectOffsettE6 bei einer Stelle unter 1,
         /// ReadFromBusObjectTelelängeE2, wenn das Telegramm zu kurz ist</exception>
