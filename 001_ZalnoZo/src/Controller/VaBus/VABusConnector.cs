@@ -8,7 +8,6 @@ using VabusLocal = Tallavel.Vabus;
 using AxVABUS32Lib;
 using Messages = ZalnoZo.Resources.Informessages;
 using TallavelVabus = Tallavel.Vabus.Interfaces;
-using Converter = System.Convert;
 using ZalnoZo.Helpers.Datatypes;
 using System.Windows.Threading;
 using System.Reflection;
@@ -27,7 +26,7 @@ namespace ZalnoZo.Controller.VaBus
         private VabusLocal.VabusTL _VabusWrapperTL;
         private bool _inConfigModus;
         private int _pcAddress = 240;
-        private TallavelVabus.BaudrateEnum _baudrate = (TallavelVabus.BaudrateEnum)0;
+        private TallavelVabus.BaudrateEnum _baudrate = TallavelVabus.BaudrateEnum.Baudrate0;
         /// <summary>
         /// Initiales befüllen des lokalen busobjekts beim instanzieren der Busklase 
         /// </summary>
@@ -100,9 +99,9 @@ namespace ZalnoZo.Controller.VaBus
             {
                 // Zero means "not set" and is replaced by 9600. After the first assignment the
                 // property therefore never reads back as 0.
-                if (value == (TallavelVabus.BaudrateEnum)0)
+                if (value == TallavelVabus.BaudrateEnum.Baudrate0)
                 {
-                    _baudrate = (TallavelVabus.BaudrateEnum)9600;
+                    _baudrate = TallavelVabus.BaudrateEnum.Standard;
                 }
                 else 
                 {
@@ -153,11 +152,11 @@ namespace ZalnoZo.Controller.VaBus
                             returnValue = true;
                             counter += 1;
                         }
-                        Thread.Sleep(300);
+                        Thread.Sleep(Globals.DEFAULT_TELEGRAMM_WAITTIME_CONFIG);
                     }
                     // The receive filters are changed before draining, so answers to the mode
                     // switch can still be picked up.
-                    _AXBusObject.ChangeFilters((Int16)Converter.ToInt32("0"), (Int16)1);
+                    _AXBusObject.ChangeFilters(0, 1);
                     _AXBusObject.ReadyForReceive = true;
                     // Since the counter is always 3 here, this branch always runs. The else
                     // branch, with its dialog, is only reached if the loop changes.
@@ -573,7 +572,7 @@ namespace ZalnoZo.Controller.VaBus
             {
                 // The control expects short values, so each byte is widened to short and its value
                 // does not change.
-                teleFürVabusOCX[i] = Converter.ToInt16(Telebytes[i]);
+                teleFürVabusOCX[i] = Convert.ToInt16(Telebytes[i]);
             }
             _AXBusObject.TransmitTeleArray = teleFürVabusOCX;
             _AXBusObject.TransmitTele();
@@ -602,7 +601,7 @@ namespace ZalnoZo.Controller.VaBus
             telebytes[1] = Telebytes[1];
             telebytes[2] = Telebytes[2];
             for (int i = 0; i < Infos.Length; i++)
-                telebytes[i + 3] = Converter.ToInt16(Infos[i]);
+                telebytes[i + 3] = Convert.ToInt16(Infos[i]);
             _AXBusObject.TransmitTeleArray = telebytes;
             _AXBusObject.TransmitTele();
             sendWrap.Status = _AXBusObject.TransmitTeleStatus;
@@ -638,7 +637,7 @@ namespace ZalnoZo.Controller.VaBus
                     // that.
                     for (short i = 0; i < _AXBusObject.ReceivedTeleLen; i++)
                     {
-                        bytesLocal[i] = Converter.ToByte(this._AXBusObject.get_ReceivedTeleBytes(i));
+                        bytesLocal[i] = Convert.ToByte(this._AXBusObject.get_ReceivedTeleBytes(i));
                     }
                     LoggingHandler.Instance.WriteToLog(new Log("Empfangene Antwort aus ocx:{Transmitstatus},{ReceiveTeleStatus},{Source|Funk|Dest|INFOBytes} -> {" + _AXBusObject.TransmitTeleStatus + "},{" + _AXBusObject.ReceivedTeleStatus + "},{" + GlobalHelpers.ByteArrayToStringAsInternalInt(bytesLocal) + "}", Globals.TypeMessageBox.Tele), Globals.LogLevel.Tele);
                 }
