@@ -6,8 +6,8 @@ using ZalnoZo.Helpers;
 using ZalnoZo.Controller;
 using System.Windows.Forms;
 
-using Diam1 = ZalnoZo.ViewModel.Ruffunktionen.RCDIM.RC_DIMDRMCOMEinträgeViewModel;
-using Diam3 = ZalnoZo.ViewModel.Ruffunktionen.RCDRM.RCDRMDiagnoseViewModel;
+using ZalnoZo.ViewModel.Ruffunktionen.RCDIM;
+using ZalnoZo.ViewModel.Ruffunktionen.RCDRM;
 
 
 namespace ZalnoZo.ViewModel.Ruffunktionen.RCCOM
@@ -25,7 +25,7 @@ namespace ZalnoZo.ViewModel.Ruffunktionen.RCCOM
         private CommandController _commandcontroller = CommandController.Instance;
 
         
-        public Diam1 EinträgeViewModel
+        public RC_DIMDRMCOMEinträgeViewModel EinträgeViewModel
         {
             get
             {
@@ -42,9 +42,9 @@ namespace ZalnoZo.ViewModel.Ruffunktionen.RCCOM
         /// The entries view model is created for the COM connection, as is the diagnostics view
         /// model below.
         /// </summary>
-        private Diam1 _einträgeViewModel = new Diam1(Globals.Geräteanschlüsse.COM);
+        private RC_DIMDRMCOMEinträgeViewModel _einträgeViewModel = new RC_DIMDRMCOMEinträgeViewModel(Globals.Geräteanschlüsse.COM);
 
-        public Diam3 RCDRMDiagnoseViewModel
+        public RCDRMDiagnoseViewModel RCDRMDiagnoseViewModel
         {
             get
             {
@@ -56,7 +56,7 @@ namespace ZalnoZo.ViewModel.Ruffunktionen.RCCOM
             }
         }
 
-        private Diam3 _RCDRMDiagnoseViewModel = new Diam3(Globals.Geräteanschlüsse.COM);
+        private RCDRMDiagnoseViewModel _RCDRMDiagnoseViewModel = new RCDRMDiagnoseViewModel(Globals.Geräteanschlüsse.COM);
  
         public ObservableCollection<CommandViewModel> SiteCommands
         {

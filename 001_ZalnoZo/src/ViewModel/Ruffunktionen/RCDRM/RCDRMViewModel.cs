@@ -9,10 +9,8 @@ using System.Windows.Forms;
 using Microsoft.Win32;
 using System;
 
-using Diam = ZalnoZo.ViewModel.Ruffunktionen.DRM.DRMSetupViewModel;
-using Diam2 = ZalnoZo.ViewModel.Ruffunktionen.DRM.DRMRuhetexteViewModel;
-using Diam1 = ZalnoZo.ViewModel.Ruffunktionen.RCDIM.RC_DIMDRMCOMEinträgeViewModel;
-using Diam3 = ZalnoZo.ViewModel.Ruffunktionen.RCDRM.RCDRMDiagnoseViewModel;
+using ZalnoZo.ViewModel.Ruffunktionen.DRM;
+using ZalnoZo.ViewModel.Ruffunktionen.RCDIM;
 
 
 namespace ZalnoZo.ViewModel.Ruffunktionen.RCDRM
@@ -29,7 +27,7 @@ namespace ZalnoZo.ViewModel.Ruffunktionen.RCDRM
         private ViewModelUpdateController _updatecontroller = ViewModelUpdateController.Instance;
         private CommandController _commandcontroller = CommandController.Instance;
 
-        public Diam SetupViewModel
+        public DRMSetupViewModel SetupViewModel
         {
             get
             {
@@ -41,9 +39,9 @@ namespace ZalnoZo.ViewModel.Ruffunktionen.RCDRM
             }
         }
 
-        private Diam _setupViewModel =  new Diam();
+        private DRMSetupViewModel _setupViewModel =  new DRMSetupViewModel();
 
-        public Diam2 DRMRuhetextViewModel
+        public DRMRuhetexteViewModel DRMRuhetextViewModel
         {
             get
             {
@@ -56,10 +54,10 @@ namespace ZalnoZo.ViewModel.Ruffunktionen.RCDRM
             }
         }
 
-        private Diam2 _ruhetextViewModel = new Diam2();
+        private DRMRuhetexteViewModel _ruhetextViewModel = new DRMRuhetexteViewModel();
 
 
-        public Diam1 RealEinträgeViewModel
+        public RC_DIMDRMCOMEinträgeViewModel RealEinträgeViewModel
         {
             get
             {
@@ -75,9 +73,9 @@ namespace ZalnoZo.ViewModel.Ruffunktionen.RCDRM
         /// The entries view model is created for the RCDRM connection and the diagnostics view
         /// model below for DRM.
         /// </summary>
-        private Diam1 _realEinträgeViewModel = new Diam1(Globals.Geräteanschlüsse.RCDRM);
+        private RC_DIMDRMCOMEinträgeViewModel _realEinträgeViewModel = new RC_DIMDRMCOMEinträgeViewModel(Globals.Geräteanschlüsse.RCDRM);
 
-        public Diam3 RCDRMDiagnoseViewModel
+        public RCDRMDiagnoseViewModel RCDRMDiagnoseViewModel
         {
             get
             {
@@ -89,7 +87,7 @@ namespace ZalnoZo.ViewModel.Ruffunktionen.RCDRM
             }
         }
 
-        private Diam3 _RCDRMDiagnoseViewModel = new Diam3(Globals.Geräteanschlüsse.DRM);
+        private RCDRMDiagnoseViewModel _RCDRMDiagnoseViewModel = new RCDRMDiagnoseViewModel(Globals.Geräteanschlüsse.DRM);
         public ObservableCollection<CommandViewModel> SiteCommands
         {
             get { return _siteCommands; }
