@@ -10,14 +10,14 @@ using ZalnoZo.DataAccess;
 namespace ZalnoZo.View.Ruffunktionen.RCDIM
 {
     /// <summary>
-    /// Interaction logic for RCDIMDiagnosePage1.xaml
+    /// Interaction logic for RCDIMDiagnose.xaml
     /// </summary>
-    public partial class RCDIMDiagnosePage1 : UserControl
+    public partial class RCDIMDiagnose : UserControl
     {
         
 
         #region Konstruktoren
-        public RCDIMDiagnosePage1()
+        public RCDIMDiagnose()
         {
             InitializeComponent();
             this.Loaded += onLoad;

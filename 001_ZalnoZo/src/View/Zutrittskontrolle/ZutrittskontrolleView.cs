@@ -3,9 +3,9 @@ namespace ZalnoZo.View.Zutrittskontrolle
     /// <summary>
     /// Blank access-control page built in code only, with no XAML to initialize.
     /// </summary>
-    public class Page1 : System.Windows.Controls.Page
+    public class ZutrittskontrolleView : System.Windows.Controls.Page
     {
-        public Page1()
+        public ZutrittskontrolleView()
         {
         }
     }
