@@ -573,7 +573,7 @@ namespace ZalnoZo.Controller
     /// </summary>
     /// <param name="sender"></param>
     /// <param name="e"></param>
-    private void backgroundWorkerExample_ProgressChanged(Object sender, ProgressChangedEventArgs e)
+    private void backgroundWorker1_ProgressChanged(Object sender, ProgressChangedEventArgs e)
     {
       // Runs on the UI thread, so the view model and the dialogs can be used here directly.
       ProgressbarViewModel.Value = (int)e.ProgressPercentage;
@@ -654,7 +654,7 @@ namespace ZalnoZo.Controller
     /// </summary>
     /// <param name="sender"></param>
     /// <param name="e"></param>
-    private void backgroundWorkerExample_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+    private void backgroundWorker1_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
     {
       // The window is closed before any error box shows, so the error does not appear on top of a
       // modal progress window.

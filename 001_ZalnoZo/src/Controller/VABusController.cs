@@ -486,10 +486,10 @@ namespace ZalnoZo.Controller
                 new DoWorkEventHandler(backgroundWorker1_DoWork);
             ProgressBarBackGorundWorker.ProgressChanged +=
                 new ProgressChangedEventHandler(
-            backgroundWorkerExample_ProgressChanged);
+            backgroundWorker1_ProgressChanged);
             ProgressBarBackGorundWorker.RunWorkerCompleted +=
                 new RunWorkerCompletedEventHandler(
-            backgroundWorkerExample_RunWorkerCompleted);
+            backgroundWorker1_RunWorkerCompleted);
             // Both flags must be true before ReportProgress or CancelAsync is called on this
             // worker, or those calls throw.
             ProgressBarBackGorundWorker.WorkerReportsProgress = true;

@@ -36,7 +36,7 @@ namespace ZalnoZo.View.Ruffunktionen.RCDIM
                 new DoWorkEventHandler(backgroundWorker1_DoWork);
             backgroundWorker1.ProgressChanged +=
                 new ProgressChangedEventHandler(
-            backgroundWorkerExample_ProgressChanged);
+            backgroundWorker1_ProgressChanged);
 
             // Indicate that the background worker reports progress   
             // and supports cancellation.   
@@ -73,7 +73,7 @@ namespace ZalnoZo.View.Ruffunktionen.RCDIM
         /// </summary>
         /// <param name="worker"></param>
         /// <param name="e"></param>
-        public void tuWasMethode(BackgroundWorker worker, DoWorkEventArgs e)
+        public void meldeAnzeigewechsel(BackgroundWorker worker, DoWorkEventArgs e)
         {
             // The loop reports once before the first check, so the first page shows at once. Each
             // page then stays 3.5 s, so all three take 10.5 s.
@@ -82,11 +82,11 @@ namespace ZalnoZo.View.Ruffunktionen.RCDIM
                 // ProgressChanged is raised on the UI thread that started the worker, so the
                 // handler may set control text.
                 worker.ReportProgress(1);
-                Thread.Sleep(3500);
+                Thread.Sleep(DISPLAY_CHANGE_MILLISEC);
             } while (!worker.CancellationPending);      
         }
 
-        private void backgroundWorkerExample_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        private void backgroundWorker1_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             if (e.Error != null)
             {
@@ -101,7 +101,7 @@ namespace ZalnoZo.View.Ruffunktionen.RCDIM
         private void backgroundWorker1_DoWork(object sender, DoWorkEventArgs e)
         {
             BackgroundWorker worker = sender as BackgroundWorker;
-            tuWasMethode(worker, e);
+            meldeAnzeigewechsel(worker, e);
         }
         /// <summary>
         /// Zeigt in der Vorschau reihum die Texte
@@ -109,7 +109,7 @@ namespace ZalnoZo.View.Ruffunktionen.RCDIM
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void backgroundWorkerExample_ProgressChanged(object sender, ProgressChangedEventArgs e)
+        private void backgroundWorker1_ProgressChanged(object sender, ProgressChangedEventArgs e)
         {
             // Shows the page the state names, then advances: D1 shows text boxes 1-2, D2 boxes
             // 3-4, D3 boxes 5-6, then back to D1. Any other state leaves the preview unchanged.
