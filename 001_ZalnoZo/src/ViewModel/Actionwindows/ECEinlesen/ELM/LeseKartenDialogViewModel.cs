@@ -14,8 +14,6 @@ using ZalnoZo.Model.Zutrittskontrolle.ELM;
 
 namespace ZalnoZo.ViewModel.Actionwindows.ECEinlesen.ELM
 {
-    using Data = ZalnoZo.Data.Globals;
-
     /// <summary>
     /// Dialog that switches one selected reader into card-reading mode, adds each presented card to
     /// the shared card list until the limit is reached, and takes the devices back out of that
@@ -74,7 +72,7 @@ namespace ZalnoZo.ViewModel.Actionwindows.ECEinlesen.ELM
             set { _alleEinträgeModel = value; OnPropertyChanged("AlleEinträgeModel"); }
         }
 
-        public Data.ELMGeräte SelectedELM {
+        public Globals.ELMGeräte SelectedELM {
             get { return selectedELM; }
             set { selectedELM = value; OnPropertyChanged("SelectedELM"); }
         }
@@ -213,8 +211,8 @@ namespace ZalnoZo.ViewModel.Actionwindows.ECEinlesen.ELM
 
         string textOutPut = "";
 
-        private ELMKartenEinträgeModel _alleEinträgeModel = new ELMKartenEinträgeModel(Data.Geräteanschlüsse.RCDRM);
-        Data.ELMGeräte selectedELM;
+        private ELMKartenEinträgeModel _alleEinträgeModel = new ELMKartenEinträgeModel(Globals.Geräteanschlüsse.RCDRM);
+        Globals.ELMGeräte selectedELM;
 
         #region Constructors
 
@@ -236,7 +234,7 @@ namespace ZalnoZo.ViewModel.Actionwindows.ECEinlesen.ELM
 
             // The code assumes the temp project holds at least eight doors, eight switch contacts
             // and four airlocks; fewer entries throw an index exception here.
-            TürModel[] _tempTürArrayModel = _projectManager.ladeTüren(Data.XMLTypes.tempXML);
+            TürModel[] _tempTürArrayModel = _projectManager.ladeTüren(Globals.XMLTypes.tempXML);
 
             // Fields are set directly without notification; the view has not bound yet during
             // construction.
@@ -250,8 +248,8 @@ namespace ZalnoZo.ViewModel.Actionwindows.ECEinlesen.ELM
             _isELM8Connected = _tempTürArrayModel[7].IsELMEnabled;
 
 
-            BindingList<SchleuseModel> _tempSchleusenBindingList = _projectManager.ladeSchleusen(Data.XMLTypes.tempXML);
-            BindingList<SchaltkontaktModel> _tempSKBindingList = _projectManager.ladeSchaltkontakte(Data.XMLTypes.tempXML);
+            BindingList<SchleuseModel> _tempSchleusenBindingList = _projectManager.ladeSchleusen(Globals.XMLTypes.tempXML);
+            BindingList<SchaltkontaktModel> _tempSKBindingList = _projectManager.ladeSchaltkontakte(Globals.XMLTypes.tempXML);
 
             SK1Enable = _tempSKBindingList[0].isAktivForELM();
             SK2Enable = _tempSKBindingList[1].isAktivForELM();
@@ -285,7 +283,7 @@ namespace ZalnoZo.ViewModel.Actionwindows.ECEinlesen.ELM
         /// Start needs a connected bus, no running read, a selected reader that is enabled for its
         /// door, and room left in the list below KMaxELMKarten.
         /// </summary>
-        private bool checkStartParamEnable() { return VABusController.Instance.IstVerbunden && !IsInReadMode && CeckIFSelectedISConnected() && (AlleEinträgeModel.getNumerOfEnties() < Data.KMaxELMKarten); }
+        private bool checkStartParamEnable() { return VABusController.Instance.IstVerbunden && !IsInReadMode && CeckIFSelectedISConnected() && (AlleEinträgeModel.getNumerOfEnties() < Globals.KMaxELMKarten); }
         private bool checkEndParamEnable() { return VABusController.Instance.IstVerbunden && IsInReadMode; }
         #endregion
 
@@ -298,7 +296,7 @@ namespace ZalnoZo.ViewModel.Actionwindows.ECEinlesen.ELM
                 isInReadMode = value;
                 // Every change is logged, and EnableButtonsInWhileNotRead is notified as well
                 // because it is derived from this flag.
-                LoggingHandler.Instance.WriteToLog(new Log("IsInReadMode" + Data.SETTO + value.ToString(), Data.TypeMessageBox.Info), Data.LogLevel.Info);
+                LoggingHandler.Instance.WriteToLog(new Log("IsInReadMode" + Globals.SETTO + value.ToString(), Globals.TypeMessageBox.Info), Globals.LogLevel.Info);
                 OnPropertyChanged("IsInReadMode");
                 OnPropertyChanged("EnableButtonsInWhileNotRead");
             }
@@ -324,7 +322,7 @@ namespace ZalnoZo.ViewModel.Actionwindows.ECEinlesen.ELM
 
                 if (IsInReadMode)
                 {
-                    LoggingHandler.Instance.WriteToLog(new Log(Data.START, MethodBase.GetCurrentMethod(), Data.TypeMessageBox.Info), Data.LogLevel.Info); 
+                    LoggingHandler.Instance.WriteToLog(new Log(Globals.START, MethodBase.GetCurrentMethod(), Globals.TypeMessageBox.Info), Globals.LogLevel.Info); 
 
                     try
                     {
@@ -334,12 +332,12 @@ namespace ZalnoZo.ViewModel.Actionwindows.ECEinlesen.ELM
                         // while the reader is being reset.
                         VABusController.Instance.BusConnector.VabusWrapperTL.VabusAL1.ReceiveTelegramme -= new ReceiveTelegrammeEventHandler(BusObject_TeleReceived_KartenEinleseTelegramm);
                         VABusController.Instance.BusConnector.VabusWrapperTL.VabusAL1.UseEventMode = false;
-                        LoggingHandler.Instance.WriteToLog(new Log("VABus-Eventmode dekativiert ", Data.TypeMessageBox.Info), Data.LogLevel.Info);
+                        LoggingHandler.Instance.WriteToLog(new Log("VABus-Eventmode dekativiert ", Globals.TypeMessageBox.Info), Globals.LogLevel.Info);
 
                         addLineToTextOutput(ZalnoZo.Resources.Informessages.VABUSOutPutTextEventModeDeak);
 
                         //Reset ELM
-                        if (!setzteELMLeds(Data.LEDBeleuchtungsZustand.kRedOff))
+                        if (!setzteELMLeds(Globals.LEDBeleuchtungsZustand.kRedOff))
                         {
                             addLineToTextOutput(ZalnoZo.Resources.Informessages.VABUSOutPutTextNichtBereit);
                             addLineToTextOutput(ZalnoZo.Resources.Informessages.VABUSOutPutTextREDOFF_Flase);
@@ -363,7 +361,7 @@ namespace ZalnoZo.ViewModel.Actionwindows.ECEinlesen.ELM
 
                         addLineToTextOutput(ZalnoZo.Resources.Informessages.VABUSOutPutTextEinlesenEnd);
 
-                        LoggingHandler.Instance.WriteToLog(new Log(Data.END, MethodBase.GetCurrentMethod(), Data.TypeMessageBox.Info), Data.LogLevel.Info);
+                        LoggingHandler.Instance.WriteToLog(new Log(Globals.END, MethodBase.GetCurrentMethod(), Globals.TypeMessageBox.Info), Globals.LogLevel.Info);
 
                     }
                     catch (Exception)
@@ -371,7 +369,7 @@ namespace ZalnoZo.ViewModel.Actionwindows.ECEinlesen.ELM
 
                         VABusController.Instance.BusConnector.VabusWrapperTL.VabusAL1.ReceiveTelegramme -= new ReceiveTelegrammeEventHandler(BusObject_TeleReceived_KartenEinleseTelegramm);
                         VABusController.Instance.BusConnector.VabusWrapperTL.VabusAL1.UseEventMode = false;
-                        LoggingHandler.Instance.WriteToLog(new Log("VABus-Eventmode dekativiert ", Data.TypeMessageBox.Info), Data.LogLevel.Info);
+                        LoggingHandler.Instance.WriteToLog(new Log("VABus-Eventmode dekativiert ", Globals.TypeMessageBox.Info), Globals.LogLevel.Info);
 
                         IsInReadMode = false;
                     }
@@ -379,7 +377,7 @@ namespace ZalnoZo.ViewModel.Actionwindows.ECEinlesen.ELM
             }
             finally
             {
-                GlobalHelpers.setCurrentThreadPriorityFormSettings(Data.BGThreadPriority.Normal);
+                GlobalHelpers.setCurrentThreadPriorityFormSettings(Globals.BGThreadPriority.Normal);
             }
         }
 
@@ -396,7 +394,7 @@ namespace ZalnoZo.ViewModel.Actionwindows.ECEinlesen.ELM
 
                 GlobalHelpers.setCurrentThreadPriorityFormSettings(BRIVOTO64LifeCircleManager.Instance.BGThreadHighPrior);
 
-                LoggingHandler.Instance.WriteToLog(new Log(Data.START, MethodBase.GetCurrentMethod(), Data.TypeMessageBox.Info) , Data.LogLevel.Info);
+                LoggingHandler.Instance.WriteToLog(new Log(Globals.START, MethodBase.GetCurrentMethod(), Globals.TypeMessageBox.Info) , Globals.LogLevel.Info);
 
                 clearTextOutput();
                 addLineToTextOutput(ZalnoZo.Resources.Informessages.VABUSOutPutTextEinlesenStart);
@@ -422,7 +420,7 @@ namespace ZalnoZo.ViewModel.Actionwindows.ECEinlesen.ELM
                 }
 
                 //setze ELM-LEDs rot 
-                if (!setzteELMLeds(Data.LEDBeleuchtungsZustand.kRedOn))
+                if (!setzteELMLeds(Globals.LEDBeleuchtungsZustand.kRedOn))
                 {
                     addLineToTextOutput(ZalnoZo.Resources.Informessages.VABUSOutPutTextNichtBereit);
                     //setzte alle geräte aus konfigurieren modus modus
@@ -440,7 +438,7 @@ namespace ZalnoZo.ViewModel.Actionwindows.ECEinlesen.ELM
                 VABusController.Instance.BusConnector.VabusWrapperTL.VabusAL1.UseEventMode = true;
                 VABusController.Instance.BusConnector.VabusWrapperTL.VabusAL1.PCAnswerMode = true;
 
-                LoggingHandler.Instance.WriteToLog(new Log("VABus-Eventmode aktiviert ", Data.TypeMessageBox.Info), Data.LogLevel.Info);
+                LoggingHandler.Instance.WriteToLog(new Log("VABus-Eventmode aktiviert ", Globals.TypeMessageBox.Info), Globals.LogLevel.Info);
 
                 addLineToTextOutput(ZalnoZo.Resources.Informessages.VABUSOutPutTextEventModeAkiv);
                 VABusController.Instance.BusConnector.VabusWrapperTL.VabusAL1.ReceiveTelegramme += new ReceiveTelegrammeEventHandler(BusObject_TeleReceived_KartenEinleseTelegramm);
@@ -451,11 +449,11 @@ namespace ZalnoZo.ViewModel.Actionwindows.ECEinlesen.ELM
                 IsInReadMode = true;
                 addLineToTextOutput(ZalnoZo.Resources.Informessages.VABUSOutPutTextDeviceReady);
 
-                LoggingHandler.Instance.WriteToLog(new Log(Data.END, MethodBase.GetCurrentMethod(), Data.TypeMessageBox.Info), Data.LogLevel.Info);
+                LoggingHandler.Instance.WriteToLog(new Log(Globals.END, MethodBase.GetCurrentMethod(), Globals.TypeMessageBox.Info), Globals.LogLevel.Info);
             }
             finally
             {
-                GlobalHelpers.setCurrentThreadPriorityFormSettings(Data.BGThreadPriority.Normal);
+                GlobalHelpers.setCurrentThreadPriorityFormSettings(Globals.BGThreadPriority.Normal);
             }
         }
 
@@ -466,13 +464,13 @@ namespace ZalnoZo.ViewModel.Actionwindows.ECEinlesen.ELM
         /// </summary>
         public void addLineToTextOutput(string line)
         {
-            LoggingHandler.Instance.WriteToLog(new Log("Text zu ELM-Outputtext hinzugefügt: " + line, Data.TypeMessageBox.Info), Data.LogLevel.Info);
+            LoggingHandler.Instance.WriteToLog(new Log("Text zu ELM-Outputtext hinzugefügt: " + line, Globals.TypeMessageBox.Info), Globals.LogLevel.Info);
             TextOutPut_AddeLine = line;
         }
 
         public void clearTextOutput()
         {
-            LoggingHandler.Instance.WriteToLog(new Log("ELM-Outputfenster: Zeilen gelöscht ", Data.TypeMessageBox.Info), Data.LogLevel.Info);
+            LoggingHandler.Instance.WriteToLog(new Log("ELM-Outputfenster: Zeilen gelöscht ", Globals.TypeMessageBox.Info), Globals.LogLevel.Info);
 
             TextOutPut = "";
         }
@@ -491,7 +489,7 @@ namespace ZalnoZo.ViewModel.Actionwindows.ECEinlesen.ELM
             //prüfen, ob telegramm vom dem gewünschten ELm stammt
             if (e.Source != selectedELMAdress())
             {
-                LoggingHandler.Instance.WriteToLog(new Log("Telegramm von falschen Absender empfangen: " + e.Source, Data.TypeMessageBox.Info), Data.LogLevel.Info);
+                LoggingHandler.Instance.WriteToLog(new Log("Telegramm von falschen Absender empfangen: " + e.Source, Globals.TypeMessageBox.Info), Globals.LogLevel.Info);
                 addLineToTextOutput(ZalnoZo.Resources.Informessages.VABUSOutPutTextEinlesenFalschesTele + " " + GlobalHelpers.DecToHex(e.Source));
                 VABusController.Instance.BusConnector.pullAllTelegrammsLeft(2000);
                 return;
@@ -499,7 +497,7 @@ namespace ZalnoZo.ViewModel.Actionwindows.ECEinlesen.ELM
 
             if (e.Function != 36)
             {
-                LoggingHandler.Instance.WriteToLog(new Log("Telegramm mit falscher Funktion empfangen: " + e.Function, Data.TypeMessageBox.Info), Data.LogLevel.Info);
+                LoggingHandler.Instance.WriteToLog(new Log("Telegramm mit falscher Funktion empfangen: " + e.Function, Globals.TypeMessageBox.Info), Globals.LogLevel.Info);
                 addLineToTextOutput(ZalnoZo.Resources.Informessages.VABUSOutPutTextEinlesenFalscheFunk + " " + GlobalHelpers.DecToHex(e.Function));
                 VABusController.Instance.BusConnector.pullAllTelegrammsLeft(2000);
                 return;
@@ -514,7 +512,7 @@ namespace ZalnoZo.ViewModel.Actionwindows.ECEinlesen.ELM
             GlobalHelpers.extractKartenKennungVon5Bytes(ref kartenKennung, e.Info[0], e.Info[1], e.Info[2], e.Info[3], e.Info[4]);
 
             //green-Flash2 setzt ddas ELM nach dem Lesen von 2 neuen Karten selbstständig in den Konfigurationsmodus  einzustellen
-            setzteELMLeds(Data.LEDBeleuchtungsZustand.kGreenFlash2);
+            setzteELMLeds(Globals.LEDBeleuchtungsZustand.kGreenFlash2);
             ELMKartenEintragModel _tempEintrag = AlleEinträgeModel.getFirstEintragMitKartenNummer(kartenKennung);
 
             // Duplicates are not added; a card already in the list only produces a message.
@@ -532,9 +530,9 @@ namespace ZalnoZo.ViewModel.Actionwindows.ECEinlesen.ELM
 
             // Once the limit is reached, reading ends by itself. The guard stops a second end run
             // when the bus has dropped or reading has already ended.
-            if (AlleEinträgeModel.getNumerOfEnties() >= Data.KMaxELMKarten)
+            if (AlleEinträgeModel.getNumerOfEnties() >= Globals.KMaxELMKarten)
             {
-                addLineToTextOutput(ZalnoZo.Resources.Informessages.MaxiAnzahlEinträge + ": " + Data.KMaxELMKarten); 
+                addLineToTextOutput(ZalnoZo.Resources.Informessages.MaxiAnzahlEinträge + ": " + Globals.KMaxELMKarten); 
                 if (VABusController.Instance.IstVerbunden && IsInReadMode)
                 {
                     this.beendeEinlesenMethod();
@@ -550,7 +548,7 @@ namespace ZalnoZo.ViewModel.Actionwindows.ECEinlesen.ELM
         /// </summary>
         private bool setzteELMAusKonfModus()
         {
-            LoggingHandler.Instance.WriteToLog(new Log(Data.START, MethodBase.GetCurrentMethod(), Data.TypeMessageBox.Info), Data.LogLevel.Info); 
+            LoggingHandler.Instance.WriteToLog(new Log(Globals.START, MethodBase.GetCurrentMethod(), Globals.TypeMessageBox.Info), Globals.LogLevel.Info); 
 
             //konfigurierung des Leser
             byte[] sendByteArray = { (byte)selectedELMAdress(), 8, 240 };
@@ -566,9 +564,9 @@ namespace ZalnoZo.ViewModel.Actionwindows.ECEinlesen.ELM
         /// Every LED command starts with address, 38 and 240, followed by three bytes for the
         /// state. A state without a case sends only the three-byte header.
         /// </summary>
-        private bool setzteELMLeds(Data.LEDBeleuchtungsZustand zustand)
+        private bool setzteELMLeds(Globals.LEDBeleuchtungsZustand zustand)
         {
-            LoggingHandler.Instance.WriteToLog(new Log(Data.START, MethodBase.GetCurrentMethod(), Data.TypeMessageBox.Info, zustand.ToString()), Data.LogLevel.Info); 
+            LoggingHandler.Instance.WriteToLog(new Log(Globals.START, MethodBase.GetCurrentMethod(), Globals.TypeMessageBox.Info, zustand.ToString()), Globals.LogLevel.Info); 
 
             byte[] sendByteArray = { (byte)selectedELMAdress(), 38, 240 };
             byte[] _sendPartLEDRedAn = { 4, 0, 0 };
@@ -578,16 +576,16 @@ namespace ZalnoZo.ViewModel.Actionwindows.ECEinlesen.ELM
 
             switch (zustand)
             {
-                case Data.LEDBeleuchtungsZustand.kRedOn:
+                case Globals.LEDBeleuchtungsZustand.kRedOn:
                     sendByteArray = sendByteArray.Concat(_sendPartLEDRedAn).ToArray();
                     break;
-                case Data.LEDBeleuchtungsZustand.kRedOff:
+                case Globals.LEDBeleuchtungsZustand.kRedOff:
                     sendByteArray = sendByteArray.Concat(_sendPartLEDRedAus).ToArray();
                     break;
-                case Data.LEDBeleuchtungsZustand.kGreenFlash2:
+                case Globals.LEDBeleuchtungsZustand.kGreenFlash2:
                     sendByteArray = sendByteArray.Concat(_sendPartLEDGreenFlash2).ToArray();
                     break;
-                case Data.LEDBeleuchtungsZustand.kRedFlash:
+                case Globals.LEDBeleuchtungsZustand.kRedFlash:
                     sendByteArray = sendByteArray.Concat(_sendPartLEDRedFlash).ToArray();
                     break;
 
@@ -623,21 +621,21 @@ namespace ZalnoZo.ViewModel.Actionwindows.ECEinlesen.ELM
         {
             switch (selectedELM)
             {
-                case Data.ELMGeräte.ELM1:
+                case Globals.ELMGeräte.ELM1:
                     return IsELM1Connected;
-                case Data.ELMGeräte.ELM2:
+                case Globals.ELMGeräte.ELM2:
                     return IsELM2Connected;
-                case Data.ELMGeräte.ELM3:
+                case Globals.ELMGeräte.ELM3:
                     return IsELM3Connected;
-                case Data.ELMGeräte.ELM4:
+                case Globals.ELMGeräte.ELM4:
                     return IsELM4Connected;
-                case Data.ELMGeräte.ELM5:
+                case Globals.ELMGeräte.ELM5:
                     return IsELM5Connected;
-                case Data.ELMGeräte.ELM6:
+                case Globals.ELMGeräte.ELM6:
                     return IsELM6Connected;
-                case Data.ELMGeräte.ELM7:
+                case Globals.ELMGeräte.ELM7:
                     return IsELM7Connected;
-                case Data.ELMGeräte.ELM8:
+                case Globals.ELMGeräte.ELM8:
                     return IsELM8Connected;
                 default:
                     return false;
