@@ -4,13 +4,13 @@ namespace ZalnoZo.Model.Rufkontrolle
     /// <summary>
     /// Holds no state and no behaviour.
     /// </summary>
-    class Gereateliste 
+    class Geräteliste 
     {
         #region Fields
         #endregion
 
         #region Construktor
-        public Gereateliste()
+        public Geräteliste()
         {
 
         }
