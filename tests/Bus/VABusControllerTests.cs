@@ -29,7 +29,7 @@ namespace Tests.Bus
     public class Busjobs { }
 
     /// <summary>
-    /// The program's bus jobs (P9) through VABusController's own sequence (backgroundWorker1_DoWork
+    /// The program's bus jobs through VABusController's own sequence (backgroundWorker1_DoWork
     /// with the job's method type) against the driver stand-in. The controller is made without its
     /// constructor, which builds WPF parts, and gets its connector as the program gives it one.
     /// Messages the sequence shows are answered "No" (no retry) and collected.

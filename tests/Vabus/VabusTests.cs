@@ -9,7 +9,7 @@ using Xunit;
 namespace Tests.Vabus
 {
     /// <summary>
-    /// The bus library's jobs B1-B8 through VabusTL / VabusAL on the driver stand-in, with the units
+    /// The bus library's jobs through VabusTL / VabusAL on the driver stand-in, with the units
     /// 0x20 and 0x21 on the simulated bus (0x30 is not on it). The classes share a collection, as
     /// Mono's GDI+ may crash when two threads lay out controls at once.
     /// </summary>
