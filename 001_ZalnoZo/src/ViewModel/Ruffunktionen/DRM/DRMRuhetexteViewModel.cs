@@ -151,7 +151,6 @@ namespace ZalnoZo.ViewModel.Ruffunktionen.DRM
                     c.VisibTypeImage = GlobalHelpers.stringtoBool(child.SelectNodes("VisibleImage").Item(0).InnerText);
                 }
 
-                string pfad = Application.StartupPath;
 
                 c.Id = child.Attributes["id"].Value;
                 // This runs for every id and replaces any icon path set in the branches above, so
@@ -319,7 +318,6 @@ namespace ZalnoZo.ViewModel.Ruffunktionen.DRM
                     c.VisibTypeImage = GlobalHelpers.stringtoBool(child.SelectNodes("VisibleImage").Item(0).InnerText);
                 }
 
-                string pfad = System.Windows.Forms.Application.StartupPath;
 
                 c.Id = child.Attributes["id"].Value;
                 c.StandardBild = "/BRIVOTO602-02;component/" + child.SelectNodes("Icon1").Item(0).InnerText;

@@ -175,7 +175,6 @@ namespace ZalnoZo.ViewModel.Ruffunktionen.RCCOM
                     command.VisibTypeImage = GlobalHelpers.stringtoBool(CommandBarConfig.SelectNodes("VisibleImage").Item(0).InnerText);
                 }
 
-                string path = Application.StartupPath;
 
                 command.Id = CommandBarConfig.Attributes["id"].Value;
                 // The icon and help index are set again for every id, so these two lines override

@@ -199,7 +199,6 @@ namespace ZalnoZo.ViewModel.Ruffunktionen.RCDRM
                     command.VisibTypeImage = GlobalHelpers.stringtoBool(CommandBarConfig.SelectNodes("VisibleImage").Item(0).InnerText);
                 }
 
-                string path = System.Windows.Forms.Application.StartupPath;
 
                 command.Id = CommandBarConfig.Attributes["id"].Value;
                 // The icon and help index are set again for every id, overriding the branch
