@@ -23,12 +23,12 @@ namespace ZalnoZo.Controller
         /// <summary>
         /// Age in seconds after which the next write also flushes; 31536000 s is 365 days.
         /// </summary>
-        private static int maxLogAge = int.Parse("31536000");
+        private static int maxLogAge = 31536000;
         /// <summary>
         /// Writes are buffered until five entries are queued, so up to four entries sit only in
         /// memory until Flush is called.
         /// </summary>
-        private static int queueSize = int.Parse("5"); // Nach 5 Logs wird geschrieben
+        private static int queueSize = 5; // Nach 5 Logs wird geschrieben
 
         /// <summary>
         /// Taken when the class is first used, so the periodic flush counts from start-up, not from

@@ -429,7 +429,7 @@ namespace ZalnoZo.Controller
 
                                                 RCSpeicherzellenAuslesen_PGB_Info.TextZeile2 = Resources.Informessages.ADRESSE + ": " + GlobalHelpers.DecToHex(ix);
                                                 RCSpeicherzellenAuslesen_PGB_Info.BarText = Resources.Informessages.DRMSpeicherzelle + ": " + MSGadress + "/" + CUSadress;
-                                                worker.ReportProgress((System.Convert.ToInt32(100)), RCSpeicherzellenAuslesen_PGB_Info);
+                                                worker.ReportProgress(100, RCSpeicherzellenAuslesen_PGB_Info);
                                                 ix = ProgressvarVon + 1;
                                                 trytoRepeat = false;
                                             }

@@ -592,7 +592,7 @@ namespace ZalnoZo.Controller
                 if (_BusConnector.inConfigModusSetzen(false) == true)
                 {
                     RCSpeicherzellenAuslesen_PGB_Info.TextZeile2 = Informessages.VABUSDELETEDRM5;
-                    worker.ReportProgress(Convert.ToInt32(0), RCSpeicherzellenAuslesen_PGB_Info);
+                    worker.ReportProgress(0, RCSpeicherzellenAuslesen_PGB_Info);
                     int numRetrying = 0;
                     string FehlerText = "";
                     bool tryIsNeeded = true;
@@ -602,7 +602,7 @@ namespace ZalnoZo.Controller
                         FehlerText = "";
 
                         RCSpeicherzellenAuslesen_PGB_Info.TextZeile2 = Informessages.VABUSDELETEDRM5;
-                        worker.ReportProgress(Convert.ToInt32(0), RCSpeicherzellenAuslesen_PGB_Info);
+                        worker.ReportProgress(0, RCSpeicherzellenAuslesen_PGB_Info);
 
                         try
                         {
@@ -670,7 +670,7 @@ namespace ZalnoZo.Controller
                 if (_BusConnector.inConfigModusSetzen(false) == true)
                 {
                         RCSpeicherzellenAuslesen_PGB_Info.TextZeile2 = Informessages.VABUSDELETEDRM6;
-                    worker.ReportProgress(Convert.ToInt32(50), RCSpeicherzellenAuslesen_PGB_Info);
+                    worker.ReportProgress(50, RCSpeicherzellenAuslesen_PGB_Info);
                     int numRetrying = 0;
                     string FehlerText = "";
                     bool tryIsNeeded = true;
@@ -733,7 +733,7 @@ namespace ZalnoZo.Controller
                         }
                     } while (tryIsNeeded);
                     RCSpeicherzellenAuslesen_PGB_Info.TextZeile2 = Informessages.VABUSDELETEDRM7;
-                    worker.ReportProgress(Convert.ToInt32(100), RCSpeicherzellenAuslesen_PGB_Info);
+                    worker.ReportProgress(100, RCSpeicherzellenAuslesen_PGB_Info);
                 }
             }
             catch (Exception ex)

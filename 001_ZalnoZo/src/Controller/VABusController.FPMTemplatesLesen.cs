@@ -360,7 +360,7 @@ namespace ZalnoZo.Controller
 
                     using (System.IO.FileStream fileStreamer = new System.IO.FileStream(caption, System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write))
                     {
-                        LoggingHandler.Instance.WriteToLog(new Log("{" + fileStreamer.Name.ToString() + "},FileStream geöffnet", Globals.TypeMessageBox.Info), Globals.LogLevel.Info);
+                        LoggingHandler.Instance.WriteToLog(new Log("{" + fileStreamer.Name + "},FileStream geöffnet", Globals.TypeMessageBox.Info), Globals.LogLevel.Info);
 
                         if (_BusConnector.inConfigModusSetzen(false))
                         {

@@ -120,7 +120,7 @@ namespace ZalnoZo.Controller
             RCSpeicherzellenAuslesen_PGB_Info.MessageBoxButtons = MessageBoxButtons.OK;
             PauseBGWorker = true;
             // Progress is reported as 0 so the bar is cleared while the error is shown.
-            worker.ReportProgress(Convert.ToInt32(0), RCSpeicherzellenAuslesen_PGB_Info);
+            worker.ReportProgress(0, RCSpeicherzellenAuslesen_PGB_Info);
             Process.GetCurrentProcess().PriorityClass = ProcessPriorityClass.BelowNormal;
             do
             {
@@ -169,7 +169,7 @@ namespace ZalnoZo.Controller
             RCSpeicherzellenAuslesen_PGB_Info.ErrorWindowDialogString = fehlermeldung;
             RCSpeicherzellenAuslesen_PGB_Info.MessageBoxButtons = MessageBoxButtons.OK;
             PauseBGWorker = true;
-            worker.ReportProgress(Convert.ToInt32(0), RCSpeicherzellenAuslesen_PGB_Info);
+            worker.ReportProgress(0, RCSpeicherzellenAuslesen_PGB_Info);
             Process.GetCurrentProcess().PriorityClass = ProcessPriorityClass.BelowNormal;
             do
             {

@@ -111,7 +111,7 @@ namespace ZalnoZo.Controller
 
                     // The DIM mode is taken from the first two characters of the 50-byte block at
                     // 251. Only the two patterns "1 " and " ÿ" switch it on.
-                    if (GlobalHelpers.Left(anlage, 2) == '1'.ToString() + ' '.ToString() || GlobalHelpers.Left(anlage, 2) == ' '.ToString() + 'ÿ'.ToString().ToString())
+                    if (GlobalHelpers.Left(anlage, 2) == '1'.ToString() + ' '.ToString() || GlobalHelpers.Left(anlage, 2) == ' '.ToString() + 'ÿ'.ToString())
                     {
                         DIMFunktionsweise = true;
                     }

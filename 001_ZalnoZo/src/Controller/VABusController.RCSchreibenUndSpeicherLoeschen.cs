@@ -459,7 +459,7 @@ namespace ZalnoZo.Controller
                 if (delete_externeKonfigurationsRegister && _BusConnector.inConfigModusSetzen(false))
                 {
                     RCSpeicherzellenAuslesen_PGB_Info.TextZeile2 = Informessages.VABUSDELETEDRM5 + ": " + returnDeviceNameOfAdress(geräteadresseDec);
-                    worker.ReportProgress(Convert.ToInt32(0), RCSpeicherzellenAuslesen_PGB_Info);
+                    worker.ReportProgress(0, RCSpeicherzellenAuslesen_PGB_Info);
 
                     int delcounter = 0;
                     string delerrorcode = "";
@@ -469,7 +469,7 @@ namespace ZalnoZo.Controller
                     {
                         delerrorcode = "";
                         RCSpeicherzellenAuslesen_PGB_Info.TextZeile2 = Informessages.VABUSDELETEDRM5;
-                        worker.ReportProgress(Convert.ToInt32(0), RCSpeicherzellenAuslesen_PGB_Info);
+                        worker.ReportProgress(0, RCSpeicherzellenAuslesen_PGB_Info);
 
                         try
                         {
@@ -544,7 +544,7 @@ namespace ZalnoZo.Controller
                     if (_BusConnector.inConfigModusSetzen(false))
                     {
                         RCSpeicherzellenAuslesen_PGB_Info.TextZeile2 = Informessages.VABUSDELETEDRM6 + ": " + returnDeviceNameOfAdress(geräteadresseDec);
-                        worker.ReportProgress(Convert.ToInt32(50), RCSpeicherzellenAuslesen_PGB_Info);
+                        worker.ReportProgress(50, RCSpeicherzellenAuslesen_PGB_Info);
 
                         int delcounter = 0;
                         string delerrorcode = "";
@@ -584,7 +584,7 @@ namespace ZalnoZo.Controller
                                         int code = sendreturn.ReceiveTelebytes[3];
                                         int empty = sendreturn.ReceiveTelebytes[4];
 
-                                        if (((int)code & 0xFF) != 4)
+                                        if ((code & 0xFF) != 4)
                                         {
                                             delerrorcode = Informessages.VABUS_DELETEDEVICE_INFO_Daten;  //Return wert hat nicht gestimmt..
                                             delreload = true;
@@ -652,7 +652,7 @@ namespace ZalnoZo.Controller
                             }
                         } while (delreload);
                         RCSpeicherzellenAuslesen_PGB_Info.TextZeile2 = Informessages.VABUS_DELETEDEVICE_INFO1;
-                        worker.ReportProgress(Convert.ToInt32(100), RCSpeicherzellenAuslesen_PGB_Info);
+                        worker.ReportProgress(100, RCSpeicherzellenAuslesen_PGB_Info);
                         // Hauptprgramm weiter
                     }
                     else

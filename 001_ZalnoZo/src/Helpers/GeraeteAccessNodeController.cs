@@ -234,13 +234,13 @@ namespace ZalnoZo.Helpers
                 foreach (XmlNode knoten in berechtigungen.ChildNodes)
                 {
                     KeyValuePair<string, bool> Paar = 
-                        new KeyValuePair<string, bool>(knoten.Attributes["Name"].Value.ToString(), GlobalHelpers.stringtoBool(knoten.Attributes["isEnabled"].Value.ToString()));
+                        new KeyValuePair<string, bool>(knoten.Attributes["Name"].Value, GlobalHelpers.stringtoBool(knoten.Attributes["isEnabled"].Value));
                     // Contains on the pair matches key and value together. An entry already
                     // present with the same value is skipped, so repeated loads add nothing new.
                     if (!this.ZugriffsRegelWerkfürControls.Contains(Paar))
                     {
-                        zugriffsRegelWerkControls[knoten.Attributes["Name"].Value.ToString()] =
-                            GlobalHelpers.stringtoBool(knoten.Attributes["isEnabled"].Value.ToString());
+                        zugriffsRegelWerkControls[knoten.Attributes["Name"].Value] =
+                            GlobalHelpers.stringtoBool(knoten.Attributes["isEnabled"].Value);
                     }
                 }
             }

@@ -106,9 +106,9 @@ namespace ZalnoZo.Model
 
                                 // Each tab element needs both isEnabled and Name attributes,
                                 // otherwise this throws.
-                                Boolean IsEnabled = GlobalHelpers.stringtoBool(tabNode.Attributes["isEnabled"].Value.ToString());
+                                Boolean IsEnabled = GlobalHelpers.stringtoBool(tabNode.Attributes["isEnabled"].Value);
 
-                                String nameForSave = tabNode.Attributes["Name"].Value.ToString();
+                                String nameForSave = tabNode.Attributes["Name"].Value;
 
                                 // hier erstelle ich auch ein dictionary, um auf die Zugriffsregel zugreifen zu können
                                 bool ignoredControl = false;

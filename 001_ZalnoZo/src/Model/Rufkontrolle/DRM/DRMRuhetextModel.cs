@@ -100,7 +100,7 @@ namespace ZalnoZo.Model.Rufkontrolle.DRM
                 }
                 else
                 {
-                    _timeOut = Convert.ToInt32("0");
+                    _timeOut = 0;
                 }
                 OnPropertyChanged("TimeOut");
                 _projectmanager.saveObjectinXML(this);

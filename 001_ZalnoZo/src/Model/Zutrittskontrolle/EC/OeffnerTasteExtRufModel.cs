@@ -41,14 +41,14 @@ namespace ZalnoZo.Model.Zutrittskontrolle.EC
         {
             // Each of the attributes ske1 to ske8 must be present. A missing attribute makes the
             // indexer return null, and reading Value then throws before any later field is set.
-            skExt1RufLogNumber = OeExtNode.Attributes["ske1"].Value.ToString();
-            skExt2RufLogNumber = OeExtNode.Attributes["ske2"].Value.ToString();
-            skExt3RufLogNumber = OeExtNode.Attributes["ske3"].Value.ToString();
-            skExt4RufLogNumber = OeExtNode.Attributes["ske4"].Value.ToString();
-            skExt5RufLogNumber = OeExtNode.Attributes["ske5"].Value.ToString();
-            skExt6RufLogNumber = OeExtNode.Attributes["ske6"].Value.ToString();
-            skExt7RufLogNumber = OeExtNode.Attributes["ske7"].Value.ToString();
-            skExt8RufLogNumber = OeExtNode.Attributes["ske8"].Value.ToString();
+            skExt1RufLogNumber = OeExtNode.Attributes["ske1"].Value;
+            skExt2RufLogNumber = OeExtNode.Attributes["ske2"].Value;
+            skExt3RufLogNumber = OeExtNode.Attributes["ske3"].Value;
+            skExt4RufLogNumber = OeExtNode.Attributes["ske4"].Value;
+            skExt5RufLogNumber = OeExtNode.Attributes["ske5"].Value;
+            skExt6RufLogNumber = OeExtNode.Attributes["ske6"].Value;
+            skExt7RufLogNumber = OeExtNode.Attributes["ske7"].Value;
+            skExt8RufLogNumber = OeExtNode.Attributes["ske8"].Value;
          }
            
         #endregion

@@ -1330,7 +1330,7 @@ namespace ZalnoZo.ViewModel.Actionwindows.ECEinlesen.FPM
             // The bus address is 0xC0 plus the 1-based reader number, so a SelectedFPM with enum
             // value 0 gives 0xC1 (193) and a value of 7 gives 0xC8 (200). This assumes the enum
             // values start at 0; otherwise every telegram goes to a different device.
-            return GlobalHelpers.HexToDec("C0") + (int)SelectedFPM + (int)1;
+            return GlobalHelpers.HexToDec("C0") + (int)SelectedFPM + 1;
 
         }
 
