@@ -49,7 +49,6 @@ namespace ZalnoZo.Controller
                     for (int j = 0; j < MaxRC; j++)
                     {
                         byte maxPage = 0;
-                        GlobalHelpers.HexToDec("50");
                         // Each reader unit is addressed at 0x50 plus its configured index, so
                         // index 2 gives bus address 0x52. The byte cast wraps any sum above 255.
                         byte bVanRc = (byte)(GlobalHelpers.HexToDec("50") + RCs[j].IndexAsInt);
@@ -154,7 +153,6 @@ namespace ZalnoZo.Controller
                                 }
                             } while (breakloop);
                             RCSpeicherzellenAuslesen_PGB_Info = new CustomTransferModelFürProgessbarInfos();
-                            GlobalHelpers.HexToDec("20");
 
                             // This is the last byte address to read. With maxPage = 2 it is 2 *
                             // 0x10 * 0x100 - 1 = 0x1FFF (8191), so the loop below sends 512
