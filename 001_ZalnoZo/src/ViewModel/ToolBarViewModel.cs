@@ -225,7 +225,6 @@ namespace ZalnoZo.ViewModel
                         Temp2.VisibTypeImage = CmdConfig.SelectNodes("VisibleImage").Item(0).InnerText.stringtoBool();
                     }
                 }
-                string startPath = System.Windows.Forms.Application.StartupPath;
                 if (Temp2 == null)
                 {
                     continue;

@@ -36,8 +36,6 @@ namespace ZalnoZo.ViewModel
         {
             this._treenodeModel = node;
 
-            var x = node.IsEnabled;
-            
             _isEnabled = node.IsEnabled;
              // Every node starts expanded, whatever the model says.
              this._isExpanded = true;

@@ -397,8 +397,6 @@ namespace ZalnoZo.ViewModel.Allgemein
 
             }
 
-               string code = System.Windows.Forms.Application.StartupPath;
-                
 
             // Runs for every branch, so id, image and help index always come from the node and
             // replace values set above.
@@ -508,8 +506,6 @@ namespace ZalnoZo.ViewModel.Allgemein
 
 
             }
-
-            string code = System.Windows.Forms.Application.StartupPath;
 
 
             cmd.Id = xmlnode.Attributes["id"].Value;

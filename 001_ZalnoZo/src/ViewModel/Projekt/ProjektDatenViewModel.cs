@@ -123,7 +123,6 @@ namespace ZalnoZo.ViewModel.Projekt
                     temp.VisibTypeImageFull = GlobalHelpers.stringtoBool(node.SelectNodes("VisibleImageFull").Item(0).InnerText);
                     temp.VisibTypeImage = GlobalHelpers.stringtoBool(node.SelectNodes("VisibleImage").Item(0).InnerText);
                 }
-                string s = System.Windows.Forms.Application.StartupPath;
                 // Icon and help index are applied to every entry after its branch has run.
                 temp.Id = node.Attributes["id"].Value;
                 temp.StandardBild = "/BRIVOTO602-02;component/" + node.SelectNodes("Icon1").Item(0).InnerText;

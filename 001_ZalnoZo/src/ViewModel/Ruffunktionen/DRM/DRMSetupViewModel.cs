@@ -509,7 +509,6 @@ namespace ZalnoZo.ViewModel.Ruffunktionen.DRM
 
                 }
                 //Freigabe
-                String path = System.Windows.Forms.Application.StartupPath;
 
                 // Id laden
                 _temp.Id = node.Attributes["id"].Value;

@@ -203,8 +203,6 @@ namespace ZalnoZo.ViewModel.Ruffunktionen.DRM
                     cviewmodel.VisibTypeImage = GlobalHelpers.stringtoBool(node.SelectNodes("VisibleImage").Item(0).InnerText);
                 }
 
-                string applicationDir = System.Windows.Forms.Application.StartupPath;
-
                 cviewmodel.Id = node.Attributes["id"].Value;
                 // This is applied to every id after the branches, so it overrides the values set
                 // above. For example, Icon1 "Icons/a.png" gives

@@ -182,7 +182,6 @@ namespace ZalnoZo.ViewModel.Ruffunktionen.RCDIM
                     
                 }
                 //Freigabe
-                String path = System.Windows.Forms.Application.StartupPath;
 
                 // Id laden
                 _temp.Id = node.Attributes["id"].Value;

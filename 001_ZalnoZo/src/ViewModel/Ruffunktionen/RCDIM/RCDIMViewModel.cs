@@ -265,10 +265,6 @@ namespace ZalnoZo.ViewModel.Ruffunktionen.RCDIM
                     
                 }
 
-                // This local is never read; the icon path below is a pack URI into the BRIVOTO602-02
-                // assembly, not a path under the startup folder.
-                string path = System.Windows.Forms.Application.StartupPath;
-
                 // These three assignments run for every branch, so they overwrite the icon and
                 // help index already set in the id 100 and fallback branches with the same values.
                 temp.Id = command.Attributes["id"].Value;

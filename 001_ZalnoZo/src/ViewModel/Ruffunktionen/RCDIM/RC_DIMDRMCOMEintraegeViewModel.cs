@@ -690,7 +690,6 @@ namespace ZalnoZo.ViewModel.Ruffunktionen.RCDIM
                     curent_command.VisibTypeImageFull = GlobalHelpers.stringtoBool(command.SelectNodes("VisibleImageFull").Item(0).InnerText);
                     curent_command.VisibTypeImage = GlobalHelpers.stringtoBool(command.SelectNodes("VisibleImage").Item(0).InnerText);                   
                 }
-                string apppath = System.Windows.Forms.Application.StartupPath; 
                 curent_command.Id = command.Attributes["id"].Value;
                 // Icon and help index are applied after the branch for every id, so they override
                 // any value set inside the branch. Each node therefore needs "Icon1" and

@@ -494,7 +494,6 @@ namespace ZalnoZo.ViewModel.Ruffunktionen.RCDIM
 
 
                 }
-                string StartPath = System.Windows.Forms.Application.StartupPath;
                 // These assignments apply to every id and override the image and help index set in
                 // the branches.
                 cmdEintrag.Id = item.Attributes["id"].Value;

@@ -389,7 +389,6 @@ namespace ZalnoZo.ViewModel.Ruffunktionen.RCDRM
                     
                 }
                 
-                string appPath = System.Windows.Forms.Application.StartupPath;            
                 cmd.Id = n.Attributes["id"].Value;
                 // The id, icon and help index are applied once more for every entry, so every
                 // branch ends up with the same values taken from the configuration.

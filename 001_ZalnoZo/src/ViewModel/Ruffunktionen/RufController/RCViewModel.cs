@@ -207,8 +207,6 @@ namespace ZalnoZo.ViewModel.Ruffunktionen.RufController
                     
                 }
                 
-                string appPath = System.Windows.Forms.Application.StartupPath;
-
             
                 cmd.Id = n.Attributes["id"].Value;
                 cmd.StandardBild = "/BRIVOTO602-02;component/" + n.SelectNodes("Icon1").Item(0).InnerText;

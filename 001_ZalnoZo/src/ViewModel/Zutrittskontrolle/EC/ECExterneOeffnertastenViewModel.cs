@@ -191,7 +191,6 @@ namespace ZalnoZo.ViewModel.Zutrittskontrolle.EC
                 }
 
                 // Referenz speichern
-                String path = System.Windows.Forms.Application.StartupPath;
                 // These three assignments run for every id. Icon and help index are always taken
                 // from the XML, even for ids 10, 11 and 17, which set no icon themselves.
                 cvmm.Id = el.Attributes["id"].Value;

@@ -376,7 +376,6 @@ namespace ZalnoZo.ViewModel.Zutrittskontrolle.EC
                 }
                 // Id, image and help index are set here for every branch, so the branch-specific
                 // assignments of the same values are overwritten.
-                string path = System.Windows.Forms.Application.StartupPath;
                 cvm.Id = node.Attributes["id"].Value;
                 cvm.StandardBild = "/BRIVOTO602-02;component/" + node.SelectNodes("Icon1").Item(0).InnerText;
                 cvm.HilfeIndex = node.SelectNodes("HilfeIndex").Item(0).InnerText;

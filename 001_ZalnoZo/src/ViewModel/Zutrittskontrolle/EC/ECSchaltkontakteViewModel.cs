@@ -227,7 +227,6 @@ namespace ZalnoZo.ViewModel.Zutrittskontrolle.EC
                 }
                 // As in the other command bar, id, image and help index set here override any
                 // values set in the branches above.
-                string path = System.Windows.Forms.Application.StartupPath;
                 cvm.Id = node.Attributes["id"].Value;
                 cvm.StandardBild = "/BRIVOTO602-02;component/" + node.SelectNodes("Icon1").Item(0).InnerText;
                 cvm.HilfeIndex = node.SelectNodes("HilfeIndex").Item(0).InnerText;

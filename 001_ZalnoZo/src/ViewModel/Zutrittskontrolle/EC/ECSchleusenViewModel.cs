@@ -219,7 +219,6 @@ namespace ZalnoZo.ViewModel.Zutrittskontrolle.EC
                     commandViewModel.VisibTypeImageFull = Helpers.GlobalHelpers.stringtoBool(node.SelectNodes("VisibleImageFull").Item(0).InnerText);
                     commandViewModel.VisibTypeImage = Helpers.GlobalHelpers.stringtoBool(node.SelectNodes("VisibleImage").Item(0).InnerText);
                 }
-                String path = System.Windows.Forms.Application.StartupPath;
                 commandViewModel.Id = node.Attributes["id"].Value;
                 // Applied to every entry after the branch, so these values overwrite whatever icon
                 // and help index a branch set.

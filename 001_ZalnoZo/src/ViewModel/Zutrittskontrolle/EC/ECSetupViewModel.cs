@@ -174,7 +174,6 @@ namespace ZalnoZo.ViewModel.Zutrittskontrolle.EC
                     commandViewModel.VisibTypeImageFull = Helpers.GlobalHelpers.stringtoBool(node.SelectNodes("VisibleImageFull").Item(0).InnerText);
                     commandViewModel.VisibTypeImage = Helpers.GlobalHelpers.stringtoBool(node.SelectNodes("VisibleImage").Item(0).InnerText);
                 }
-                String path = System.Windows.Forms.Application.StartupPath;
                 commandViewModel.Id = node.Attributes["id"].Value;
                 // Overrides the icon and help index set inside the branches for every entry.
                 commandViewModel.StandardBild = "/BRIVOTO602-02;component/" + node.SelectNodes("Icon1").Item(0).InnerText;

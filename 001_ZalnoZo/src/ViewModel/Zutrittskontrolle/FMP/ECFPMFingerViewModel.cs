@@ -520,7 +520,6 @@ namespace ZalnoZo.ViewModel.Zutrittskontrolle.FMP
                     einCommand.VisibTypeImageFull = GlobalHelpers.stringtoBool(singleNode.SelectNodes("VisibleImageFull").Item(0).InnerText);
                     einCommand.VisibTypeImage = GlobalHelpers.stringtoBool(singleNode.SelectNodes("VisibleImage").Item(0).InnerText);
                 }
-                String assemblyPfad = System.Windows.Forms.Application.StartupPath;
                 einCommand.Id = singleNode.Attributes["id"].Value;
                 // Overwrites the icon and help index set inside the branches. Every node must
                 // therefore contain Icon1 and HilfeIndex, or Item(0) returns null and this throws.

@@ -236,7 +236,6 @@ namespace ZalnoZo.ViewModel.Zutrittskontrolle.FPM
                     temp.VisibTypeImageFull = GlobalHelpers.stringtoBool(node.SelectNodes("VisibleImageFull").Item(0).InnerText);
                     temp.VisibTypeImage = GlobalHelpers.stringtoBool(node.SelectNodes("VisibleImage").Item(0).InnerText);
                 }
-                string s = System.Windows.Forms.Application.StartupPath;
                 temp.Id = node.Attributes["id"].Value;
                 // Icon and help index are set again for every id, including 10, 11 and 17, whose
                 // branches do not set them.

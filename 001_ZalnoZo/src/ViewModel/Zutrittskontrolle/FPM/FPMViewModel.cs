@@ -104,7 +104,6 @@ namespace ZalnoZo.ViewModel.Zutrittskontrolle.FPM
                     temp.VisibTypeImageFull = GlobalHelpers.stringtoBool(node.SelectNodes("VisibleImageFull").Item(0).InnerText);
                     temp.VisibTypeImage = GlobalHelpers.stringtoBool(node.SelectNodes("VisibleImage").Item(0).InnerText);
                 }
-                string s = System.Windows.Forms.Application.StartupPath;
                 temp.Id = node.Attributes["id"].Value;
                 temp.StandardBild = "/BRIVOTO602-02;component/" + node.SelectNodes("Icon1").Item(0).InnerText;
                 temp.HilfeIndex = node.SelectNodes("HilfeIndex").Item(0).InnerText;
