@@ -158,9 +158,9 @@ namespace ZalnoZo.Controller
             int zahl = 0;
             // The device holds at most 504 entries, so the header count is capped to match the
             // data file.
-            if (comEinträge.GetNumerOfEntries() >= 504)
+            if (comEinträge.GetNumerOfEntries() >= Globals.kMaxDRMEntries)
             {
-                zahl = 504;
+                zahl = Globals.kMaxDRMEntries;
             }
             else
             {
@@ -324,10 +324,10 @@ namespace ZalnoZo.Controller
 
             //Anzahl der COM Einträge wird geprüft
             int count = 0;
-            if (comEinträge.GetNumerOfEntries() > 504)
+            if (comEinträge.GetNumerOfEntries() > Globals.kMaxDRMEntries)
             {
                 // Entries beyond 504 are dropped, and the user is told about it.
-                count = 504;
+                count = Globals.kMaxDRMEntries;
                 MessageController.InfoBoxasDialog(Informessages.VA22);
             }
             else

@@ -250,7 +250,7 @@ namespace ZalnoZo.Controller
 
                 int iDRMHeaderAnzahlEinträge=0;
                 const int _iDRM_HEADER_ZEILENLAENGE= 18;
-                const char _chDRM_HEADER_LEERZEICHEN = (char)255;
+                const char _chDRM_HEADER_LEERZEICHEN = (char)Globals.ZEILENFÜLLZEICHEN;
                 // An unused text row on the device is 18 bytes of 0xFF. A match with this pattern
                 // is stored as an empty line rather than being converted.
                 string nichtsteheZeile = new string(_chDRM_HEADER_LEERZEICHEN, _iDRM_HEADER_ZEILENLAENGE);
@@ -521,7 +521,7 @@ namespace ZalnoZo.Controller
             {
                  #region Variablen deklaration
                 
-                const int iDRM_DATA_GROESSE = 63;
+                const int iDRM_DATA_GROESSE = Globals.DRM_DATENSATZ_LÄNGE;
                 char chDRM_DATA_LEERZEICHEN = (char)255;
                 string strNichtsTekst;
                 strNichtsTekst = new string(chDRM_DATA_LEERZEICHEN, iDRM_DATA_GROESSE);

@@ -290,7 +290,7 @@ namespace ZalnoZo.Controller
                                             LoggingHandler.Instance.WriteToLog(new Log("RC-> Einträge einlesen: Unterbrechung durch PageHeader (HeaderX) -> Sprung zum nächsten Eintragssatz",
                                                 Globals.TypeMessageBox.Info), Globals.LogLevel.Info);
                                         }
-                                    } while (nochZuLesenderEinträgeAufSeite < 40960);
+                                    } while (nochZuLesenderEinträgeAufSeite < Globals.MAXPOS_RC_EINTRÄGE);
 
                                     nochZuLesenderEinträgeAufSeite = 336;
                                 }

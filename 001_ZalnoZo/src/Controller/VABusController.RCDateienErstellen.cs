@@ -607,9 +607,9 @@ namespace ZalnoZo.Controller
             //Anzahl Einträge ( = max RC Anlagen * 4032) schreiben
             Int32 anzahlEinträge2 = 0;
             // The entry count in the header is capped at 4032.
-            if (comEntrys.GetNumerOfEntries() >= 4032)
+            if (comEntrys.GetNumerOfEntries() >= Globals.kMaxRCEntries)
             {
-                anzahlEinträge2 = 4032;
+                anzahlEinträge2 = Globals.kMaxRCEntries;
             }
             else
             {

@@ -298,7 +298,7 @@ namespace ZalnoZo.Model.Rufkontrolle.RCDIM
         {
             // The limit is checked before any placeholder is removed, so a full list of five is
             // never changed here.
-            int maxCount = 5;
+            int maxCount = kMaxServiceNamen;
             int anzahlEinträge = AlleEinträge.Count();
             if (anzahlEinträge < maxCount)
             {
@@ -369,7 +369,7 @@ namespace ZalnoZo.Model.Rufkontrolle.RCDIM
         /// </summary>
         public void addNewEintrag()
         {
-            int maxCount = 5;
+            int maxCount = kMaxServiceNamen;
             int anzahlEinträge = AlleEinträge.Count();
             if (anzahlEinträge < maxCount)
             {

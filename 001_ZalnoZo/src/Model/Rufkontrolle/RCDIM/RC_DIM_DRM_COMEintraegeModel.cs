@@ -199,7 +199,7 @@ namespace ZalnoZo.Model.Rufkontrolle.RCDIM
 
             // Adding stops at 4032 entries. Adding is also refused while only the blank
             // placeholder exists.
-            if (GetNumerOfEntries() >= 4032)
+            if (GetNumerOfEntries() >= Globals.kMaxRCEntries)
                 return false;
 
             if (AlleEinträge.Count() == 1)

@@ -149,7 +149,7 @@ namespace ZalnoZo.Model.Zutrittskontrolle.COM
         public bool HelpersCanAddNewEintragCommandBeExecuted()
         {
             // The limit of 99 counts real entries only; a lone placeholder counts as zero.
-            if (getNumerOfEnties() >= 99)
+            if (getNumerOfEnties() >= Globals.kMaxECCodes)
             {
                 return false;
             }
@@ -212,7 +212,7 @@ namespace ZalnoZo.Model.Zutrittskontrolle.COM
         public void addNewEintrag(string codenummer, string beschreibung, bool sk1, bool sk2, bool sk3, bool sk4, bool sk5, bool sk6, bool sk7, bool sk8, bool schleuA, bool schleuB, bool schleuC, bool schleuD,bool IsSperreMitEingangChecked)
         {
             int Counter = AlleEinträge.Count();
-            if (Counter < 99)
+            if (Counter < Globals.kMaxECCodes)
             {
                 // A lone unsaveable placeholder is removed from the list and the project data
                 // first, and Counter is lowered, so the new entry gets Eintragsnummer 1 instead of
@@ -231,7 +231,7 @@ namespace ZalnoZo.Model.Zutrittskontrolle.COM
             }
             else
             {
-                MessageController.InfoBoxasDialog(Informessages.DRMDIMELMFPMMAXINFO1 + " " + 99 + " " + Informessages.DRMDIMELMFPMMAXINCODE);
+                MessageController.InfoBoxasDialog(Informessages.DRMDIMELMFPMMAXINFO1 + " " + Globals.kMaxECCodes + " " + Informessages.DRMDIMELMFPMMAXINCODE);
             }
         }
         /// <summary>
@@ -242,7 +242,7 @@ namespace ZalnoZo.Model.Zutrittskontrolle.COM
         public void addNewEintrag(string codeNummer, string beschreibung)
         {
             int Counter = AlleEinträge.Count();
-            if (Counter < 99)
+            if (Counter < Globals.kMaxECCodes)
             {
                 // Same placeholder replacement as the full overload.
                 if (Counter == 1 && AlleEinträge[0].ItemCanBeSaved == false) { bool zuruecksetzen = false; COMEintragModel gel = AusgewählterEintrag; AlleEinträge.Remove(AusgewählterEintrag); _projectmanager.removeEC_COMEinträgeModelEintrag(gel, zuruecksetzen); --Counter; }
@@ -254,7 +254,7 @@ namespace ZalnoZo.Model.Zutrittskontrolle.COM
             }
             else
             {
-                MessageController.InfoBoxasDialog(Informessages.DRMDIMELMFPMMAXINFO1 + " " + 99 + " " + Informessages.DRMDIMELMFPMMAXINCODE);
+                MessageController.InfoBoxasDialog(Informessages.DRMDIMELMFPMMAXINFO1 + " " + Globals.kMaxECCodes + " " + Informessages.DRMDIMELMFPMMAXINCODE);
             }
         }
         /// <summary>
@@ -263,7 +263,7 @@ namespace ZalnoZo.Model.Zutrittskontrolle.COM
         public void addNewEintrag()
         {
             int Counter = AlleEinträge.Count();
-            if (Counter < 99)
+            if (Counter < Globals.kMaxECCodes)
             {
                 // Same placeholder replacement; this overload creates an entry with an empty code
                 // number.
@@ -276,7 +276,7 @@ namespace ZalnoZo.Model.Zutrittskontrolle.COM
             }
             else
             {
-                MessageController.InfoBoxasDialog(Informessages.DRMDIMELMFPMMAXINFO1 + " " + 99 + " " + Informessages.DRMDIMELMFPMMAXINCODE);
+                MessageController.InfoBoxasDialog(Informessages.DRMDIMELMFPMMAXINFO1 + " " + Globals.kMaxECCodes + " " + Informessages.DRMDIMELMFPMMAXINCODE);
             }
         }
         public void removeEinträgeNotNewRecords()
@@ -441,13 +441,13 @@ namespace ZalnoZo.Model.Zutrittskontrolle.COM
             int listSize = AlleEinträge.Count();
             // Unlike the other overloads, this does not replace a placeholder or write to the
             // project data.
-            if (listSize < 99)
+            if (listSize < Globals.kMaxECCodes)
             {
                 AlleEinträge.Add(eintrag);
             }
             else
             {
-                MessageController.InfoBoxasDialog(Informessages.DRMDIMELMFPMMAXINFO1 + " " + 99 + " " + Informessages.DRMDIMELMFPMMAXINCODE);
+                MessageController.InfoBoxasDialog(Informessages.DRMDIMELMFPMMAXINFO1 + " " + Globals.kMaxECCodes + " " + Informessages.DRMDIMELMFPMMAXINCODE);
             }
         }
         //gets the highest Index from an item in the collection

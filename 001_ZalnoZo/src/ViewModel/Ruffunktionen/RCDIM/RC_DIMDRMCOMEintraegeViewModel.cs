@@ -800,7 +800,7 @@ namespace ZalnoZo.ViewModel.Ruffunktionen.RCDIM
         {
             // The 504-entry ceiling applies only when a DRM is connected without an RC. With 503
             // entries adding is still allowed; at 504 or more it is refused.
-            if (AlleEinträgeModel.GetNumerOfEntries() >= 504 && 
+            if (AlleEinträgeModel.GetNumerOfEntries() >= Globals.kMaxDRMEntries && 
                 (GeräteAccessNodeController.Instance.DRMConnected && !GeräteAccessNodeController.Instance.RCConnected))
             {
                 return false;
