@@ -442,6 +442,7 @@ namespace Tallavel.Vabus
 				// Event mode is off while chunks are fetched with SendAndWaitForReceive.
 				// Afterwards it is set to true, not back to its earlier value.
 				vabusAL1.UseEventMode = false;
+				ushort blockStatus = (ushort)VabusStatus.NO_ERROR;
 				for (UInt64 locReadadrCounter = Readadr; locReadadrCounter < Readadr + DataBlockSize;locReadadrCounter += 16)
 				{
 					UInt64 localReadadr = locReadadrCounter;
@@ -481,8 +482,8 @@ namespace Tallavel.Vabus
 
 					ret = vabusAL1.SendAndWaitForReceive(locTelegram, PartWaitTime );
 				
-					// Only answered chunks advance readblkpos. A timed-out chunk is not sent
-					// again.
+					// A timed-out chunk is not sent again: its part of the block stays zero, the
+					// later chunks keep their places and the result is PartReadError.
 					if(ret.ReceiveStatus != (ushort)VabusStatus.ERROR_WAIT_FOR_RECEIVE) 
 					{
 
@@ -502,12 +503,16 @@ namespace Tallavel.Vabus
 						{
 							Array.Copy(ret.ReceiveTelebytes , 3 ,  _readDataBlock , readblkpos*16  , DatablocksizeMod );
 						}
-						readblkpos++;
 					}
+					else
+					{
+						blockStatus = (ushort)VabusReadDataBlockReturnValues.PartReadError;
+					}
+					readblkpos++;
 				}
 				_maxWaitTime = updatemaxwaittime;
 				vabusAL1.UseEventMode = true;
-				StatusChangedEventArgs e = new StatusChangedEventArgs((ushort)VabusStatus.NO_ERROR);
+				StatusChangedEventArgs e = new StatusChangedEventArgs(blockStatus);
 				OnReadDataBlockResultEvent(e);
 			}
 			else
@@ -707,6 +712,7 @@ namespace Tallavel.Vabus
 						{
 							if(Retry >= _maxRetryValue) 
 							{
+								vabusAL1.UseEventMode = Savedeventmode;				// restore tl internal event mode
 								StatusChangedEventArgs ev = new StatusChangedEventArgs(VabusErrorCode.ERROR_CRC_DATA_BLOCK);
 								OnWriteDataBlockResultEvent(ev);		
 								return;			
@@ -722,6 +728,7 @@ namespace Tallavel.Vabus
 					{
 						if(Retry >= _maxRetryValue) 
 						{
+							vabusAL1.UseEventMode = Savedeventmode;					// restore tl internal event mode
 							StatusChangedEventArgs ev = new StatusChangedEventArgs(VabusErrorCode.ERROR_CRC_DATA_BLOCK);
 							OnWriteDataBlockResultEvent(ev);		
 							return;			

@@ -229,6 +229,10 @@ namespace Tests.Vabus
             // Each part is tried MaxRetryValue + 1 times.
             bus.WriteDataBlock(0x30, new byte[] { 0, 0, 0 }, new byte[] { 1 }, 100);
             Assert.Equal(VabusErrorCode.ERROR_CRC_DATA_BLOCK, VabusTests.Naechstes(block));
+            Assert.True(bus.VabusAL1.UseEventMode);
+            var lesen = VabusTests.Ergebnisse(h => bus.ReadDataBlockResultEvent += h);
+            bus.ReadDataBlock(0x30, new byte[] { 0, 0, 0 }, 16, 100);
+            Assert.Equal((int)VabusReadDataBlockReturnValues.PartReadError, VabusTests.Naechstes(lesen));
             Assert.False(bus.StartConfigurationMode(0x30));
             Assert.Equal(0xF001, bus.TransmitDataAndWaitForReceive(0x30, 0x02, 0xF0, new byte[0], 100).ReceiveStatus);
         }
