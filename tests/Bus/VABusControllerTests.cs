@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
 using System.Windows.Forms;
@@ -120,12 +121,15 @@ namespace Tests.Bus
             projekt.ladeDRMSetup(Globals.XMLTypes.tempXML).DRMPasswort = "1357";
             DRMRuhetextModel ruhetext = projekt.ladeDRMRuhetext(Globals.XMLTypes.tempXML);
             ruhetext.Zeile1 = "Willkommen";
+            ExpertenEinstellungenModel experten = projekt.ladeDRMExpertenEinstellungen(Globals.XMLTypes.tempXML);
+            experten.BI_WenigEint = "12";
             Lauf(new BGWorkerDataPassModel(Globals.GBMethodType.W_DRM) { DRMGeräteSchreiben = new List<Globals.DRMGeräte> { Globals.DRMGeräte.DRM1 } });
             Assert.True(meldungen.Count == 0, string.Join("\n", meldungen));
             Assert.Equal(Globals.BusactionImageAnzeige.HOOK, projekt.DRMImage_W);
 
             projekt.ladeDRMSetup(Globals.XMLTypes.tempXML).DRMPasswort = "2222";
             ruhetext.Zeile1 = "";
+            experten.BI_WenigEint = "0";
             Lauf(new BGWorkerDataPassModel(Globals.GBMethodType.R_DRM) { DRMGerätLesen = Globals.DRMGeräte.DRM1 });
             Assert.True(meldungen.Count == 0, string.Join("\n", meldungen));
             Assert.True((bool)Lies("DoWorkAfterBB"));
@@ -134,6 +138,7 @@ namespace Tests.Bus
             controller.schreibeDRMHeaderInformationAusDateiInProjekt(Globals.DRMHeaderFile_READ);
             Assert.Equal("1357", projekt.ladeDRMSetup(Globals.XMLTypes.tempXML).DRMPasswort);
             Assert.Equal("Willkommen", projekt.ladeDRMRuhetext(Globals.XMLTypes.tempXML).Zeile1.Trim());
+            Assert.Equal("12", projekt.ladeDRMExpertenEinstellungen(Globals.XMLTypes.tempXML).BI_WenigEint);
         }
 
         [Fact]
@@ -200,6 +205,25 @@ namespace Tests.Bus
             Assert.True(lauf.Wait(60000));
             Assert.True(meldungen.Count == 0, string.Join("\n", meldungen));
             Assert.True((bool)Lies("DoWorkAfterBB"));
+        }
+
+        [Fact]
+        public void FPM_EinzelnNachprogrammiert_SchreibtDasModulDerAdresse()
+        {
+            FPMAnTuer1();
+            Assert.True(controller.WriteFPMSecurityLevel(4));
+            Lauf(new BGWorkerDataPassModel(Globals.GBMethodType.R_ECFPM) { FPMGerätLesenOrderSchreiben = Globals.FPMGeräte.FPM1 });
+            VabusTL bus = controller.BusConnector.VabusWrapperTL;
+            Func<byte[]> schwellen = () => bus.TransmitDataAndWaitForReceive(0xC1, 0x5E, 0xF0, new byte[0], 500).ReceiveTelebytes.Skip(3).Take(5).ToArray();
+            byte[] gelesen = schwellen();
+            // The module has lost its thresholds and level, as one that the sync could not write.
+            bus.TransmitDataAndWaitForReceive(0xC1, 0x60, 0xF0, new byte[] { 1, 0, 0, 0, 0, 0 }, 500);
+
+            // The sync names the modules to write again by bus address; its pass model names none.
+            var auftrag = new DoWorkEventArgs(new BGWorkerDataPassModel(Globals.GBMethodType.W_FPMSync));
+            Assert.True((bool)Aufruf("schreibeEinzelneFPMAlleEinzeln", Worker(), auftrag, true, new[] { 0xC1 }, false, false, true));
+            Assert.True(meldungen.Count == 0, string.Join("\n", meldungen));
+            Assert.Equal(gelesen, schwellen());
         }
 
         [Fact]

@@ -411,7 +411,7 @@ namespace ZalnoZo.Controller
                 int myBILangsamZeich = fsHeader.ReadByte();
                     fsHeader.Seek(GlobalHelpers.HexToDec("14B"), SeekOrigin.Begin);
                 int mySchnellZeich = fsHeader.ReadByte();
-                    fsHeader.Seek(GlobalHelpers.HexToDec("14B"), SeekOrigin.Begin);
+                    fsHeader.Seek(GlobalHelpers.HexToDec("14C"), SeekOrigin.Begin);
                 int myAlph_Repeatierinterpretiere = fsHeader.ReadByte();
                 
                 DRMSetupModel myDRMHMod = XMLProjectdataManager.Instance.ladeDRMSetup(Globals.XMLTypes.tempXML);

@@ -855,12 +855,14 @@ namespace ZalnoZo.Controller
                         int jetzigerFPMOFfset = 0;
                         bool ergebnis = true;
                         string mehrerePorzLeer = "";
+                        // i is the module's bus address; the pass model names the one module that
+                        // schreibeEinFPMPriv writes.
+                        (e.Argument as BGWorkerDataPassModel).FPMGeräteSchreiben = new List<Globals.FPMGeräte> { (Globals.FPMGeräte)(i - Globals.kAdrFPMasInt - 1) };
                         do
                         {
 
-                            // Each call writes every module in the worker's pass model, not only
-                            // module i. The CRC check and the id checks are off, and no image is
-                            // updated.
+                            // Each call writes module i alone. The CRC check and the id checks are
+                            // off, and no image is updated.
                             if (!schreibeEinFPMPriv(worker, e, writeConfigToo, false, false, false, true, false, false, false))
                             {
                                 // On failure the user chooses whether to retry. Pending telegrams
