@@ -104,6 +104,17 @@ namespace Tests.Zutrittskontrolle
         }
 
         [Fact]
+        public void FPMSetup_OhneKennziffer_BekommtEineUndBehaeltDieGespeichertenWerte()
+        {
+            // Das Standardprojekt hat noch keine Kennziffer ("-1") und die Sicherheitsstufe 3.
+            XMLProjectdataManager projekt = NeuesProjekt();
+            FPMSetupModel setup = projekt.ladeECFPMSetup(Globals.XMLTypes.tempXML);
+            Assert.NotEqual("-1", setup.FPMKennziffer);
+            Assert.Equal(3, setup.SliderIndex);
+            Assert.Equal("3", projekt.TempXML.SelectSingleNode("//ECFPMSetup/@sicherheitslevel").Value);
+        }
+
+        [Fact]
         public void ECCodeSuche_NachKriterium_VorwaertsMitUmlaufUndRueckwaerts()
         {
             XMLProjectdataManager projekt = NeuesProjekt();

@@ -41,12 +41,13 @@ namespace ZalnoZo.Model.Zutrittskontrolle.FMP
         {
 
             this._FPMKennziffer = fpmsetupnoced.Attributes["FPMKennziffer"].Value;
-            // Runs after the stored code is assigned because it only acts when that value is "-1".
-            calculateFPMKennziffer();
             this._SliderIndex = Convert.ToDouble(fpmsetupnoced.Attributes["sicherheitslevel"].Value);
             this._farbschema = (Data.Globals.RationSelect)Enum.Parse(typeof(Data.Globals.RationSelect), fpmsetupnoced.Attributes["farbschema"].Value);
             
             this._FPMForProjectReadYet = ZalnoZo.Helpers.GlobalHelpers.stringtoBool(fpmsetupnoced.Attributes["FPMForProjectReadYet"].Value);
+            // Runs after all stored values are assigned: it only acts when the code is "-1", and
+            // the save it makes then writes every attribute from these fields.
+            calculateFPMKennziffer();
 
             FPMSetups = _projectManager.ladeFPMDataConfigurations(Data.Globals.XMLTypes.tempXML);
 
