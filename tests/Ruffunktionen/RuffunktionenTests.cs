@@ -1,7 +1,9 @@
+using System.Linq;
 using Xunit;
 using ZalnoZo.Data;
 using ZalnoZo.DataAccess;
 using ZalnoZo.Model.Rufkontrolle.DRM;
+using ZalnoZo.Model.Rufkontrolle.RCDIM;
 using ZalnoZo.ViewModel.Ruffunktionen.DRM;
 
 namespace Tests.Ruffunktionen
@@ -62,6 +64,23 @@ namespace Tests.Ruffunktionen
             Assert.Equal(standard.BI_WenigEint, einstellungen.BI_WenigEint);
             Assert.Equal(standard.Repeat_Mode, einstellungen.Repeat_Mode);
             Assert.Equal(standard.BI_WenigEint, projekt.ladeDRMExpertenEinstellungen(Globals.XMLTypes.tempXML).BI_WenigEint);
+        }
+
+        [Fact]
+        public void DIMServicenamen_ErsterWaehlbar_LoeschenNimmtDenGewaehltenAusDemProjekt()
+        {
+            XMLProjectdataManager projekt = NeuesProjekt();
+            DIMServiceNamenModel namen = projekt.ladeDIMServiceNamen(Globals.XMLTypes.tempXML);
+            foreach (string name in new[] { "Hausmeister", "Pforte", "Technik" })
+                namen.addNewEintrag((namen.AlleEinträge.Count + 101).ToString(), "1", "", "", "", "", name, "", "", "", new bool[8]);
+            DIMServiceName erster = namen.AlleEinträge[0];
+            Assert.Same(erster, namen.goToItem(erster));
+
+            // Eine gebundene Liste wählt beim Entfernen den nächsten Eintrag.
+            namen.AlleEinträge.CollectionChanged += (s, e) => namen.AusgewählterEintrag = namen.AlleEinträge[0];
+            namen.removeCurrentEintrag();
+            Assert.DoesNotContain(erster, namen.AlleEinträge);
+            Assert.Equal(namen.AlleEinträge.Select(e => e.Index), projekt.ladeDIMServiceNamen(Globals.XMLTypes.tempXML).AlleEinträge.Select(e => e.Index));
         }
     }
 }

@@ -428,8 +428,10 @@ namespace ZalnoZo.Model.Rufkontrolle.RCDIM
                 // Entries after the removed one are renumbered so the entry numbers stay 1..n with
                 // no gaps; for example, removing entry 2 of 4 turns 3 and 4 into 2 and 3.
                 int indexOfCurrentEntry = AlleEinträge.IndexOf(AusgewählterEintrag);
+                // Kept first: removing it from the list moves the selection through bindings.
+                DIMServiceName EntryToRemove = AusgewählterEintrag;
                 AlleEinträge.Remove(AusgewählterEintrag);
-                _projectmanager.removeDIMServicenamen(AusgewählterEintrag, keepFiles);
+                _projectmanager.removeDIMServicenamen(EntryToRemove, keepFiles);
                 for (int i = indexOfCurrentEntry; i < AlleEinträge.Count; i++)
                 {
                     AlleEinträge[i].SetEintragsnummer = i + 1;
@@ -442,8 +444,9 @@ namespace ZalnoZo.Model.Rufkontrolle.RCDIM
             {
                 // The last entry is never left out: it is removed and a default one is added, so
                 // the list is never empty afterwards.
+                DIMServiceName EntryToRemove = AusgewählterEintrag;
                 AlleEinträge.Remove(AusgewählterEintrag);
-                _projectmanager.removeDIMServicenamen(AusgewählterEintrag, keepFiles);
+                _projectmanager.removeDIMServicenamen(EntryToRemove, keepFiles);
                 addNewEintrag();
             }
         } // end removeCurrentEintrag
@@ -544,10 +547,9 @@ namespace ZalnoZo.Model.Rufkontrolle.RCDIM
         /// <returns>Entry</returns>
         public DIMServiceName goToItem(DIMServiceName eintrag)
         {
-            // Index 0 is treated the same as not found (-1), so the first entry cannot be selected
-            // through this method.
+            // An entry not in the list gives -1, and the selection is left unchanged.
             this._currentIndex = getIndexof(eintrag);
-            if (_currentIndex > 0)
+            if (_currentIndex >= 0)
             {
                 AusgewählterEintrag = eintrag;
             }

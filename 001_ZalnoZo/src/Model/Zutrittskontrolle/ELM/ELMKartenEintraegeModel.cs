@@ -549,10 +549,9 @@ System.Reflection.MethodBase.GetCurrentMethod(), Data.Globals.TypeMessageBox.Inf
         }
         public ELMKartenEintragModel goToItem(ELMKartenEintragModel eintrag)
         {
-            // The selection changes only for positions above 0. For the first entry or an unknown
-            // entry, only _currentIndex is overwritten, with 0 or -1.
+            // An entry not in the list gives -1, and the selection is left unchanged.
             _currentIndex = getIndexof(eintrag);
-            if (_currentIndex > 0)
+            if (_currentIndex >= 0)
             {
                 AusgewählterEintrag = eintrag;
             }
