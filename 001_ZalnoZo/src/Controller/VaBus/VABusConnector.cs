@@ -140,12 +140,11 @@ namespace ZalnoZo.Controller.VaBus
                     {
                         _AXBusObject.ReadyForReceive = true;
                         retSend = SendTelegram(Telegramm);
-                        // Both branches count the attempt. The send status therefore never decides
-                        // the result, and after the loop the counter is always 3.
+                        // Only a send with status 0 or 6 counts, so the counter holds the sends
+                        // that went out.
                         if (retSend.Status != 0 && retSend.Status != 6)
                         {
-                            returnValue = true;
-                            counter += 1;
+                            returnValue = false;
                         }
                         else
                         {
@@ -158,8 +157,8 @@ namespace ZalnoZo.Controller.VaBus
                     // switch can still be picked up.
                     _AXBusObject.ChangeFilters(0, 1);
                     _AXBusObject.ReadyForReceive = true;
-                    // Since the counter is always 3 here, this branch always runs. The else
-                    // branch, with its dialog, is only reached if the loop changes.
+                    // At least two of the three sends must have gone out; otherwise the dialog
+                    // tells the user how many did.
                     if (counter > 1)
                     {
                         // The buffer is drained before and after the status text is sent, so no
