@@ -167,9 +167,9 @@ namespace ZalnoZo.Controller
         /// </summary>
         public bool IstVerbunden
         {
-            // The getter always reflects the live bus object. The setter only stores
-            // _istVerbunden, which is never read here, and raises PropertyChanged so bindings read
-            // the bus again.
+            // The getter always reflects the live bus object. The setter stores _istVerbunden,
+            // the state the program set (WorkThreadFunction compares it with the bus), and raises
+            // PropertyChanged so bindings read the bus again.
             get { return _BusConnector.AXBusObject.Connected; }
             set
             {
@@ -409,10 +409,10 @@ namespace ZalnoZo.Controller
             {
                 do
                 {
-                    // IstVerbunden's getter reads AXBusObject.Connected as well, so this test
-                    // compares the live bus state with itself and is always true; the loop then
-                    // only sleeps one second per pass and never reaches the disconnect branch.
-                    if (IstVerbunden == _BusConnector.AXBusObject.Connected)
+                    // IstVerbunden's getter reads AXBusObject.Connected itself, so the state the
+                    // program last set is taken from _istVerbunden. The loop sleeps one second per
+                    // pass until the bus drops a connection that the program still holds.
+                    if (!_istVerbunden || _BusConnector.AXBusObject.Connected)
                     {
                         Thread.Sleep(1000);
                     }
