@@ -48,6 +48,14 @@ namespace ZalnoZo.View.Allgemein
 
         TürModel _tuerProp1 = new TürModel();
 
+        private static DependencyProperty TuerProperty2 = DependencyProperty.Register("TuerProp2", typeof(TürModel), typeof(Türnamen), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
+        private static DependencyProperty TuerProperty3 = DependencyProperty.Register("TuerProp3", typeof(TürModel), typeof(Türnamen), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
+        private static DependencyProperty TuerProperty4 = DependencyProperty.Register("TuerProp4", typeof(TürModel), typeof(Türnamen), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
+        private static DependencyProperty TuerProperty5 = DependencyProperty.Register("TuerProp5", typeof(TürModel), typeof(Türnamen), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
+        private static DependencyProperty TuerProperty6 = DependencyProperty.Register("TuerProp6", typeof(TürModel), typeof(Türnamen), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
+        private static DependencyProperty TuerProperty7 = DependencyProperty.Register("TuerProp7", typeof(TürModel), typeof(Türnamen), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
+        private static DependencyProperty TuerProperty8 = DependencyProperty.Register("TuerProp8", typeof(TürModel), typeof(Türnamen), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
+
         public TürModel TuerProp1
         {
             get { return (TürModel)GetValue(TuerProperty1); }
@@ -69,49 +77,49 @@ namespace ZalnoZo.View.Allgemein
             }
         }
         /// <summary>
-        /// TuerProp2 to TuerProp8 all read and write TuerProperty1, so the eight properties always
-        /// hold one and the same model.
+        /// TuerProp2 to TuerProp8 each have their own dependency property, without the callback
+        /// that makes TuerProp1 the door behind Ueberschrift1.
         /// </summary>
         public TürModel TuerProp2
         {
-            get { return (TürModel)GetValue(TuerProperty1); }
-            set { SetValue(TuerProperty1, value); }
+            get { return (TürModel)GetValue(TuerProperty2); }
+            set { SetValue(TuerProperty2, value); }
         }
 
         public TürModel TuerProp3
         {
-            get { return (TürModel)GetValue(TuerProperty1); }
-            set { SetValue(TuerProperty1, value); }
+            get { return (TürModel)GetValue(TuerProperty3); }
+            set { SetValue(TuerProperty3, value); }
         }
 
         public TürModel TuerProp4
         {
-            get { return (TürModel)GetValue(TuerProperty1); }
-            set { SetValue(TuerProperty1, value); }
+            get { return (TürModel)GetValue(TuerProperty4); }
+            set { SetValue(TuerProperty4, value); }
         }
 
         public TürModel TuerProp5
         {
-            get { return (TürModel)GetValue(TuerProperty1); }
-            set { SetValue(TuerProperty1, value); }
+            get { return (TürModel)GetValue(TuerProperty5); }
+            set { SetValue(TuerProperty5, value); }
         }
 
         public TürModel TuerProp6
         {
-            get { return (TürModel)GetValue(TuerProperty1); }
-            set { SetValue(TuerProperty1, value); }
+            get { return (TürModel)GetValue(TuerProperty6); }
+            set { SetValue(TuerProperty6, value); }
         }
 
         public TürModel TuerProp7
         {
-            get { return (TürModel)GetValue(TuerProperty1); }
-            set { SetValue(TuerProperty1, value); }
+            get { return (TürModel)GetValue(TuerProperty7); }
+            set { SetValue(TuerProperty7, value); }
         }
 
         public TürModel TuerProp8
         {
-            get { return (TürModel)GetValue(TuerProperty1); }
-            set { SetValue(TuerProperty1, value); }
+            get { return (TürModel)GetValue(TuerProperty8); }
+            set { SetValue(TuerProperty8, value); }
         }
 
 

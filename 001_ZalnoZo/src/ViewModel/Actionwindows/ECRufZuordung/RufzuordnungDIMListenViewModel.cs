@@ -61,9 +61,10 @@ namespace ZalnoZo.ViewModel.Actionwindows.ECRufZuordung
             set
             {
                 _AusgewählterEintrag = value;
-                // The setter reads the new value, so assigning null throws; both tables write the
-                // same SelectedLogicalNumber, so the last selection wins.
-                SelectedLogicalNumber = _AusgewählterEintrag.LogischeNummer.ToString();
+                // A cleared selection (null) keeps the number; both tables write the same
+                // SelectedLogicalNumber, so the last selection wins.
+                if (_AusgewählterEintrag != null)
+                    SelectedLogicalNumber = _AusgewählterEintrag.LogischeNummer.ToString();
                 OnPropertyChanged("AusgewählterEintrag");
             }
         }
@@ -95,8 +96,9 @@ namespace ZalnoZo.ViewModel.Actionwindows.ECRufZuordung
             set
             {
                 _AusgewählterServiceEintrag = value;
-                // Like AusgewählterEintrag, a null value throws here.
-                SelectedLogicalNumber = _AusgewählterServiceEintrag.LogischeNummer.ToString();
+                // Like AusgewählterEintrag, a null value keeps the number.
+                if (_AusgewählterServiceEintrag != null)
+                    SelectedLogicalNumber = _AusgewählterServiceEintrag.LogischeNummer.ToString();
                 OnPropertyChanged("AusgewählterServiceEintrag");
             }
         }

@@ -34,12 +34,10 @@ namespace ZalnoZo.ViewModel.Actionwindows.Sortierung
             get { return _ViewModelzurWeiterLeitungDerEinträge.AlleEinträgeModel.AusgewählterEintrag; }
             set
             {
-                // A non-null value returns before any notification; only a null value raises the
-                // change events, and it is not stored.
+                // A null value is not stored; the change events are raised either way.
                 if (value != null)
                 {
                     _ViewModelzurWeiterLeitungDerEinträge.AlleEinträgeModel.AusgewählterEintrag = value;
-                    return;
                 }
                 OnPropertyChanged("AusgewählterEintrag");
                 OnPropertyChanged("ZeilenAuswahl");

@@ -90,9 +90,8 @@ namespace ZalnoZo.ViewModel.Zutrittskontrolle.FMP
             // Without this the timer would fire every 15 s and keep calling the cursor-release
             // helper.
             timerBlock.AutoReset = false;
-            // Clears the static block on every construction. Opening this screen again inside the
-            // 15 s window ends a pause started by an earlier instance.
-            blockFingerLearining = false;
+            // The static block is not cleared here: a pause started by an earlier instance runs
+            // on until that instance's timer ends it, also when this screen is opened again.
         }
 
         public FPMEinträgeModel AlleEinträgeModel
